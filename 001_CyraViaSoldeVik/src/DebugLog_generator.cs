@@ -1,0 +1,32 @@
+using System.Text;
+using XGUIEditor;
+
+namespace CyraVia.SoldeVik
+{
+    /// <summary>
+    /// Emits a Debug.Log statement framed by the element's pre and post code.
+    /// </summary>
+    public class DebugLog_generator : ElementCodeGenerator, IElementCodeGenerator
+    {
+        public override System.Type ElementType
+        {
+            get { return typeof(DebugLog); }
+        }
+
+        public override string GetDisplayCode(IElement element)
+        {
+            if (!element.Enabled) return "";
+            DebugLog myElement = (DebugLog)element;
+            StringBuilder output = new StringBuilder();
+            output.AppendLine(GetPreDisplayCode(element));
+            // Padding keeps the log line indented to the current nesting depth of the generated
+            // code.
+            output.Append(LayoutGenerator.GetCodeDepthPadding());
+            // The argument is whatever DebugSource yields, so a string literal must already carry
+            // its quotes.
+            output.AppendFormat("Debug.Log({0});\r\n", myElement.DebugSource.GetCodeValue());
+            output.AppendLine(GetPostDisplayCode(element));
+            return output.ToString();
+        }
+    }
+}

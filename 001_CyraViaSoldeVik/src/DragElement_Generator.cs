@@ -1,0 +1,24 @@
+namespace CyraVia.SoldeVik
+{
+    /// <summary>
+    /// Emits a statement that moves a target's rect by the mouse drag delta scaled by a
+    /// sensitivity.
+    /// </summary>
+    public class DragElement_Generator : ElementCodeGenerator, IElementCodeGenerator
+    {
+        public override System.Type ElementType
+        {
+            get { return typeof(DragElement); }
+        }
+
+        public override string GetDisplayCode(IElement element)
+        {
+            if (!element.Enabled) return "";
+            DragElement myElement = (DragElement) element;
+            if (string.IsNullOrEmpty(myElement.TargetElement) || myElement.TargetElement == "<none>") return "";
+            // The target's rect variable is named by appending "_rect" to TargetElement, e.g.
+            // "panel" becomes panel_rect.
+            return string.Format("{0}_rect += (Event.current.delta * {1});\r\n", myElement.TargetElement, myElement.MouseSensativity.GetCodeValue());
+        }
+    }
+}

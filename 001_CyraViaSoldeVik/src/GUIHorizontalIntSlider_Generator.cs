@@ -1,0 +1,47 @@
+using System;
+
+namespace CyraVia.SoldeVik {
+
+    public class GUIHorizontalIntSlider_Generator : ElementCodeGenerator, IElementCodeGenerator {
+
+        public override Type ElementType {
+            get {
+                return typeof(GUIHorizontalIntSlider);
+            }
+        }
+
+        /// <summary>
+        /// HorizontalSlider works with floats, so the result is cast to int. The cast truncates, so
+        /// a value like 2.9 becomes 2. A style name fills both the slider and thumb style
+        /// arguments.
+        /// </summary>
+        public override string GetDisplayCode(IElement element) {
+            if (!element.Enabled) return "";
+            var item = (GUIHorizontalIntSlider)element;
+            var sb = new System.Text.StringBuilder();
+            sb.AppendLine(GetPreDisplayCode(element));
+            sb.Append(XGUIEditor.LayoutGenerator.GetCodeDepthPadding());
+            if (item.PositionType == XGUI.ElementPositionType.AbsolutePosition) {
+                if (string.IsNullOrEmpty(item.MyStyleName)) {
+                    sb.AppendFormat("{0} = (int)GUI.HorizontalSlider({1}, {2}, {3}, {4});\r\n", item.Value.SetCodeValue(), RectVariableCodeValue(element), item.Value.GetCodeValue(), item.MinValue.GetCodeValue(), item.MaxValue.GetCodeValue());
+                }
+                else
+                    sb.AppendFormat("{0} = (int)GUI.HorizontalSlider({1}, {2}, {3}, {4}, \"{5}\", \"{6}\");\r\n", item.Value.SetCodeValue(), RectVariableCodeValue(element), item.Value.GetCodeValue(), item.MinValue.GetCodeValue(), item.MaxValue.GetCodeValue(), item.MyStyleName, item.MyStyleName);
+            }
+            else {
+                // Placeholder {4} supplies the layout options. In the styled case below, the
+                // options become argument index 7, which the format string never references.
+                if (string.IsNullOrEmpty(item.MyStyleName)) {
+                    sb.AppendFormat("{0} = (int)GUILayout.HorizontalSlider({1}, {2}, {3}, {4});\r\n", item.Value.SetCodeValue(), item.Value.GetCodeValue(), item.MinValue.GetCodeValue(), item.MaxValue.GetCodeValue(), LayoutOptionsCodeValue(element));
+                }
+                else
+                    sb.AppendFormat("{0} = (int)GUILayout.HorizontalSlider({1}, {2}, {3}, {4}, \"{5}\", \"{6}\");\r\n", item.Value.SetCodeValue(), item.Value.GetCodeValue(), item.MinValue.GetCodeValue(), item.MaxValue.GetCodeValue(), item.MyStyleName, item.MyStyleName, LayoutOptionsCodeValue(element));
+            }
+            
+            
+            sb.AppendLine(GetPostDisplayCode(element));
+            return sb.ToString();
+        }
+
+    }
+}

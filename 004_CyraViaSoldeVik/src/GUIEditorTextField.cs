@@ -1,0 +1,187 @@
+using UnityEngine;
+using UnityEditor;
+using System;
+
+namespace CyraVia.SoldeVik
+{
+	/// <summary>
+	/// Serializable so the element persists with the editor layout.
+	/// </summary>
+	[Serializable]
+    [ElementInformation(typeof(GUIEditorTextField), "GUIEditorTextField", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    public class GUIEditorTextField : XGUIElement,IGUIItem
+    {
+		protected static string _elementName = "Text Field";
+
+        protected static bool _AllowChildren = false;
+        protected static bool _UsesGUIContent = false;
+        protected static bool _canUseAbsolutePosition = true;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static bool _RequiresAbsolutePosition = false;
+        protected static bool _RequiresAutoPosition = false;
+        protected static bool _UsesStyle = true;
+        protected static bool _UsesGUIColors = true;
+        protected static bool _UsesCustomSettings = true;
+        protected static bool _UsesLayoutOptions = true;
+		
+		/// <summary>
+		/// Edited single-line text; overwritten with the control's return value each draw.
+		/// </summary>
+		public DataField<string> Value;
+
+
+        public override string ElementName
+        {
+            get
+            {
+                return _elementName;
+            }
+        }
+
+        public override bool AllowChildren
+        {
+            get
+            {
+                return _AllowChildren;
+            }
+        }
+
+        public override bool UsesGUIContent
+        {
+            get
+            {
+                return _UsesGUIContent;
+            }
+        }
+
+        public override bool canUseAbsolutePosition
+        {
+            get
+            {
+                return _canUseAbsolutePosition;
+            }
+        }
+
+        public override ElementGroups.GroupTypes ElementGroup
+        {
+            get
+            {
+                return _elementGroup;
+            }
+        }
+
+        public override bool RequiresAbsolutePosition
+        {
+            get
+            {
+                return _RequiresAbsolutePosition;
+            }
+        }
+
+        public override bool RequiresAutoPosition
+        {
+            get
+            {
+                return _RequiresAutoPosition;
+            }
+        }
+
+        public override bool UsesStyle
+        {
+            get
+            {
+                return _UsesStyle;
+            }
+        }
+
+        public override bool UsesGUIColors
+        {
+            get
+            {
+                return _UsesGUIColors;
+            }
+        }
+
+        public override bool UsesCustomSettings
+        {
+            get
+            {
+                return _UsesCustomSettings;
+            }
+        }
+
+        public override bool UsesLayoutOptions
+        {
+            get
+            {
+                return _UsesLayoutOptions;
+            }
+        }
+
+
+        /// <summary>
+        /// Starts as an empty string rather than null.
+        /// </summary>
+        public GUIEditorTextField()
+            : base()
+        {
+			Value = new DataField<string>(this,"Value","");
+        }
+
+        /// <summary>
+        /// Draws a single-line text field, styled when a style name is set, or a placeholder while
+        /// dragging in absolute mode.
+        /// </summary>
+        public override void Display(bool showDraggable = false)
+		{
+			// Begins change tracking before either branch, so both the placeholder and the live
+			// control fall inside it.
+			EditorGUI.BeginChangeCheck();
+			if (PositionType == XGUI.ElementPositionType.absolute)
+			{
+				if(showDraggable)
+				{
+					GUI.Box(rect(),"Text Field");
+				}
+				else
+				{
+					// A null or empty style name uses the default text field style.
+					if(string.IsNullOrEmpty(MyStyleName))
+						Value.Value = EditorGUI.TextField(rect(), Value.Value);
+					else Value.Value = EditorGUI.TextField(rect(), Value.Value, getStyle());
+				}
+			}
+			else 
+			{
+				// Layout mode draws the live field regardless of dragging, with the same style
+				// rule.
+				if(string.IsNullOrEmpty(MyStyleName))
+					Value.Value = EditorGUILayout.TextField( Value.Value, getLayoutOptions());
+				else Value.Value =  EditorGUILayout.TextField( Value.Value,getStyle(), getLayoutOptions());
+			}
+            // Runs on every path after the value is written back.
+            checkEvents();
+		}
+
+        /// <summary>
+        /// Binds the read side and marks the value as instance-sourced.
+        /// </summary>
+        public override void SetDefaultGetSource(DataSource dataSource)
+        {
+            Value.DataSource_Get = dataSource;
+            Value.UseGet = true;
+            Value.Source = SourceType.instance;
+
+        }
+
+        /// <summary>
+        /// Binds the write side and marks the value as instance-sourced.
+        /// </summary>
+        public override void SetDefaultSetSource(DataSource dataSource)
+        {
+            Value.DataSource_Set = dataSource;
+            Value.UseSet = true;
+            Value.Source = SourceType.instance;
+        }
+    }
+}

@@ -1,0 +1,189 @@
+using UnityEngine;
+using UnityEditor;
+using System;
+
+namespace CyraVia.SoldeVik
+{
+    /// <summary>
+    /// Serializable so the element's configuration persists.
+    /// </summary>
+    [Serializable]
+    [ElementInformation(typeof(GUIIntField), "GUIIntField", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    public class GUIIntField : XGUIElement,IGUIItem
+    {
+        protected static string _elementName = "Int Field";
+
+
+        protected static bool _AllowChildren = false;
+        protected static bool _UsesGUIContent = false;
+        protected static bool _canUseAbsolutePosition = true;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static bool _RequiresAbsolutePosition = false;
+        protected static bool _RequiresAutoPosition = false;
+        protected static bool _UsesStyle = true;
+        protected static bool _UsesGUIColors = true;
+        protected static bool _UsesCustomSettings = true;
+        protected static bool _UsesLayoutOptions = true;
+		
+		/// <summary>
+		/// Edited integer; replaced each draw with what the control returns.
+		/// </summary>
+		public DataField<int> Value;
+
+
+
+        public override string ElementName
+        {
+            get
+            {
+                return _elementName;
+            }
+        }
+
+        public override bool AllowChildren
+        {
+            get
+            {
+                return _AllowChildren;
+            }
+        }
+
+        public override bool UsesGUIContent
+        {
+            get
+            {
+                return _UsesGUIContent;
+            }
+        }
+
+        public override bool canUseAbsolutePosition
+        {
+            get
+            {
+                return _canUseAbsolutePosition;
+            }
+        }
+
+        public override ElementGroups.GroupTypes ElementGroup
+        {
+            get
+            {
+                return _elementGroup;
+            }
+        }
+
+        public override bool RequiresAbsolutePosition
+        {
+            get
+            {
+                return _RequiresAbsolutePosition;
+            }
+        }
+
+        public override bool RequiresAutoPosition
+        {
+            get
+            {
+                return _RequiresAutoPosition;
+            }
+        }
+
+        public override bool UsesStyle
+        {
+            get
+            {
+                return _UsesStyle;
+            }
+        }
+
+        public override bool UsesGUIColors
+        {
+            get
+            {
+                return _UsesGUIColors;
+            }
+        }
+
+        public override bool UsesCustomSettings
+        {
+            get
+            {
+                return _UsesCustomSettings;
+            }
+        }
+
+        public override bool UsesLayoutOptions
+        {
+            get
+            {
+                return _UsesLayoutOptions;
+            }
+        }
+
+
+        /// <summary>
+        /// Starts at zero until a source provides a value.
+        /// </summary>
+        public GUIIntField()
+            : base()
+        {
+			Value = new DataField<int>(this,"Value",0);
+        }
+
+        /// <summary>
+        /// Draws an integer input when enabled, styled when a style name is set, or a placeholder
+        /// while dragging in absolute mode.
+        /// </summary>
+        public override void Display(bool showDraggable = false)
+		{
+			// A disabled element draws nothing and skips checkEvents.
+			if(!Enabled) return;
+
+			if (PositionType == XGUI.ElementPositionType.absolute)
+			{
+				if(showDraggable)
+				{
+					GUI.Box(rect(),"Int Field");
+				}
+				else
+				{
+					// A null or empty style name uses the default number field style.
+					if(string.IsNullOrEmpty(MyStyleName))
+						Value.Value = EditorGUI.IntField(rect(), Value.Value);
+					else Value.Value = EditorGUI.IntField(rect(), Value.Value, getStyle());
+				}
+			}
+			else 
+			{
+				// Layout mode always draws the live field, with the same style rule and the layout
+				// options.
+				if(string.IsNullOrEmpty(MyStyleName))
+					Value.Value = EditorGUILayout.IntField( Value.Value, getLayoutOptions());
+				else Value.Value =  EditorGUILayout.IntField( Value.Value,getStyle(), getLayoutOptions());
+			}
+            // Reached only when enabled, after the value write-back.
+            checkEvents();
+		}
+
+        /// <summary>
+        /// Binds the read side and marks the value as instance-sourced.
+        /// </summary>
+        public override void SetDefaultGetSource(DataSource dataSource)
+        {
+            Value.DataSource_Get = dataSource;
+            Value.UseGet = true;
+            Value.Source = SourceType.instance;
+
+        }
+
+        /// <summary>
+        /// Binds the write side and marks the value as instance-sourced.
+        /// </summary>
+        public override void SetDefaultSetSource(DataSource dataSource)
+        {
+            Value.DataSource_Set = dataSource;
+            Value.UseSet = true;
+            Value.Source = SourceType.instance;
+        }
+    }
+}
