@@ -1,5 +1,5 @@
 using System.Text;
-using XGUIEditor;
+using static CyraVia.SoldeVik.XGUIEditor;
 
 namespace CyraVia.SoldeVik
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using CyraVia.Extentions;
 using System.Linq;
 using System.Text;
 namespace CyraVia.SoldeVik
@@ -42,7 +41,7 @@ namespace CyraVia.SoldeVik
   
                 // The branch checks the content colour source, not the image source, to decide
                 // between the loaded texture field and a generated expression.
-                if( xelement._ContentColor.Source ==  SourceType.Static )
+                if( xelement._ContentColor.Source ==  SourceType.Value )
                 {
                     // The texture field only exists when the image has an ExtraDataField, matching
                     // the condition in GetSetupFields; otherwise null is passed.
@@ -154,7 +153,7 @@ namespace CyraVia.SoldeVik
             StringBuilder builder = new StringBuilder();
             var name = element.CodeName;
           
-            if (xelement._ContentImage != null && xelement._ContentImage.Source == SourceType.Static)
+            if (xelement._ContentImage != null && xelement._ContentImage.Source == SourceType.Value)
             {
                 if(!string.IsNullOrEmpty(xelement._ContentImage.ExtraDataField))
                 {
@@ -167,7 +166,7 @@ namespace CyraVia.SoldeVik
                 }
             }
 
-            if (xelement.PositionType == XGUI.ElementPositionType.Manual)
+            if (xelement.PositionType == XGUI.ElementPositionType.Specify)
             {
                 builder.AppendFormat("	Rect {0}_Rect;\r\n", name);
                     
@@ -201,13 +200,13 @@ namespace CyraVia.SoldeVik
             StringBuilder outbuilder = new StringBuilder();
             var name = element.CodeName;
 
-            if (xelement._ContentImage != null && xelement._ContentImage.Source == SourceType.Static)
+            if (xelement._ContentImage != null && xelement._ContentImage.Source == SourceType.Value)
             {
                 if (!string.IsNullOrEmpty(xelement._ContentImage.ExtraDataField))
                     builder.AppendFormat("		{0}_Content_Image = Resources.Load<Texture2D>({0}_Content_Image_Path) as Texture2D;\r\n",name);
             }
 
-            if (xelement.PositionType == XGUI.ElementPositionType.Manual)
+            if (xelement.PositionType == XGUI.ElementPositionType.Specify)
             {
                 // This line has no trailing newline, so any following setup line continues on the
                 // same line of the generated code.
@@ -276,7 +275,7 @@ namespace CyraVia.SoldeVik
         public virtual bool HasSetup(IElement element)
         {
             XGUIElement xelement = (XGUIElement)element;
-            if (xelement.PositionType == XGUI.ElementPositionType.Manual) return true;
+            if (xelement.PositionType == XGUI.ElementPositionType.Specify) return true;
 
             Vector2 size = xelement.Size;
 

@@ -1,6 +1,6 @@
 using System.Text;
 using CyraVia.XGUI;
-using XGUIEditor;
+using static CyraVia.SoldeVik.XGUIEditor;
 
 namespace CyraVia.SoldeVik
 {

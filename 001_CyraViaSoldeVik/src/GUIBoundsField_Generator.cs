@@ -23,7 +23,7 @@ namespace CyraVia.SoldeVik
             output.Append(GetPreDisplayCode(element));
             // Rect placement passes the element's rect variable, and layout placement passes
             // layout options instead.
-            if (temp.PositionType == ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 output.AppendFormat("{0} = EditorGUI.BoundsField({1}, {2}, {3});\r\n", temp.Value.SetCodeValue(), RectVariableCodeValue(element), ContentCodeValue(element),
                                     temp.Value.GetCodeValue());

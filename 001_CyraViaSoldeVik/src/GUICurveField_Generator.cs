@@ -21,7 +21,7 @@ namespace CyraVia.SoldeVik
             output.AppendLine(GetPreDisplayCode(element));
             // Rect placement uses EditorGUI with the rect variable, and otherwise EditorGUILayout
             // is used with layout options.
-            if (temp.PositionType == CyraVia.XGUI.ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 output.AppendFormat("{0} = EditorGUI.CurveField({1}, {2}, {3});\r\n", temp.Value.SetCodeValue(), RectVariableCodeValue(element), ContentCodeValue(element), temp.Value.GetCodeValue());
             }

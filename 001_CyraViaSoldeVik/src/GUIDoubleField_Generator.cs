@@ -20,7 +20,7 @@ namespace CyraVia.SoldeVik
             StringBuilder output = new StringBuilder();
             string varname = element.CodeName;
             output.AppendLine(GetPreDisplayCode(element));
-            if (temp.PositionType == ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 // A style name, when given, is emitted as a quoted string literal for the field's
                 // style argument.

@@ -19,7 +19,7 @@ namespace CyraVia.SoldeVik
             GUIEditorTextArea temp = (GUIEditorTextArea)element;
             StringBuilder output = new StringBuilder();
             output.AppendLine(GetPreDisplayCode(element));
-            if (temp.PositionType == ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 // An empty style name leaves out the style argument, so the default style applies.
                 if (string.IsNullOrEmpty(temp.MyStyleName))

@@ -22,7 +22,7 @@ namespace CyraVia.SoldeVik
             // The assignment prefix is written only when a set source exists, otherwise the
             // field's result is discarded.
             if (temp.Value.DataSource_Set != null) output.Append(temp.Value.SetCodeValue() + " = ");
-            if (temp.PositionType == ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 if (string.IsNullOrEmpty(temp.MyStyleName))
                 {

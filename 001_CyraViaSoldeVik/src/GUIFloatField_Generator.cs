@@ -20,7 +20,7 @@ namespace CyraVia.SoldeVik
             StringBuilder output = new StringBuilder();
             string varname = element.CodeName;
             output.AppendLine(GetPreDisplayCode(element));
-            if (temp.PositionType == ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 // An empty style name leaves out the style argument.
                 if (string.IsNullOrEmpty(temp.MyStyleName))

@@ -19,7 +19,7 @@ namespace CyraVia.SoldeVik
             StringBuilder output = new StringBuilder();
             string varname = element.CodeName;
             output.AppendLine(GetPreDisplayCode(element));
-            if (temp.PositionType == CyraVia.XGUI.ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 // A foldout takes the current state before its label, the reverse of the value
                 // fields.

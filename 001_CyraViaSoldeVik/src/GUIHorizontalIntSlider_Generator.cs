@@ -21,7 +21,7 @@ namespace CyraVia.SoldeVik {
             var sb = new System.Text.StringBuilder();
             sb.AppendLine(GetPreDisplayCode(element));
             sb.Append(XGUIEditor.LayoutGenerator.GetCodeDepthPadding());
-            if (item.PositionType == XGUI.ElementPositionType.AbsolutePosition) {
+            if (item.PositionType == XGUI.ElementPositionType.Specify) {
                 if (string.IsNullOrEmpty(item.MyStyleName)) {
                     sb.AppendFormat("{0} = (int)GUI.HorizontalSlider({1}, {2}, {3}, {4});\r\n", item.Value.SetCodeValue(), RectVariableCodeValue(element), item.Value.GetCodeValue(), item.MinValue.GetCodeValue(), item.MaxValue.GetCodeValue());
                 }

@@ -32,7 +32,7 @@ namespace CyraVia.SoldeVik
                 if (!string.IsNullOrEmpty(s)) output.AppendFormat("{0} = ", s);
             }
             // Rect placement passes the rect variable, and layout placement passes layout options.
-            if (temp.PositionType == ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 if (string.IsNullOrEmpty(temp.MyStyleName))
                 {

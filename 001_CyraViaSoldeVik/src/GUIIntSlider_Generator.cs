@@ -20,7 +20,7 @@ namespace CyraVia.SoldeVik
             GUIIntSlider temp = (GUIIntSlider) element;
             StringBuilder output = new StringBuilder();
             output.AppendLine(GetPreDisplayCode(element));
-            if (temp.PositionType == ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 // The argument order is rect, current value, minimum, then maximum.
                 output.AppendFormat("{0} = EditorGUI.IntSlider({1}, {2}, {3}, {4});\r\n", temp.Value.SetCodeValue(), RectVariableCodeValue(element), temp.Value.GetCodeValue(), temp.MinValue.GetCodeValue(), temp.MaxValue.GetCodeValue());

@@ -23,7 +23,7 @@ namespace CyraVia.SoldeVik {
             sb.Append(XGUIEditor.LayoutGenerator.GetCodeDepthPadding());
             //content, guistyle, layoutoptions
 
-            if (item.PositionType == XGUI.ElementPositionType.AbsolutePosition) {
+            if (item.PositionType == XGUI.ElementPositionType.Specify) {
                 if (string.IsNullOrEmpty(item.MyStyleName)) {
                     sb.AppendFormat("GUI.Label({0}, {1});\r\n", RectVariableCodeValue(element), ContentCodeValue(element));
                 }

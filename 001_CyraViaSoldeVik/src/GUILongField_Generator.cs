@@ -19,7 +19,7 @@ namespace CyraVia.SoldeVik
             GUILongField temp = (GUILongField) element;
             StringBuilder output = new StringBuilder();
             output.AppendLine(GetPreDisplayCode(element));
-            if (temp.PositionType == ElementPositionType.Rect)
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {
                 if (string.IsNullOrEmpty(temp.MyStyleName))
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using UnityEngine;
-using CyraVia.Extentions;
 namespace CyraVia.SoldeVik
 {
     /// <summary>
@@ -37,7 +36,7 @@ namespace CyraVia.SoldeVik
             builder.AppendLine("EditorGUI.BeginChangeCheck();");
             // Manual placement passes the setup-built rect, while layout placement passes options
             // as the last argument.
-            if (minmaxelement.PositionType == XGUI.ElementPositionType.Manual)
+            if (minmaxelement.PositionType == XGUI.ElementPositionType.Specify)
             {
                 builder.AppendFormat("EditorGUI.MinMaxSlider({0}, ref {1}_minValue, ref {1}_maxValue, ref {1}_minLimit, ref {1}_maxLimit);\r\n", RectVariableCodeValue(element), element.CodeName);
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
-using XGUIEditor;
-using XGUI;
+using static CyraVia.SoldeVik.XGUIEditor;
+using static CyraVia.SoldeVik.XGUI;
 
 namespace CyraVia.SoldeVik {
   /// <summary>
@@ -33,7 +33,7 @@ namespace CyraVia.SoldeVik {
 
       // Free position needs an explicit rect; automatic layout passes layout options instead, so
       // argument order differs between the two APIs.
-      if (txt.PositionType == ElementPositionType.FreePosition) {
+      if (txt.PositionType == ElementPositionType.Specify) {
         if (string.IsNullOrEmpty(txt.MyStyleName)) {
           sb.AppendFormat("GUI.PasswordField({0}, {1}, '*');\r\n", RectVariableCodeValue(element), txt.Value.GetCodeValue());
         } else {

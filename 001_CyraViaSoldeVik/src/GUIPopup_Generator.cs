@@ -31,7 +31,7 @@ namespace CyraVia.SoldeVik
 
             // Four variants come from manual versus layout placement and whether a style name is
             // given.
-            if(popupelement.PositionType == XGUI.ElementPositionType.Manual)
+            if(popupelement.PositionType == XGUI.ElementPositionType.Specify)
             {
                 if (string.IsNullOrEmpty(popupelement.MyStyleName))
                 {

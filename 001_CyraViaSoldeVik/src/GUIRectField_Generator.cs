@@ -29,7 +29,7 @@ namespace CyraVia.SoldeVik
 
             // Manual placement uses the element's rect, and layout placement appends the options
             // array or an empty one.
-            if(rectElement.PositionType == XGUI.ElementPositionType.Manual)
+            if(rectElement.PositionType == XGUI.ElementPositionType.Specify)
             {
                 builder.AppendFormat("{0} = EditorGUI.RectField({1}, \"\", {2});\r\n", rectElement.Value.SetCodeValue(), RectVariableCodeValue(element), rectElement.Value.GetCodeValue());
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
-using XGUIEditor;
-using XGUI;
+using static CyraVia.SoldeVik.XGUIEditor;
 
 namespace CyraVia.SoldeVik {
   /// <summary>
@@ -22,7 +21,7 @@ namespace CyraVia.SoldeVik {
       GUIScrollView scroller = element as GUIScrollView;
       // The scroll position is written back every frame, so it needs an assignable data source; a
       // plain value would reset scrolling.
-      if (scroller.ScrollPos.Source == SourceType.ValueType) {
+      if (scroller.ScrollPos.Source == SourceType.Value) {
         throw new Exception("GUIScrollView - ScrollPos requires a DataSource not a value type.");
       }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
-using XGUIEditor;
-using XGUI;
+using static CyraVia.SoldeVik.XGUIEditor;
+using static CyraVia.SoldeVik.XGUI;
 
 namespace CyraVia.SoldeVik {
   /// <summary>
@@ -33,7 +33,7 @@ namespace CyraVia.SoldeVik {
         sb.Append(txt.Value.SetCodeValue() + " = ");
 
       // Free position takes a rect first; automatic layout takes layout options last.
-      if (txt.PositionType == ElementPositionType.FreePosition) {
+      if (txt.PositionType == ElementPositionType.Specify) {
         if (string.IsNullOrEmpty(txt.MyStyleName)) {
           sb.AppendFormat("GUI.TextArea({0}, {1});\r\n", RectVariableCodeValue(element), txt.Value.GetCodeValue());
         } else {

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
-using XGUIEditor;
-using XGUI;
+using static CyraVia.SoldeVik.XGUIEditor;
+using static CyraVia.SoldeVik.XGUI;
 
 namespace CyraVia.SoldeVik
 {
@@ -36,7 +36,7 @@ namespace CyraVia.SoldeVik
 
       // Free position uses the GUI API with a rect; any other position type uses GUILayout with
       // layout options.
-      if (txt.PositionType == ElementPositionType.FreePosition){
+      if (txt.PositionType == ElementPositionType.Specify){
         if (string.IsNullOrEmpty(txt.MyStyleName)) {
           sb.AppendFormat("GUI.TextField({0}, {1});\r\n", RectVariableCodeValue(element), txt.Value.GetCodeValue());
         } else {

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
-using XGUIEditor;
-using XGUI;
+using static CyraVia.SoldeVik.XGUIEditor;
+using static CyraVia.SoldeVik.XGUI;
 
 namespace CyraVia.SoldeVik
 {
@@ -38,7 +38,7 @@ namespace CyraVia.SoldeVik
 
       // The rect version puts content after the value; the layout version adds options after
       // content.
-      if (toggle.PositionType == ElementPositionType.FreePosition) {
+      if (toggle.PositionType == ElementPositionType.Specify) {
         sb.AppendFormat("GUI.Toggle({0}, {1}, {2});\r\n", RectVariableCodeValue(element), toggle.Value.GetCodeValue(), ContentCodeValue(element));
       } else {
         sb.AppendFormat("GUILayout.Toggle({0}, {1}, {2});\r\n", toggle.Value.GetCodeValue(), ContentCodeValue(element), LayoutOptionsCodeValue(element));

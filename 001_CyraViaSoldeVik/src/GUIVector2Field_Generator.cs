@@ -26,7 +26,7 @@ namespace CyraVia.SoldeVik
             StringBuilder builder = new StringBuilder();
 
             builder.AppendLine(GetPreDisplayCode(element));
-            if (vector2.PositionType == XGUI.ElementPositionType.Manual)
+            if (vector2.PositionType == XGUI.ElementPositionType.Specify)
             {
                 builder.AppendLine("EditorGUI.Vector2Field(" + element.CodeName + "_Rect, \"\", Vector2.zero);");
             }

@@ -25,7 +25,7 @@ namespace CyraVia.SoldeVik
             StringBuilder builder = new StringBuilder();
 
             builder.AppendLine(GetPreDisplayCode(element));
-            if (vector3.PositionType == XGUI.ElementPositionType.Manual)
+            if (vector3.PositionType == XGUI.ElementPositionType.Specify)
             {
                 builder.AppendLine("EditorGUI.Vector3Field(" + element.CodeName + "_Rect, \"\", Vector3.zero);");
             }

@@ -26,7 +26,7 @@ namespace CyraVia.SoldeVik
             StringBuilder builder = new StringBuilder();
 
             builder.AppendLine(GetPreDisplayCode(element));
-            if (vector4.PositionType == XGUI.ElementPositionType.Manual)
+            if (vector4.PositionType == XGUI.ElementPositionType.Specify)
             {
                 builder.AppendLine("EditorGUI.Vector4Field(" + element.CodeName + "_Rect, \"\", Vector4.zero);");
             }

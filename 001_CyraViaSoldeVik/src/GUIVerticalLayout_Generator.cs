@@ -1,7 +1,6 @@
 using System;
 using System.Text;
-using XGUIEditor;
-using XGUI;
+using static CyraVia.SoldeVik.XGUIEditor;
 
 namespace CyraVia.SoldeVik {
   /// <summary>

@@ -130,16 +130,16 @@ namespace CyraVia.SoldeVik
             XGUIElement element = XGUIEditor.ActiveProject.AddUIElementAsChild(DefaultEditorType, interfaceGroup);
             element.Name = field.Name;
 
-            DataSource defaultGetDs = new DataSource(XGUIEditor.ActiveProject, element, "this");
+            DataSource defaultGetDs = new DataSource(XGUIEditor.ActiveProject, element, "this", null, DataSource.DataSourceLinkType.Field, DataSource.DataSourceLocations.Local);
             // Both sources resolve this.<variable>.<field>, so the editor reads and writes that
             // field on the bound object.
-            defaultGetDs.AddChild(new DataSourceChild(defaultGetDs, _targetVariable.Name, _targetVariable.Type));
-            defaultGetDs.AddChild(new DataSourceChild(defaultGetDs, field.Name, field.FieldType));
+            defaultGetDs.AddChild(new DataSourceChild(defaultGetDs, _targetVariable.Name, _targetVariable.Type, DataSource.DataSourceLinkType.Field));
+            defaultGetDs.AddChild(new DataSourceChild(defaultGetDs, field.Name, field.FieldType, DataSource.DataSourceLinkType.Field));
             element.SetDefaultGetSource(defaultGetDs);
 
-            DataSource defaultSetDs = new DataSource(XGUIEditor.ActiveProject, element, "this");
-            defaultSetDs.AddChild(new DataSourceChild(defaultSetDs, _targetVariable.Name, _targetVariable.Type));
-            defaultSetDs.AddChild(new DataSourceChild(defaultSetDs, field.Name, field.FieldType));
+            DataSource defaultSetDs = new DataSource(XGUIEditor.ActiveProject, element, "this", null, DataSource.DataSourceLinkType.Field, DataSource.DataSourceLocations.Local);
+            defaultSetDs.AddChild(new DataSourceChild(defaultSetDs, _targetVariable.Name, _targetVariable.Type, DataSource.DataSourceLinkType.Field));
+            defaultSetDs.AddChild(new DataSourceChild(defaultSetDs, field.Name, field.FieldType, DataSource.DataSourceLinkType.Field));
             element.SetDefaultSetSource(defaultSetDs);
 
             // The user's earlier selection is restored after adding.

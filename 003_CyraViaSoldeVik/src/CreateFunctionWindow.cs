@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEditor;
 
 using CyraVia.SoldeVik;
-using CyraVia.SoldeVik.Elements;
 
 namespace CyraVia.SoldeVik
 {
@@ -524,7 +523,7 @@ namespace CyraVia.SoldeVik
 				// Adding parameters & return type
 				for (int i = 0; i < _ParameterNames.Count; i++)
 				{
-					newAction.Parameters.Add(new ControlVariable(newAction, XGUI.FieldAccessorType.Public, XGUI.FieldInstanceType.Programming, _ParametersTypes[i], _ParameterNames[i]));
+					newAction.Parameters.Add(new ControlVariable(newAction, XGUI.FieldAccessorType.Public, XGUI.FieldInstanceType.Instance, _ParametersTypes[i], _ParameterNames[i]));
 				}
 				if (!String.IsNullOrEmpty(ReturnType)) if (ReturnType != "<none>") newAction.ReturnType = XGUI.GetRegisteredType(ReturnType);
 				return true;

@@ -116,7 +116,7 @@ namespace CyraVia.SoldeVik
         public void Reset()
         {
             _FieldAccessType = XGUI.FieldAccessorType.Private;
-            _FieldClassType = XGUI.FieldInstanceType.Field;
+            _FieldClassType = XGUI.FieldInstanceType.Instance;
             _SecondFieldTypeStr = "";
             _ThirdFieldTypeStr = "";
             _name = "";

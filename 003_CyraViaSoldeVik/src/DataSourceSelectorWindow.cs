@@ -4,8 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEditor;
 using System.Reflection;
-using CyraVia.SoldeVik.XGUIEditor;
-using CyraVia.SoldeVik.Managers;
 
 namespace CyraVia.SoldeVik
 {
@@ -66,7 +64,7 @@ namespace CyraVia.SoldeVik
             window._TargetReturnType = TargetReturnType;
             window._SelectionCallback = selectionCallback;
             window._TargetLocation = TargetLocation.LocalVariable;
-            window._DataSource = new DataSource(layout, Owner, "this", null, DataSource.DataSourceLinkType.Origin, DataSource.DataSourceLocations.Unknown);
+            window._DataSource = new DataSource(layout, Owner, "this", null, DataSource.DataSourceLinkType.Field, DataSource.DataSourceLocations.Local);
             window.SelectionAction = selectionAction;
             window.ShowUtility();
             window.CenterOnMainWin(new Vector2(500, 300));
@@ -244,9 +242,9 @@ namespace CyraVia.SoldeVik
                         // The new variable is added to the layout itself, with the requested
                         // return type's name. It is then selected at once as the origin of the
                         // path.
-                        var newVar = new ControlVariable((IElement)_Layout, XGUI.FieldAccessorType.Literal, XGUI.FieldInstanceType.Remote, _TargetReturnType.Name, newFieldName);
+                        var newVar = new ControlVariable((IElement)_Layout, XGUI.FieldAccessorType.Private, XGUI.FieldInstanceType.Instance, _TargetReturnType.Name, newFieldName);
                         ((IElement)_Layout).AddVariable(newVar);
-                        addChild(newVar.Name, DataSource.DataSourceLinkType.Origin, newVar.Type);
+                        addChild(newVar.Name, DataSource.DataSourceLinkType.Field, newVar.Type);
                         ReturnSelection();
                     }
                     GUILayout.EndHorizontal();
@@ -266,7 +264,7 @@ namespace CyraVia.SoldeVik
                 if (GUILayout.Button(rTypes[i], "XGUIButton"))
                 {
                     _CurrentType = XGUI.GetRegisteredType(rTypes[i]);
-                    _DataSource = new DataSource(_Layout, _Owner, rTypes[i], XGUI.GetRegisteredType(rTypes[i]), DataSource.DataSourceLinkType.Type, DataSource.DataSourceLocations.Static);
+                    _DataSource = new DataSource(_Layout, _Owner, rTypes[i], XGUI.GetRegisteredType(rTypes[i]), DataSource.DataSourceLinkType.Type, DataSource.DataSourceLocations.Remote);
                     setupFieldAndProperties();
                 }
             }
@@ -393,13 +391,13 @@ namespace CyraVia.SoldeVik
                             {
                                 if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                                 {
-                                    addChild(controlVars[i].Name, DataSource.DataSourceLinkType.Origin, controlVars[i].Type);
+                                    addChild(controlVars[i].Name, DataSource.DataSourceLinkType.Field, controlVars[i].Type);
                                     ReturnSelection();
                                 }
                             }
                             if (GUILayout.Button(">", "HierarchyItem", GUILayout.Width(20)))
                             {
-                                addChild(controlVars[i].Name, DataSource.DataSourceLinkType.Origin, controlVars[i].Type);
+                                addChild(controlVars[i].Name, DataSource.DataSourceLinkType.Field, controlVars[i].Type);
                                 setupFieldAndProperties();
                             }
                         }
@@ -409,13 +407,13 @@ namespace CyraVia.SoldeVik
                             {
                                 if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                                 {
-                                    addChild(controlVars[i].Name, DataSource.DataSourceLinkType.Origin, controlVars[i].Type);
+                                    addChild(controlVars[i].Name, DataSource.DataSourceLinkType.Field, controlVars[i].Type);
                                     ReturnSelection();
                                 }
                             }
                             if (GUILayout.Button(">", "HierarchyItem", GUILayout.Width(20)))
                             {
-                                addChild(controlVars[i].Name, DataSource.DataSourceLinkType.Origin, controlVars[i].Type);
+                                addChild(controlVars[i].Name, DataSource.DataSourceLinkType.Field, controlVars[i].Type);
                                 setupFieldAndProperties();
                             }
                         }

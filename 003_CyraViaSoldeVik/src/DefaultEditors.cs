@@ -53,8 +53,8 @@ namespace CyraVia.SoldeVik
 				var cell = (GUIEnumPopup)project.AddUIElement(typeof(GUIEnumPopup));
 				// The data source points at "this" with the variable's property name as its one
 				// child, so the new cell reads that variable from its own layout.
-				dataSource = new DataSource(project, cell, "this", null, DataSource.DataSourceLinkType.Auto, DataSource.DataSourceLocations.Auto);
-				dataSource.AddChild(new DataSourceChild(dataSource, control.PropertyName, control.Type, DataSource.DataSourceLinkType.Auto));
+				dataSource = new DataSource(project, cell, "this", null, DataSource.DataSourceLinkType.Property, DataSource.DataSourceLocations.Local);
+				dataSource.AddChild(new DataSourceChild(dataSource, control.PropertyName, control.Type, DataSource.DataSourceLinkType.Property));
 				cell.Value.DataSource_Get = dataSource;
 				return;
 			}
@@ -69,8 +69,8 @@ namespace CyraVia.SoldeVik
 				case "bool":
 				case "Boolean":
 					toggle = (GUIToggle)project.AddUIElement(typeof(GUIToggle));
-					dataSource = new DataSource(project, toggle, "this", null, DataSource.DataSourceLinkType.Auto, DataSource.DataSourceLocations.Auto);
-					dataSource.AddChild(new DataSourceChild(dataSource, control.PropertyName, control.Type, DataSource.DataSourceLinkType.Auto));
+					dataSource = new DataSource(project, toggle, "this", null, DataSource.DataSourceLinkType.Property, DataSource.DataSourceLocations.Local);
+					dataSource.AddChild(new DataSourceChild(dataSource, control.PropertyName, control.Type, DataSource.DataSourceLinkType.Property));
 					toggle.Value.DataSource_Get = dataSource;
 					return;
 
@@ -82,8 +82,8 @@ namespace CyraVia.SoldeVik
 				case "Int32":
 
 					intEditor = (GUIIntField)project.AddUIElement(typeof(GUIIntField));
-					dataSource = new DataSource(project, intEditor, "this", null, DataSource.DataSourceLinkType.Auto, DataSource.DataSourceLocations.Auto);
-					dataSource.AddChild(new DataSourceChild(dataSource, control.PropertyName, control.Type, DataSource.DataSourceLinkType.Auto));
+					dataSource = new DataSource(project, intEditor, "this", null, DataSource.DataSourceLinkType.Property, DataSource.DataSourceLocations.Local);
+					dataSource.AddChild(new DataSourceChild(dataSource, control.PropertyName, control.Type, DataSource.DataSourceLinkType.Property));
 					intEditor.Value.DataSource_Get = dataSource;
 					return;
 				default: break;

@@ -284,7 +284,7 @@ namespace CyraVia.SoldeVik
         {
             Texture2D tex = (Texture2D)droppedItem;
             XGUIElement newEle = new GUILabel();
-            newEle.PositionType = XGUI.ElementPositionType.Fixed;
+            newEle.PositionType = XGUI.ElementPositionType.Specify;
             newEle.Position = dropPosition;
             newEle.Size = new Vector2(tex.width, tex.height);
             newEle._ContentImage.Value = tex;

@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
     /// <summary>
     /// Popup listing drop actions. Its lifetime follows DragDropManager.ShowDropOptions.
     /// </summary>
-    public class DropActionWindow : ScriptEditor
+    public class DropActionWindow : EditorWindow
     {
         public string Title;
 

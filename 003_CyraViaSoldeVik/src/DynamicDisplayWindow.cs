@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using XGUI;
 using UnityEngine;
 using UnityEditor;
 
-using XGUI.Elements;
-using XGUI.Serialize;
 
 namespace CyraVia.SoldeVik
 {

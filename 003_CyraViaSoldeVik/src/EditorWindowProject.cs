@@ -6,7 +6,7 @@ namespace CyraVia.SoldeVik
 	/// Registered as "EditorWindow", using the gear icon and every element group but the model view
 	/// ones.
 	/// </summary>
-	[RegisterProjectType("EditorWindow", "UI Icons/gear-icon", true, ElementGroups.GroupTypes.AllWithoutModelView)]
+	[RegisterProjectType("EditorWindow", "UI Icons/gear-icon", true, ElementGroups.ALL_UI)]
 	public class EditorWindowProject : XProject, IProject, IElement
 	{
 

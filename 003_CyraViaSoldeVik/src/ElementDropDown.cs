@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEditor;
-using CyraVia.SoldeVik.Elements.Element.EditorAssets;
 
 namespace CyraVia.SoldeVik
 {

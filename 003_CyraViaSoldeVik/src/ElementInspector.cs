@@ -4,11 +4,10 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEditor;
-using sm=UnityEditor.SceneManagement;
 using CyraVia.UI;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using XGUI;
+using static CyraVia.SoldeVik.XGUI;
 
 namespace CyraVia.SoldeVik
 {
@@ -444,7 +443,7 @@ namespace CyraVia.SoldeVik
 						if(!fb.Parameters.Select(p=>p.Name).Contains(newParameterName))
 							if(newParameterName !="<none>")
 					{
-						fb.Parameters.Add(new ControlVariable(target,FieldAccessorType.Property,FieldInstanceType.Room,newParameterTypeName,newParameterName));
+						fb.Parameters.Add(new ControlVariable(target,FieldAccessorType.Protected,FieldInstanceType.Instance,newParameterTypeName,newParameterName));
 					}
 				}
 
@@ -492,7 +491,7 @@ namespace CyraVia.SoldeVik
 	
 			// Position and rotation apply only to absolute elements, the expand toggles only to
 			// auto ones, while size is shown for both.
-			if(target.PositionType == ElementPositionType.absolute)
+			if(target.PositionType == ElementPositionType.Specify)
 			{
 				XGUIEditor.DisplayDataFieldEditor(target, target._Position,target.Layout);
 				GUILayout.BeginHorizontal();
@@ -505,7 +504,7 @@ namespace CyraVia.SoldeVik
 
 			XGUIEditor.DisplayDataFieldEditor(target, target._Size,target.Layout);
 
-			if(target.PositionType == ElementPositionType.auto)
+			if(target.PositionType == ElementPositionType.Automatic)
 			{
 				GUI.SetNextControlName(target.Name + "_ExpandWidthToggle");
 				XGUIEditor.DisplayDataFieldEditor(target,target._ExpandWidth,target.Layout);
@@ -680,7 +679,7 @@ namespace CyraVia.SoldeVik
 				{
 					GUILayout.Label(fieldInfo[i].Name,"SectionLabel");
 					
-					val = ElementDropDown.Display(val as string, _TargetElement.Layout, p=>p.PositionType == ElementPositionType.absolute);
+					val = ElementDropDown.Display(val as string, _TargetElement.Layout, p=>p.PositionType == ElementPositionType.Specify);
 					fieldInfo[i].SetValue(_TargetElement,val);
 				}
 				else

@@ -63,7 +63,7 @@ namespace CyraVia.SoldeVik
             {
                 // None is skipped because a flag test against a zero value always passes and would
                 // add an empty group.
-                if (enumArray[i] == ElementGroups.GroupTypes.None) continue;
+                if (enumArray[i] == ElementGroups.GroupTypes.NONE) continue;
                 // Flags test: the group is shown only when all of its bits are set in the settings
                 // mask.
                 if ((XGUIEditor.Settings.ToolbarGroups & enumArray[i]) == enumArray[i])

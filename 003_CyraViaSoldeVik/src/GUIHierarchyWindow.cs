@@ -269,10 +269,10 @@ namespace CyraVia.SoldeVik
                         case ElementGroups.GroupTypes.GUI:
                             GUI.backgroundColor = XGUI.GUIColor;
                             break;
-                        case ElementGroups.GroupTypes.EditorGUI:
+                        case ElementGroups.GroupTypes.EDITOR_GUI:
                             GUI.backgroundColor = XGUI.EditorGUIColor;
                             break;
-                        case ElementGroups.GroupTypes.Code:
+                        case ElementGroups.GroupTypes.CODE:
                             GUI.backgroundColor = XGUI.CodeGUIColor;
                             break;
                         // Magenta marks an element group with no assigned color.
@@ -455,10 +455,10 @@ namespace CyraVia.SoldeVik
                         case ElementGroups.GroupTypes.GUI:
                             GUI.backgroundColor = XGUI.GUIColor;
                             break;
-                        case ElementGroups.GroupTypes.EditorGUI:
+                        case ElementGroups.GroupTypes.EDITOR_GUI:
                             GUI.backgroundColor = XGUI.EditorGUIColor;
                             break;
-                        case ElementGroups.GroupTypes.Code:
+                        case ElementGroups.GroupTypes.CODE:
                             GUI.backgroundColor = XGUI.CodeGUIColor;
                             break;
                     }
@@ -605,10 +605,10 @@ namespace CyraVia.SoldeVik
                         case ElementGroups.GroupTypes.GUI:
                             mnuStr = "GUI/";
                             break;
-                        case ElementGroups.GroupTypes.EditorGUI:
+                        case ElementGroups.GroupTypes.EDITOR_GUI:
                             mnuStr = "EditorGUI/";
                             break;
-                        case ElementGroups.GroupTypes.Code:
+                        case ElementGroups.GroupTypes.CODE:
                             mnuStr = "Code/";
                             break;
                     }

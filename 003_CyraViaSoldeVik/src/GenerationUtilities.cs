@@ -75,22 +75,22 @@ namespace CyraVia.SoldeVik
         {
             switch (op)
             {
-                case XGUI.EqualityOperators.Equal_To:
+                case XGUI.EqualityOperators.EQ:
                     return "==";
 
-                case XGUI.EqualityOperators.Greater_Than:
+                case XGUI.EqualityOperators.GT:
                     return ">";
 
-                case XGUI.EqualityOperators.Greater_Than_Or_Equal_To:
+                case XGUI.EqualityOperators.GTEQ:
                     return ">=";
 
-                case XGUI.EqualityOperators.Less_Than:
+                case XGUI.EqualityOperators.LT:
                     return "<";
 
-                case XGUI.EqualityOperators.Less_Than_Or_Equal_To:
+                case XGUI.EqualityOperators.LTEQ:
                     return "<=";
 
-                case XGUI.EqualityOperators.Not_Equal_To:
+                case XGUI.EqualityOperators.NE:
                     return "!=";
 
                 default:

@@ -4,7 +4,7 @@ using CyraVia.SoldeVik.Utilities;
 
 namespace CyraVia.SoldeVik
 {
-    public class PopupDataSourceEditor : ScriptEditor
+    public class PopupDataSourceEditor : EditorWindow
     {
         public string Title;
         protected bool _ShouldClose = false;

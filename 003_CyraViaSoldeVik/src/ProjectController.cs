@@ -18,7 +18,7 @@ namespace CyraVia.SoldeVik
 		public abstract IProject CreateProject(XProjectSettings settings);
 
 		/// <summary>
-		/// Index into SkinData.SkinNames that is kept between passes; it is held per controller
+		/// Index into XGUIEditor.Settings.GUISkinNames that is kept between passes; it is held per controller
 		/// instance, not per project.
 		/// </summary>
 		protected int NewSkinID = 0;
@@ -64,10 +64,10 @@ namespace CyraVia.SoldeVik
 			displayHelpIcon("If you are creating a new skin this is the skin that will be copied to create your skin. If you are using an exisiting skin this is the skin that will be targeted by your project.");
 
 			GUILayout.Label(new GUIContent("Base Skin"), "SectionLabel", GUILayout.Width(80));
-			NewSkinID = EditorGUILayout.Popup(NewSkinID, SkinData.SkinNames, "InspectorPopup");
+			NewSkinID = EditorGUILayout.Popup(NewSkinID, XGUIEditor.Settings.GUISkinNames, "InspectorPopup");
 
 			// The base skin name is assigned on every pass, so it always matches the popup.
-			project.Settings.BaseSkinName = SkinData.SkinNames[NewSkinID];
+			project.Settings.BaseSkinName = XGUIEditor.Settings.GUISkinNames[NewSkinID];
 			displayValidationIcon(true);
 			GUILayout.EndHorizontal();
 		}

@@ -54,7 +54,7 @@ namespace CyraVia.SoldeVik
         {
             // The skin list is refreshed before the window opens so that the skin popup in the
             // General panel lists the current skins.
-            SkinData.RefreshSkinList();
+            XGUIEditor.Settings.RefreshSkinList();
 
             if (myWindow == null)
             {
@@ -232,11 +232,11 @@ namespace CyraVia.SoldeVik
             GUILayout.BeginHorizontal();
             GUILayout.Label("Active Skin", "SectionLabel", GUILayout.Width(140));
             // IndexOf returns -1 when the saved skin name is not in the list.
-            int skinIndex = Array.IndexOf(SkinData.SkinNames, _TargetSettings.ActiveSkinName);
-            skinIndex = EditorGUILayout.Popup(skinIndex, SkinData.SkinNames, "InspectorPopup");
+            int skinIndex = Array.IndexOf(XGUIEditor.Settings.GUISkinNames, _TargetSettings.ActiveSkinName);
+            skinIndex = EditorGUILayout.Popup(skinIndex, XGUIEditor.Settings.GUISkinNames, "InspectorPopup");
             // The chosen index is mapped back to a name, so the setting holds a skin name and not
             // a position in the list.
-            _TargetSettings.ActiveSkinName = SkinData.SkinNames[skinIndex];
+            _TargetSettings.ActiveSkinName = XGUIEditor.Settings.GUISkinNames[skinIndex];
             GUILayout.EndHorizontal();
         }
 

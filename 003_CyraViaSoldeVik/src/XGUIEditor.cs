@@ -11,7 +11,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Schema;
 using CyraVia.XGUI.EditorWindows;
-using SkinInfo = CyraVia.XGUI.ElementSkinInfo;
 
 namespace CyraVia.SoldeVik
 {
@@ -119,8 +118,8 @@ namespace CyraVia.SoldeVik
             _XGUI_FOLDER = PathUtilities.GetXGUIPath();
             _TemplateManager = TemplateManager.Instance;
 
-            SkinData.RefreshSkinList();
             LoadSettings();
+            Settings.RefreshSkinList();
             LoadLayoutGenerator();
 
 
@@ -146,7 +145,7 @@ namespace CyraVia.SoldeVik
 
             // The settings file always lives in the XGUI folder. If it is missing or empty,
             // LoadFromJson returns defaults instead of failing.
-            string settingsPath = XGUI_FOLDER + "\\xgui.settings";
+            string settingsPath = XGUI_FOLDER + "/xgui.settings";
             _Settings = XGUIEditorSettings.LoadFromJson(settingsPath);
         }
 
@@ -279,23 +278,23 @@ namespace CyraVia.SoldeVik
 
             // A field that must be remote gets no "Value" button, and a field that must be local
             // gets no "Data Source" button. The highlighted style marks the current source.
-            if (dataField.RequiredSourceType != SourceType.Remote)
+            if (dataField.RequiredSourceType != SourceType.DataSource)
             {
-                toolbarStyle = dataField.Source == SourceType.Local ? "HierarchyItemSelected" : "XGUIButton";
+                toolbarStyle = dataField.Source == SourceType.Value ? "HierarchyItemSelected" : "XGUIButton";
                 if (GUILayout.Button("Value", toolbarStyle, GUILayout.Width(60)))
                 {
 
-                    dataField.Source = SourceType.Local;
+                    dataField.Source = SourceType.Value;
                 }
             }
 
-            if (dataField.RequiredSourceType != SourceType.Local)
+            if (dataField.RequiredSourceType != SourceType.Value)
             {
 
-                toolbarStyle = dataField.Source == SourceType.Remote ? "HierarchyItemSelected" : "XGUIButton";
+                toolbarStyle = dataField.Source == SourceType.DataSource ? "HierarchyItemSelected" : "XGUIButton";
                 if (GUILayout.Button("Data Source", toolbarStyle, GUILayout.Width(100)))
                 {
-                    dataField.Source = SourceType.Remote;
+                    dataField.Source = SourceType.DataSource;
                 }
             }
 
@@ -305,7 +304,7 @@ namespace CyraVia.SoldeVik
 
             switch (dataField.Source)
             {
-                case SourceType.Local:
+                case SourceType.Value:
                     object localValue = dataField.ObjValue();
                     // The control name joins the element's code name and the field name, so each
                     // field's editor can be focused on its own.
@@ -325,7 +324,7 @@ namespace CyraVia.SoldeVik
 
                     break;
 
-                case SourceType.Remote:
+                case SourceType.DataSource:
 
 
                     if (dataField.UseGet)
@@ -333,9 +332,9 @@ namespace CyraVia.SoldeVik
                         GUILayout.BeginHorizontal();
                         GUILayout.Label("Get Source", "HierarchyItem");
 
-                        // "Local" is highlighted for any location other than Global, and "Remote"
+                        // "Local" is highlighted for any location other than Remote, and "Remote"
                         // for any location other than Local.
-                        toolbarStyle = dataField.DataSource_Get != null && dataField.DataSource_Get.BaseLocation != DataSource.DataSourceLocations.Global ? "HierarchyItemSelected" : "HierarchyItem";
+                        toolbarStyle = dataField.DataSource_Get != null && dataField.DataSource_Get.BaseLocation != DataSource.DataSourceLocations.Remote ? "HierarchyItemSelected" : "HierarchyItem";
                         if (GUILayout.Button("Local", toolbarStyle, GUILayout.Width(80)))
                         {
                             // The selector callback stores the choice later, after the window
@@ -379,9 +378,9 @@ namespace CyraVia.SoldeVik
                                 }
                             }
 
-                            // Both branches draw the last child's method parameters; the Global
+                            // Both branches draw the last child's method parameters; the Remote
                             // branch also wraps them in its own vertical group.
-                            if (dataField.DataSource_Get.BaseLocation == DataSource.DataSourceLocations.Global)
+                            if (dataField.DataSource_Get.BaseLocation == DataSource.DataSourceLocations.Remote)
                             {
                                 DataSourceChild endpoint = dataField.DataSource_Get.GetLastChild();
 
@@ -429,7 +428,7 @@ namespace CyraVia.SoldeVik
                         GUILayout.BeginHorizontal();
                         GUILayout.Label("Set Source", "HierarchyItem");
 
-                        toolbarStyle = dataField.DataSource_Set != null && dataField.DataSource_Set.BaseLocation != DataSource.DataSourceLocations.Global ? "HierarchyItemSelected" : "HierarchyItem";
+                        toolbarStyle = dataField.DataSource_Set != null && dataField.DataSource_Set.BaseLocation != DataSource.DataSourceLocations.Remote ? "HierarchyItemSelected" : "HierarchyItem";
                         if (GUILayout.Button("Local", toolbarStyle, GUILayout.Width(80)))
                         {
                             DataSourceSelectorWindow.ShowLocalLayoutVariables(ActiveProject, dataField.Parent, dataField.Type, (DataSource p) => updateDataFieldSet(dataField, p), DataSourceSelectorWindow.SelectionActionType.Set);
@@ -577,8 +576,8 @@ namespace CyraVia.SoldeVik
             idf.DataSource_Get = (DataSource)gds;
 
             // A get source is copied into an empty set slot only when its endpoint can also be
-            // written (Get_Set or Get_DoubleSet).
-            if (gds.GetEndpointLinkType() == DataSource.DataSourceLinkType.Get_Set || gds.GetEndpointLinkType() == DataSource.DataSourceLinkType.Get_DoubleSet)
+            // written (a Field or Property link).
+            if (gds.GetEndpointLinkType() == DataSource.DataSourceLinkType.Field || gds.GetEndpointLinkType() == DataSource.DataSourceLinkType.Property)
                 if (idf.UseSet && idf.DataSource_Set == null)
                     idf.DataSource_Set = idf.DataSource_Get;
         }

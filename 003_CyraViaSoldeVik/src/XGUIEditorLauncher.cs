@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEditor;
-using CyraVia.SoldeVik; using CyraVia.SoldeVik.Utilities; using CyraVia.SoldeVik.UI;
+using CyraVia.SoldeVik; using CyraVia.SoldeVik.Utilities;
 
 namespace CyraVia.SoldeVik
 {
@@ -78,7 +78,7 @@ namespace CyraVia.SoldeVik
         private int viewState = 0;
         protected string newDeaultTypeStr = "";
         protected string NewLayoutName = "";
-        protected XGUI.GUISkinType NewSkinType = XGUI.GUISkinType.editor;
+        protected XGUI.GUISkinType NewSkinType = XGUI.GUISkinType.UseExisting;
         protected string NewWindowMenuLink = "";
         protected string NewLayoutFolder = "";
         private IProject _NewProject;

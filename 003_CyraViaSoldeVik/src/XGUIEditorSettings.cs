@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using CyraVia.SoldeVik.Serialization;
 using CyraVia.SoldeVik.Utilities;
 using UnityEditor;
 using UnityEngine;
@@ -150,7 +149,7 @@ namespace CyraVia.SoldeVik
 
         [SerializeField] protected string[] _GUISkinNames = new string[0];
 
-        [SerializeField] protected ElementGroups.GroupTypes _ToolbarGroups = ElementGroups.GroupTypes.Primitives | ElementGroups.GroupTypes.Containers | ElementGroups.GroupTypes.DataControls;
+        [SerializeField] protected ElementGroups.GroupTypes _ToolbarGroups = ElementGroups.ALL_UI;
 
         [SerializeField] protected Vector2 _WysiwygSnapGrid = new Vector2(10, 10);
         [SerializeField] protected Color _WysiwygSelectedColor = new Color32(0, 191, 255, 255);
@@ -165,6 +164,11 @@ namespace CyraVia.SoldeVik
         /// from the *.guiskin files in the Skins folder. This needs XGUI_FOLDER to be set already.
         /// </summary>
         public XGUIEditorSettings()
+        {
+            RefreshSkinList();
+        }
+
+        public void RefreshSkinList()
         {
             _GUISkinNames =
                 Directory.GetFiles(XGUIEditor.XGUI_FOLDER + "/Skins/", "*.guiskin", SearchOption.TopDirectoryOnly).Select

@@ -36,7 +36,7 @@ namespace CyraVia.SoldeVik
             XGUIUtilities.CreateLayoutFolderStructure(settings);
 
             //Now that we know we have the folders created we can quickly copy over the resource skins.
-            if (settings.GUISkinType == XGUI.GUISkinType.CustomSkin)
+            if (settings.GUISkinType == XGUI.GUISkinType.CreateNew)
             {
                 // The base skin is looked up before BaseSkinName is overwritten, as the name is
                 // needed for the lookup.

@@ -7,7 +7,7 @@ namespace CyraVia.SoldeVik
     /// Registers the type with the element catalogue under the EditorOnly group, so it appears only
     /// among editor-side elements.
     /// </summary>
-    [ElementInformation(typeof(GUIBoundsField), "Bounds Field", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    [ElementInformation(typeof(GUIBoundsField), "Bounds Field", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIBoundsField : XGUIElement
     {
         protected static string _elementName = "Bounds Field";
@@ -15,7 +15,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = false;
@@ -142,7 +142,7 @@ namespace CyraVia.SoldeVik
             EditorGUI.BeginChangeCheck();
             // Absolute placement uses the stored rect; any other position type goes through
             // automatic layout with the configured options.
-            if (PositionType == XGUI.ElementPositionType.absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                     Value.Value = EditorGUI.BoundsField(rect(), content, Value.Value);
             }
@@ -161,7 +161,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
 
         }
 
@@ -172,7 +172,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
     /// Serializable so the element's settings persist with the editor layout.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUIColorField), "GUIColorField", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    [ElementInformation(typeof(GUIColorField), "GUIColorField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIColorField : XGUIElement,IGUIItem
     {
         /// <summary>
@@ -20,7 +20,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = false;
@@ -139,7 +139,7 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public override void Display(bool showDraggable = false)
         {
-            if (PositionType == XGUI.ElementPositionType.absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // Drag preview applies only to absolute placement; layout placement always draws
                 // the live control.
@@ -169,7 +169,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
 
         }
 
@@ -181,7 +181,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
     /// Serializable so the configured element survives editor reloads.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUICurveField), "GUICurveField", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    [ElementInformation(typeof(GUICurveField), "GUICurveField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUICurveField : XGUIElement, IGUIItem
     {
         protected static string _elementName = "Curve Field";
@@ -16,7 +16,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = false;
@@ -137,7 +137,7 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public override void Display(bool showDraggable = false)
         {
-            if (PositionType == XGUI.ElementPositionType.absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // Placeholder applies only in absolute mode, where the element has a fixed rect to
                 // outline.
@@ -168,7 +168,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
 
         }
 
@@ -179,7 +179,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
     /// Serializable so the element's state persists in the editor.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUIDoubleField), "GUIDoubleField", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    [ElementInformation(typeof(GUIDoubleField), "GUIDoubleField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIDoubleField : XGUIElement, IGUIItem
     {
         protected static string _elementName = "Double Field";
@@ -16,7 +16,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         /// <summary>
@@ -129,7 +129,7 @@ namespace CyraVia.SoldeVik
         public GUIDoubleField()
             : base()
         {
-            Value = new DataField<double>(this, "Value", 0);
+            Value = new DataField<double>(this, "Value", 0d);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public override void Display(bool showDraggable = false)
         {
-            if (PositionType == XGUI.ElementPositionType.absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 if (showDraggable)
                 {
@@ -171,7 +171,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
 
         }
 
@@ -182,7 +182,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
     /// Serializable so the element's configuration persists with the layout.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUIEditorTextArea), "GUIEditorTextArea", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    [ElementInformation(typeof(GUIEditorTextArea), "GUIEditorTextArea", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIEditorTextArea : XGUIElement,IGUIItem
     {
 		/// <summary>
@@ -19,7 +19,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = true;
@@ -138,7 +138,7 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public override void Display(bool showDraggable = false)
 		{
-			if (PositionType == XGUI.ElementPositionType.absolute)
+			if (PositionType == XGUI.ElementPositionType.Specify)
 			{
 				// The placeholder appears only for absolute placement, where rect() gives its
 				// bounds.
@@ -172,7 +172,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
 
         }
 
@@ -183,7 +183,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
 	/// Serializable so the element persists with the editor layout.
 	/// </summary>
 	[Serializable]
-    [ElementInformation(typeof(GUIEditorTextField), "GUIEditorTextField", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    [ElementInformation(typeof(GUIEditorTextField), "GUIEditorTextField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIEditorTextField : XGUIElement,IGUIItem
     {
 		protected static string _elementName = "Text Field";
@@ -16,7 +16,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = true;
@@ -137,7 +137,7 @@ namespace CyraVia.SoldeVik
 			// Begins change tracking before either branch, so both the placeholder and the live
 			// control fall inside it.
 			EditorGUI.BeginChangeCheck();
-			if (PositionType == XGUI.ElementPositionType.absolute)
+			if (PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if(showDraggable)
 				{
@@ -170,7 +170,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
 
         }
 
@@ -181,7 +181,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

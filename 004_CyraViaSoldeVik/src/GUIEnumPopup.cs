@@ -7,7 +7,7 @@ namespace CyraVia.SoldeVik
 	/// <summary>
 	/// Registered in the EditorOnly group; this type carries no Serializable attribute.
 	/// </summary>
-	[ElementInformation(typeof(GUIEnumPopup), "GUIEnumPopup", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+	[ElementInformation(typeof(GUIEnumPopup), "GUIEnumPopup", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIEnumPopup : XGUIElement,IGUIItem
     {
         protected static string _elementName = "Enum Popup";
@@ -15,7 +15,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = true;
@@ -137,7 +137,7 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public override void Display(bool showDraggable = false)
 		{
-            if (PositionType == XGUI.ElementPositionType.absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if(showDraggable)
 				{
@@ -169,7 +169,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
                 
         }
 
@@ -180,7 +180,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
     /// Serializable so the element's settings persist.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUIFloatField), "GUIFloatField", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    [ElementInformation(typeof(GUIFloatField), "GUIFloatField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIFloatField : XGUIElement,IGUIItem
     {
         protected static string _elementName = "Float Field";
@@ -16,7 +16,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = true;
@@ -125,7 +125,7 @@ namespace CyraVia.SoldeVik
         public GUIFloatField()
             : base()
         {
-            Value = new DataField<float>(this, "Value", 0);
+            Value = new DataField<float>(this, "Value", 0f);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace CyraVia.SoldeVik
 			// A disabled element draws nothing and skips checkEvents.
 			if(!Enabled) return;
 
-			if (PositionType == XGUI.ElementPositionType.absolute)
+			if (PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if(showDraggable)
 				{
@@ -170,7 +170,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
 
         }
 
@@ -181,7 +181,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

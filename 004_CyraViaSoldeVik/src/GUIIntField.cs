@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
     /// Serializable so the element's configuration persists.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUIIntField), "GUIIntField", "valleMex", ElementGroups.GroupTypes.EditorOnly)]
+    [ElementInformation(typeof(GUIIntField), "GUIIntField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIIntField : XGUIElement,IGUIItem
     {
         protected static string _elementName = "Int Field";
@@ -17,7 +17,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EditorOnly;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = true;
@@ -139,7 +139,7 @@ namespace CyraVia.SoldeVik
 			// A disabled element draws nothing and skips checkEvents.
 			if(!Enabled) return;
 
-			if (PositionType == XGUI.ElementPositionType.absolute)
+			if (PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if(showDraggable)
 				{
@@ -172,7 +172,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
 
         }
 
@@ -183,7 +183,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.instance;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

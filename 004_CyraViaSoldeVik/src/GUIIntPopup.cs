@@ -7,7 +7,7 @@ namespace CyraVia.SoldeVik
     /// Popup whose entries show the Values labels, each mapped to the int at the same index in
     /// OptionValues. SelectedID holds that mapped int, not a list index.
     /// </summary>
-    [ElementInformation(typeof(GUIIntPopup), "GUIIntPopup", "valleMex", ElementGroups.GroupTypes.Editor)]
+    [ElementInformation(typeof(GUIIntPopup), "GUIIntPopup", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIIntPopup : XGUIElement, IGUIItem
     {
 		public DataField<int> SelectedID;
@@ -18,7 +18,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = true;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = false;
 		protected static  bool _UsesStyle = true;
@@ -109,7 +109,7 @@ namespace CyraVia.SoldeVik
 		{
 			// Absolute placement draws into rect(), while the other mode lets automatic layout
 			// size the control.
-			if (this.PositionType == XGUI.ElementPositionType.Absolute)
+			if (this.PositionType == XGUI.ElementPositionType.Specify)
 			{
 				// In designer drag mode a placeholder box stands in for the live control, so
 				// SelectedID is left unchanged while dragging.

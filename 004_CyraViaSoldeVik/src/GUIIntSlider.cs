@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
 	/// Integer slider bound to Value and limited to the range MinValue to MaxValue.
 	/// </summary>
 	[Serializable]
-	[ElementInformation(typeof(GUIIntSlider), "GUIIntSlider", "valleMex", ElementGroups.GroupTypes.Editor)]
+	[ElementInformation(typeof(GUIIntSlider), "GUIIntSlider", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIIntSlider : XGUIElement, IGUIItem
     {
 		public DataField<int> MinValue;
@@ -20,7 +20,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = true;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = false;
 		protected static  bool _UsesStyle = false;
@@ -119,7 +119,7 @@ namespace CyraVia.SoldeVik
 			// A disabled element draws nothing and leaves Value as it is.
 			if (!Enabled) return;
 
-			if (this.PositionType == XGUI.ElementPositionType.Absolute)
+			if (this.PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if (showDraggable)
 				{

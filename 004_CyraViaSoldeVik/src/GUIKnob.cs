@@ -9,7 +9,7 @@ namespace CyraVia.SoldeVik
 	/// canUseAbsolutePosition flags state.
 	/// </summary>
 	[Serializable]
-	[ElementInformation(typeof(GUIKnob), "GUIKnob", "valleMex", ElementGroups.GroupTypes.Editor)]
+	[ElementInformation(typeof(GUIKnob), "GUIKnob", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIKnob : XGUIElement, IGUIItem
     {
 		public DataField<Vector2> KnobSize;
@@ -26,7 +26,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = false;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = true;
 		protected static  bool _UsesStyle = false;

@@ -9,7 +9,7 @@ namespace CyraVia.SoldeVik
 	/// layout.
 	/// </summary>
 	[Serializable]
-	[ElementInformation(typeof(GUILayerField), "GUILayerField", "valleMex", ElementGroups.GroupTypes.Editor)]
+	[ElementInformation(typeof(GUILayerField), "GUILayerField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUILayerField : XGUIElement, IGUIItem
     {
 		public DataField<int> Value;
@@ -18,7 +18,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = false;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = true;
 		protected static  bool _UsesStyle = false;

@@ -5,7 +5,7 @@ using UnityEditor;
 namespace CyraVia.SoldeVik
 {
 	[Serializable]
-	[ElementInformation(typeof(GUILongField), "GUILongField", "valleMex", ElementGroups.GroupTypes.Editor)]
+	[ElementInformation(typeof(GUILongField), "GUILongField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUILongField : XGUIElement, IGUIItem
     {
 		public DataField<long> Value;
@@ -15,7 +15,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = true;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = false;
 		protected static  bool _UsesStyle = true;
@@ -103,7 +103,7 @@ namespace CyraVia.SoldeVik
 		public GUILongField ()
 		{
 			// Starts at 0.
-			Value = new DataField<long>(this, "Value", 0);
+			Value = new DataField<long>(this, "Value", 0L);
 		}
 		// display the editor drawer
 		public override void Display(bool showDraggable = false)
@@ -114,7 +114,7 @@ namespace CyraVia.SoldeVik
 
 			// Absolute placement uses rect() and ignores layout options, while automatic layout
 			// passes them on.
-			if (this.PositionType == XGUI.ElementPositionType.Absolute)
+			if (this.PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if (showDraggable)
 				{

@@ -5,7 +5,7 @@ using UnityEditor;
 namespace CyraVia.SoldeVik
 {
 	[Serializable]
-	[ElementInformation(typeof(GUIMinMaxSlider), "GUIMinMaxSlider", "valleMex", ElementGroups.GroupTypes.Editor)]
+	[ElementInformation(typeof(GUIMinMaxSlider), "GUIMinMaxSlider", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIMinMaxSlider : XGUIElement, IGUIItem
     {
 		public DataField<float> MinLimit;
@@ -18,7 +18,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = true;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = false;
 		protected static  bool _UsesStyle = false;
@@ -127,7 +127,7 @@ namespace CyraVia.SoldeVik
 			// Only changes made by the user between here and EndChangeCheck cause a write-back.
 			EditorGUI.BeginChangeCheck();
 
-			if (this.PositionType == XGUI.ElementPositionType.Absolute)
+			if (this.PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if (showDraggable)
 				{

@@ -5,7 +5,7 @@ using UnityEditor;
 namespace CyraVia.SoldeVik
 {
 	[Serializable]
-	[ElementInformation(typeof(GUIObjectField), "GUIObjectField", "valleMex", ElementGroups.GroupTypes.Editor)]
+	[ElementInformation(typeof(GUIObjectField), "GUIObjectField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIObjectField : XGUIElement, IGUIItem
     {
 		/// <summary>
@@ -21,7 +21,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = true;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = false;
 		protected static  bool _UsesStyle = false;
@@ -130,7 +130,7 @@ namespace CyraVia.SoldeVik
 
 			EditorGUI.BeginChangeCheck();
 
-			if (this.PositionType == XGUI.ElementPositionType.Absolute)
+			if (this.PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if (showDraggable)
 				{

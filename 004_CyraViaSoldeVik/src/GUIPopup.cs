@@ -3,7 +3,7 @@ using UnityEditor;
 
 namespace CyraVia.SoldeVik
 {
-	[ElementInformation(typeof(GUIPopup), "GUIPopup", "valleMex", ElementGroups.GroupTypes.Editor)]
+	[ElementInformation(typeof(GUIPopup), "GUIPopup", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIPopup : XGUIElement, IGUIItem
     {
 		public DataField<int> SelectedID;
@@ -13,7 +13,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = true;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = false;
 		protected static  bool _UsesStyle = true;
@@ -101,7 +101,7 @@ namespace CyraVia.SoldeVik
 			// A disabled popup draws nothing and keeps its selection.
 			if (!Enabled) return;
 
-			if (this.PositionType == XGUI.ElementPositionType.Absolute)
+			if (this.PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if (showDraggable)
 				{

@@ -5,7 +5,7 @@ using UnityEditor;
 namespace CyraVia.SoldeVik
 {
 	[Serializable]
-	[ElementInformation(typeof(GUIPropertyField), "GUIPropertyField", "valleMex", ElementGroups.GroupTypes.Editor)]
+	[ElementInformation(typeof(GUIPropertyField), "GUIPropertyField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIPropertyField : XGUIElement, IGUIItem
     {
 		public SerializedProperty Value = null;
@@ -16,7 +16,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = true;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = false;
 		protected static  bool _UsesStyle = false;
@@ -124,7 +124,7 @@ namespace CyraVia.SoldeVik
 
 			EditorGUI.BeginChangeCheck();
 
-			if (PositionType == XGUI.ElementPositionType.Absolute)
+			if (PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if (showDraggable)
 				{

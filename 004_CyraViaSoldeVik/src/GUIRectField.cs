@@ -5,7 +5,7 @@ using UnityEditor;
 namespace CyraVia.SoldeVik
 {
 	[Serializable]
-	[ElementInformation(typeof(GUIRectField), "GUIRectField", "valleMex", ElementGroups.GroupTypes.Editor)]
+	[ElementInformation(typeof(GUIRectField), "GUIRectField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIRectField : XGUIElement, IGUIItem
     {
 		public DataField<Rect> Value;
@@ -15,7 +15,7 @@ namespace CyraVia.SoldeVik
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = true;
-		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.Editor;
+		protected static  ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 		protected static  bool _RequiresAbsolutePosition = false;
 		protected static  bool _RequiresAutoPosition = false;
 		protected static  bool _UsesStyle = false;
@@ -113,7 +113,7 @@ namespace CyraVia.SoldeVik
 
 			// Absolute placement has no drag placeholder, so the live field is drawn in designer
 			// drag mode too.
-			if (this.PositionType == XGUI.ElementPositionType.Absolute)
+			if (this.PositionType == XGUI.ElementPositionType.Specify)
 			{
 				Value.Value = EditorGUI.RectField(rect(), Value.Value);
 			}

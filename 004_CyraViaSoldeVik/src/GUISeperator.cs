@@ -9,7 +9,7 @@ namespace CyraVia.SoldeVik
     /// colours or custom settings, and it cannot take an absolute position.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUISeperator), "GUISeperator", "valleMex",  ElementGroups.GroupTypes.DefaultEditorElement)]
+    [ElementInformation(typeof(GUISeperator), "GUISeperator", "valleMex",  ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUISeperator : XGUIElement, IGUIItem
     {
         /// <summary>
@@ -25,7 +25,7 @@ namespace CyraVia.SoldeVik
         /// layout flow.
         /// </summary>
         protected static bool _canUseAbsolutePosition = false;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.DefaultEditorElement;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;

@@ -9,7 +9,7 @@ namespace CyraVia.SoldeVik
     /// It can be drawn at an absolute rect or in automatic layout.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUISlider), "GUISlider", "valleMex",  ElementGroups.GroupTypes.DefaultEditorElement)]
+    [ElementInformation(typeof(GUISlider), "GUISlider", "valleMex",  ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUISlider : XGUIElement, IGUIItem
     {
         /// <summary>
@@ -25,7 +25,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.DefaultEditorElement;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
@@ -134,7 +134,7 @@ namespace CyraVia.SoldeVik
             // Starts a change check before drawing, so that checkEvents at the end can see whether
             // the slider was edited this frame.
             EditorGUI.BeginChangeCheck();
-            if (PositionType == XGUI.ElementPositionType.Absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // While the designer is dragging the element, a labelled placeholder box replaces
                 // the live slider, so the bound value is not written.
@@ -167,7 +167,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
     }

@@ -9,7 +9,7 @@ namespace CyraVia.SoldeVik
     /// differs from the element name "Space".
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUISpace), "Bounds Field", "valleMex",  ElementGroups.GroupTypes.DefaultEditorElement)]
+    [ElementInformation(typeof(GUISpace), "Bounds Field", "valleMex",  ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUISpace : XGUIElement, IGUIItem
     {
         protected static string _elementName = "Space";
@@ -20,7 +20,7 @@ namespace CyraVia.SoldeVik
         /// Space is drawn only through EditorGUILayout, so absolute positioning is switched off.
         /// </summary>
         protected static bool _canUseAbsolutePosition = false;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.DefaultEditorElement;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;

@@ -8,7 +8,7 @@ namespace CyraVia.SoldeVik
     /// Tag picker bound to a string data field. It supports automatic layout only.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUITagField), "GUITagField", "valleMex",  ElementGroups.GroupTypes.DefaultEditorElement)]
+    [ElementInformation(typeof(GUITagField), "GUITagField", "valleMex",  ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUITagField : XGUIElement, IGUIItem
     {
         public DataField<string> Value;
@@ -18,7 +18,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = false;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.DefaultEditorElement;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 
         protected static bool _RequiresAbsolutePosition = false;
         /// <summary>
@@ -144,7 +144,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
     }

@@ -9,7 +9,7 @@ namespace CyraVia.SoldeVik
     /// empty label.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUIVector2Field), "GUIVector2Field", "valleMex",  ElementGroups.GroupTypes.DefaultEditorElement)]
+    [ElementInformation(typeof(GUIVector2Field), "GUIVector2Field", "valleMex",  ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIVector2Field : XGUIElement, IGUIItem
     {
         public DataField<Vector2> Value;
@@ -19,7 +19,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.DefaultEditorElement;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
@@ -123,7 +123,7 @@ namespace CyraVia.SoldeVik
             // Must come before any control is drawn so the change check covers the field.
             // checkEvents reads the result at the end.
             EditorGUI.BeginChangeCheck();
-            if (PositionType == XGUI.ElementPositionType.Absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // In absolute mode while dragging, a labelled box stands in for the field, and
                 // Value is left untouched.
@@ -162,7 +162,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
     }

@@ -9,7 +9,7 @@ namespace CyraVia.SoldeVik
     /// automatic layout.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUIVector3Field), "GUIVector3Field", "valleMex",  ElementGroups.GroupTypes.DefaultEditorElement)]
+    [ElementInformation(typeof(GUIVector3Field), "GUIVector3Field", "valleMex",  ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIVector3Field : XGUIElement, IGUIItem
     {
         public DataField<Vector3> Value;
@@ -19,7 +19,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.DefaultEditorElement;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
@@ -126,7 +126,7 @@ namespace CyraVia.SoldeVik
 
             // Opens the change check that checkEvents relies on after the field is drawn.
             EditorGUI.BeginChangeCheck();
-            if (PositionType == XGUI.ElementPositionType.Absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // Both branches make the same call, so MyStyleName does not change the output.
                 if (string.IsNullOrEmpty(MyStyleName))
@@ -154,7 +154,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
     }

@@ -9,7 +9,7 @@ namespace CyraVia.SoldeVik
     /// placement.
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUIVector4Field), "GUIVector4Field", "valleMex",  ElementGroups.GroupTypes.DefaultEditorElement)]
+    [ElementInformation(typeof(GUIVector4Field), "GUIVector4Field", "valleMex",  ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIVector4Field : XGUIElement, IGUIItem
     {
         public DataField<Vector4> Value;
@@ -19,7 +19,7 @@ namespace CyraVia.SoldeVik
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.DefaultEditorElement;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.EDITOR_GUI;
 
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
@@ -126,7 +126,7 @@ namespace CyraVia.SoldeVik
 
             // Must come before the field is drawn for checkEvents to detect an edit.
             EditorGUI.BeginChangeCheck();
-            if (PositionType == XGUI.ElementPositionType.Absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // In absolute mode, the element's rect sets the size and any layout options are
                 // not used.
@@ -147,7 +147,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.DataStore;
+            Value.Source = SourceType.DataSource;
         }
 
     }

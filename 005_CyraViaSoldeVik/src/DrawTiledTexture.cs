@@ -5,14 +5,14 @@ namespace CyraVia.SoldeVik
 {
     [global::System.Serializable]
     [global::ElementInformation(typeof(DrawTiledTexture), "DrawTiledTexture", "valleMex",
-    		ElementGroups.GroupTypes.BasicElements)]
+    		ElementGroups.GroupTypes.GUI)]
     public class DrawTiledTexture : XGUIElement, IGUIItem
     {
     	protected static string _elementName = "Draw Tiled Texture";
     	protected static bool _AllowChildren = false;
     	protected static bool _UsesGUIContent = false;
     	protected static bool _canUseAbsolutePosition = true;
-    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.BasicElements;
+    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
     	protected static bool _RequiresAbsolutePosition = true;
     	protected static bool _RequiresAutoPosition = false;
     	protected static bool _UsesStyle = false;
@@ -39,7 +39,7 @@ namespace CyraVia.SoldeVik
 
         public DrawTiledTexture()
         {
-            PositionType = XGUI.ElementPositionType.Absolute;
+            PositionType = XGUI.ElementPositionType.Specify;
 
             // Sets an initial size so it's visible in GUI Mode
             Size = new Vector2(64, 64);

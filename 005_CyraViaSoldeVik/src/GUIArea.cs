@@ -5,13 +5,13 @@ namespace CyraVia.SoldeVik
 {
     [global::System.Serializable]
     [global::ElementInformation(typeof(GUIArea), "GUIArea", "valleMex",
-    		ElementGroups.GroupTypes.BasicElements)]
+    		ElementGroups.GroupTypes.GUI)]
     public class GUIArea : XGUIElement, IGUIItem, IClipElement {
     	protected static string _elementName = "GUI Area";
     	protected static bool _AllowChildren = true;
     	protected static bool _UsesGUIContent = false;
     	protected static bool _canUseAbsolutePosition = true;
-    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.BasicElements;
+    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
     	protected static bool _RequiresAbsolutePosition = true;
     	protected static bool _RequiresAutoPosition = false;
     	protected static bool _UsesStyle = true;
@@ -44,7 +44,7 @@ namespace CyraVia.SoldeVik
             // Sets an initial GUIStyle so it's visible in GUI Mode
             MyStyleName = "Box";
 
-            PositionType = XGUI.ElementPositionType.Absolute;
+            PositionType = XGUI.ElementPositionType.Specify;
 
             // Sets an initial size so it's visible in GUI Mode
             Size = new Vector2(150, 150);

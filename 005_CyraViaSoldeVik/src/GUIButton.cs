@@ -4,13 +4,13 @@ using System;
 namespace CyraVia.SoldeVik {
     [global::System.Serializable]
     [global::ElementInformation(typeof(GUIButton), "GUIButton", "valleMex",
-    		ElementGroups.GroupTypes.BasicElements)]
+    		ElementGroups.GroupTypes.GUI)]
     public class GUIButton : XGUIElement, IGUIItem {
     	protected static string _elementName = "Button";
     	protected static bool _AllowChildren = false;
     	protected static bool _UsesGUIContent = true;
     	protected static bool _canUseAbsolutePosition = true;
-    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.BasicElements;
+    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
     	protected static bool _RequiresAbsolutePosition = false;
     	protected static bool _RequiresAutoPosition = false;
     	protected static bool _UsesStyle = true;
@@ -49,7 +49,7 @@ namespace CyraVia.SoldeVik {
             {
     			// The prefab must be under a Resources folder at this path. If it is not found,
     			// Resources.Load returns null and Instantiate fails.
-    			GameObject canvasElement = (GameObject)Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_button"));
+    			GameObject canvasElement = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_button"));
     			canvasElement.transform.SetParent(parent.transform);
     			
     			// setBaseCanvasData returns the offset to use from here on. Nothing after this
@@ -65,7 +65,7 @@ namespace CyraVia.SoldeVik {
         {
             if (Enabled == false) return;
 
-            if (PositionType == XGUI.ElementPositionType.Absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // In the designer's drag mode the button is drawn as a label, so pressing it does
                 // not trigger OnClick.

@@ -5,14 +5,14 @@ namespace CyraVia.SoldeVik
 {
     [global::System.Serializable]
     [global::ElementInformation(typeof(GUIDrawTexture), "GUIDrawTexture", "valleMex",
-    		ElementGroups.GroupTypes.BasicElements)]
+    		ElementGroups.GroupTypes.GUI)]
     public class GUIDrawTexture : XGUIElement, IGUIItem
     {
     	protected static string _elementName = "Draw Texture";
     	protected static bool _AllowChildren = false;
     	protected static bool _UsesGUIContent = true;
     	protected static bool _canUseAbsolutePosition = true;
-    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.BasicElements;
+    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
     	protected static bool _RequiresAbsolutePosition = true;
     	protected static bool _RequiresAutoPosition = false;
     	protected static bool _UsesStyle = false;
@@ -40,7 +40,7 @@ namespace CyraVia.SoldeVik
 
         public GUIDrawTexture()
         {
-            PositionType = XGUI.ElementPositionType.Absolute;
+            PositionType = XGUI.ElementPositionType.Specify;
 
             // Sets an initial size so it's visible in GUI Mode
             Size = new Vector2(64, 64);

@@ -5,14 +5,14 @@ namespace CyraVia.SoldeVik
 {
     [global::System.Serializable]
     [global::ElementInformation(typeof(GUIFlexibleSpace), "GUIFlexibleSpace", "valleMex",
-    		ElementGroups.GroupTypes.BasicElements)]
+    		ElementGroups.GroupTypes.GUI)]
     public class GUIFlexibleSpace : XGUIElement, IGUIItem
     {
     	protected static string _elementName = "Flexible Space";
     	protected static bool _AllowChildren = false;
     	protected static bool _UsesGUIContent = false;
     	protected static bool _canUseAbsolutePosition = false;
-    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.BasicElements;
+    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
     	protected static bool _RequiresAbsolutePosition = false;
     	protected static bool _RequiresAutoPosition = false;
     	protected static bool _UsesStyle = false;

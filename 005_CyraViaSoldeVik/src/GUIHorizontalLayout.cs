@@ -5,14 +5,14 @@ namespace CyraVia.SoldeVik
 {
     [global::System.Serializable]
     [global::ElementInformation(typeof(GUIHorizontalLayout), "GUIHorizontalLayout", "valleMex",
-    		ElementGroups.GroupTypes.BasicElements)]
+    		ElementGroups.GroupTypes.GUI)]
     public class GUIHorizontalLayout : XGUIElement, IGUIItem
     {
     	protected static string _elementName = "Horizontal Layout";
     	protected static bool _AllowChildren = true;
     	protected static bool _UsesGUIContent = false;
     	protected static bool _canUseAbsolutePosition = false;
-    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.BasicElements;
+    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
     	protected static bool _RequiresAbsolutePosition = false;
     	protected static bool _RequiresAutoPosition = true;
     	protected static bool _UsesStyle = true;
@@ -62,7 +62,7 @@ namespace CyraVia.SoldeVik
 
         public override void createCanvasElement(Vector2 offset, GameObject parent)
             {
-    			GameObject canvasElement = (GameObject)Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_horizontal_layout_group"));
+    			GameObject canvasElement = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_horizontal_layout_group"));
     			canvasElement.transform.SetParent(parent.transform);
     			
     			offset = setBaseCanvasData(offset, canvasElement);

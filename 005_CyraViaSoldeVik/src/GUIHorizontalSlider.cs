@@ -5,14 +5,14 @@ namespace CyraVia.SoldeVik
 {
     [global::System.Serializable]
     [global::ElementInformation(typeof(GUIHorizontalSlider), "GUIHorizontalSlider", "valleMex",
-    		ElementGroups.GroupTypes.BasicElements)]
+    		ElementGroups.GroupTypes.GUI)]
     public class GUIHorizontalSlider : XGUIElement, IGUIItem
     {
     	protected static string _elementName = "Horizontal Slider";
     	protected static bool _AllowChildren = false;
     	protected static bool _UsesGUIContent = false;
     	protected static bool _canUseAbsolutePosition = true;
-    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.BasicElements;
+    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
     	protected static bool _RequiresAbsolutePosition = false;
     	protected static bool _RequiresAutoPosition = false;
     	protected static bool _UsesStyle = true;
@@ -51,7 +51,7 @@ namespace CyraVia.SoldeVik
         {
             if (Enabled == false) return;
 
-            if (PositionType == XGUI.ElementPositionType.Absolute)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 if (showDraggable)
                 {

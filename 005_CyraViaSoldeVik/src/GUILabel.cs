@@ -5,13 +5,13 @@ using System;
 namespace CyraVia.SoldeVik {
     [global::System.Serializable]
     [global::ElementInformation(typeof(GUILabel), "GUILabel", "valleMex",
-    		ElementGroups.GroupTypes.BasicElements)]
+    		ElementGroups.GroupTypes.GUI)]
     public class GUILabel : XGUIElement, IGUIItem {
     	protected static string _elementName = "Label";
     	protected static bool _AllowChildren = false;
     	protected static bool _UsesGUIContent = true;
     	protected static bool _canUseAbsolutePosition = true;
-    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.BasicElements;
+    	protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
     	protected static bool _RequiresAbsolutePosition = false;
     	protected static bool _RequiresAutoPosition = false;
     	protected static bool _UsesStyle = true;
@@ -42,7 +42,7 @@ namespace CyraVia.SoldeVik {
             // drag mode.
             if (Enabled == false) return;
 
-            if (PositionType == XGUI.ElementPositionType.Absolute) {
+            if (PositionType == XGUI.ElementPositionType.Specify) {
                 if(String.IsNullOrEmpty(MyStyleName)) GUI.Label(rect(), getContent());
                 else GUI.Label(rect(), getContent(), getStyle());
             } else {
@@ -57,7 +57,7 @@ namespace CyraVia.SoldeVik {
 
         public override void createCanvasElement(Vector2 offset, GameObject parent)
         {
-			GameObject canvasElement = (GameObject)Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_label"));
+			GameObject canvasElement = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_label"));
 			canvasElement.transform.SetParent(parent.transform);
 			
 			offset = setBaseCanvasData(offset, canvasElement);

@@ -10,14 +10,14 @@ namespace CyraVia.SoldeVik
     /// </summary>
     [Serializable]
     [ElementInformation(typeof (GUIScrollView), "GUIScrollView", "Example Vendor",
-        ElementGroups.GroupTypes.INPUT)]
+        ElementGroups.GroupTypes.GUI)]
     public class GUIScrollView : XGUIElement, IGUIItem, IClipElement
     {
         protected static string _elementName = "ScrollView";
         protected static bool _AllowChildren = true;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = false;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.INPUT;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = true;
         protected static bool _UsesStyle = false;
@@ -106,7 +106,7 @@ namespace CyraVia.SoldeVik
         {
             // Created as a data source rather than a static value, matching the rule HasErrors
             // enforces.
-            ScrollPos = new DataField<Vector2>(this, "ScrollPos", SourceType.DATA_SOURCE, true);
+            ScrollPos = new DataField<Vector2>(this, "ScrollPos", SourceType.DataSource, true);
             AlwaysShowVertical = new DataField<bool>(this,"AlwaysShowVertical", true);
             AlwaysShowHorizontal = new DataField<bool>(this, "AlwaysShowHorizontal", true);
         }
@@ -127,7 +127,7 @@ namespace CyraVia.SoldeVik
         {
             // A static ScrollPos would not keep the offset returned by BeginScrollView, so it
             // counts as a setup error.
-            if(ScrollPos.Source == SourceType.STATIC)
+            if(ScrollPos.Source == SourceType.Value)
                 return true;
             return false;
         }
@@ -135,7 +135,7 @@ namespace CyraVia.SoldeVik
         public override string GetErrorMessage()
         {
             // Keep this condition in step with HasErrors; an empty string means no error.
-            if(ScrollPos.Source == SourceType.STATIC)
+            if(ScrollPos.Source == SourceType.Value)
                 return "ScrollPos must be a datasource not a value type";
             return "";
         }

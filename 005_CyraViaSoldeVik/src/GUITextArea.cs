@@ -10,14 +10,14 @@ namespace CyraVia.SoldeVik
     /// </summary>
     [Serializable]
     [ElementInformation(typeof (GUITextArea), "GUITextArea", "Example Vendor",
-        ElementGroups.GroupTypes.INPUT)]
+        ElementGroups.GroupTypes.GUI)]
     public class GUITextArea : XGUIElement, IGUIItem
     {
         protected static string _elementName = "TextArea";
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.INPUT;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = true;
@@ -90,7 +90,7 @@ namespace CyraVia.SoldeVik
 
         public override void Display(bool showDraggable = false)
         {
-            if (PositionType == XGUI.ElementPositionType.ABSOLUTE)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // In the designer's drag mode only a placeholder box is drawn, so the bound text
                 // is neither shown nor changed.
@@ -126,7 +126,7 @@ namespace CyraVia.SoldeVik
             // data source.
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.DATA_SOURCE;
+            Value.Source = SourceType.DataSource;
         }
 
         public override void SetDefaultSetSource(DataSource dataSource)
@@ -135,7 +135,7 @@ namespace CyraVia.SoldeVik
             // to a data source.
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.DATA_SOURCE;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

@@ -10,14 +10,14 @@ namespace CyraVia.SoldeVik
     /// </summary>
     [Serializable]
     [ElementInformation(typeof (GUITextField), "GUITextField", "Example Vendor",
-        ElementGroups.GroupTypes.INPUT)]
+        ElementGroups.GroupTypes.GUI)]
     public class GUITextField : XGUIElement, IGUIItem
     {
         protected static string _elementName = "Text Field";
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.INPUT;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = true;
@@ -93,7 +93,7 @@ namespace CyraVia.SoldeVik
             if (!Enabled)
                 return;
 
-            if (PositionType == XGUI.ElementPositionType.ABSOLUTE)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // Drag mode shows a labelled placeholder box instead of the live field.
                 if (showDraggable)
@@ -132,7 +132,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.DATA_SOURCE;
+            Value.Source = SourceType.DataSource;
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.DATA_SOURCE;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

@@ -9,14 +9,14 @@ namespace CyraVia.SoldeVik
     /// </summary>
     [Serializable]
     [ElementInformation(typeof (GUIToggle), "GUIToggle", "Example Vendor",
-        ElementGroups.GroupTypes.INPUT)]
+        ElementGroups.GroupTypes.GUI)]
     public class GUIToggle : XGUIElement, IGUIItem
     {
         protected static string _elementName = "Toggle Field";
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.INPUT;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         /// <summary>
@@ -92,7 +92,7 @@ namespace CyraVia.SoldeVik
 
         public override void Display(bool showDraggable = false)
         {
-            if (PositionType == XGUI.ElementPositionType.ABSOLUTE)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // Drag mode draws a placeholder box and leaves Value unchanged.
                 if (showDraggable)
@@ -121,7 +121,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.DATA_SOURCE;
+            Value.Source = SourceType.DataSource;
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.DATA_SOURCE;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

@@ -9,14 +9,14 @@ namespace CyraVia.SoldeVik
     /// </summary>
     [Serializable]
     [ElementInformation(typeof (GUIVerticalLayout), "GUIVerticalLayout", "Example Vendor",
-        ElementGroups.GroupTypes.INPUT)]
+        ElementGroups.GroupTypes.GUI)]
     public class GUIVerticalLayout : XGUIElement, IGUIItem
     {
         protected static string _elementName = "Vertical Layout";
         protected static bool _AllowChildren = true;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = false;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.INPUT;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = true;
         protected static bool _UsesStyle = true;

@@ -9,14 +9,14 @@ namespace CyraVia.SoldeVik
     /// </summary>
     [Serializable]
     [ElementInformation(typeof (GUIVerticalSlider), "GUIVerticalSlider", "Example Vendor",
-        ElementGroups.GroupTypes.INPUT)]
+        ElementGroups.GroupTypes.GUI)]
     public class GUIVerticalSlider : XGUIElement, IGUIItem
     {
         protected static string _elementName = "Vertical Slider";
         protected static bool _AllowChildren = false;
         protected static bool _UsesGUIContent = false;
         protected static bool _canUseAbsolutePosition = true;
-        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.INPUT;
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
         protected static bool _RequiresAbsolutePosition = false;
         protected static bool _RequiresAutoPosition = false;
         protected static bool _UsesStyle = true;
@@ -89,7 +89,7 @@ namespace CyraVia.SoldeVik
 
         public GUIVerticalSlider()
         {
-            MinValue = new DataField<float>(this, "MinValue", 0);
+            MinValue = new DataField<float>(this, "MinValue", 0f);
             // Defaults give a range of 0 to 1 with the value in the middle at 0.5.
             Value = new DataField<float>(this, "Value", .5f);
             MaxValue = new DataField<float>(this, "MaxValue", 1);
@@ -97,7 +97,7 @@ namespace CyraVia.SoldeVik
 
         public override void Display(bool showDraggable = false)
         {
-            if (PositionType == XGUI.ElementPositionType.ABSOLUTE)
+            if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 if (showDraggable)
                 {
@@ -135,7 +135,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Get = dataSource;
             Value.UseGet = true;
-            Value.Source = SourceType.DATA_SOURCE;
+            Value.Source = SourceType.DataSource;
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace CyraVia.SoldeVik
         {
             Value.DataSource_Set = dataSource;
             Value.UseSet = true;
-            Value.Source = SourceType.DATA_SOURCE;
+            Value.Source = SourceType.DataSource;
         }
     }
 }

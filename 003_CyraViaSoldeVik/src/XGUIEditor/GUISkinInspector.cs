@@ -7,7 +7,7 @@ using System.Reflection;
 using UnityEditor;
 
 using UnityEngine;
-namespace XGUIEditor
+namespace CyraVia.SoldeVik
 {
     /// <summary>
     /// Custom inspector for GUISkin assets. It draws a two-column panel with the style list on the

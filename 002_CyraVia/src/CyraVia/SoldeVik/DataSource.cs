@@ -664,7 +664,7 @@ namespace CyraVia.SoldeVik
 
             // The type is resolved by its stored name. "this", or a name that cannot be found, may
             // leave BaseType null.
-            Type baseType = Utilities.Visual.XGUI.FindType(baseTypeName);
+            Type baseType = XGUI.FindType(baseTypeName);
             DataSourceLocations baseLocation = (DataSourceLocations)System.Enum.Parse(typeof(DataSourceLocations), baseLocationStr);
             DataSourceLinkType baseLinkType = (DataSourceLinkType)System.Enum.Parse(typeof(DataSourceLinkType), baseLinkTypeStr);
             

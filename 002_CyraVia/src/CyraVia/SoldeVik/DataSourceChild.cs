@@ -339,7 +339,7 @@ namespace CyraVia.SoldeVik
                 Debug.Log("linkTypeStr: null or empty");
             }
 
-            Type type = Utilities.Visual.XGUI.FindType(typeStr);
+            Type type = XGUI.FindType(typeStr);
             DataSource.DataSourceLinkType linkType = (DataSource.DataSourceLinkType)System.Enum.Parse(typeof(DataSource.DataSourceLinkType), linkTypeStr);
             
             DataSourceChild output = new DataSourceChild(parent, name, type, linkType);
@@ -356,7 +356,7 @@ namespace CyraVia.SoldeVik
                     string indexTypeStr = XMLUtilities.ReadAttribute<string>(indexTypeNode, "name", "");
                     if (!string.IsNullOrEmpty(indexTypeStr))
                     {
-                        Type indexType = Utilities.Visual.XGUI.FindType(indexTypeStr);
+                        Type indexType = XGUI.FindType(indexTypeStr);
                         if (indexType != null)
                         {
                             output.AddIndexType(indexType);

@@ -1,4 +1,3 @@
-using CyraVia.SoldeVik.UI;
 using System;
 using System.Collections.Generic;
 using System.Xml;

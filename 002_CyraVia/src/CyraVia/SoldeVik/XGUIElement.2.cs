@@ -430,7 +430,7 @@ namespace CyraVia.SoldeVik {
             // This throws if the node has no "name" attribute.
             var name = node.Attributes["name"].Value;
 
-            if (Layout.IsElementNameUnique(name)) {
+            if (Layout.IsElementNameUnique(name, this)) {
                 _name = name;
             }
             else {

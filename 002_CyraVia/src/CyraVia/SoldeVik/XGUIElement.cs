@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using CyraVia.UI;
-using CyraVia.UIElements;
 using UnityEngine.UI;
 using System.Text;
 namespace CyraVia.SoldeVik

@@ -485,9 +485,8 @@ namespace CyraVia.SoldeVik
         {
             StringBuilder sb = new StringBuilder();
 
-            // Version is written as 0.9; the reader looks for versionMinor, so the minor value
-            // written here is not the one read back.
-            sb.AppendFormat("<project versionMajor=\"{0}\" varionMinor=\"{1}\" >\r\n", 0, 9);
+            // Version is written as 0.9.
+            sb.AppendFormat("<project versionMajor=\"{0}\" versionMinor=\"{1}\" >\r\n", 0, 9);
             sb.AppendLine(_Settings.ToXML());
             sb.AppendLine(GetVariablesXML());
             sb.AppendLine("<elements>");
@@ -535,8 +534,8 @@ namespace CyraVia.SoldeVik
                 return;
             }
 
-            int major = XMLUtilities.ReadAttribute<int>(node, "versionMajor");
-            int minor = XMLUtilities.ReadAttribute<int>(node, "versionMinor");
+            int major = XMLUtilities.ReadAttribute<int>(node, "versionMajor", 0);
+            int minor = XMLUtilities.ReadAttribute<int>(node, "versionMinor", 0);
 
             XmlNode settingsNode = doc.SelectSingleNode("project/settings");
             if (settingsNode == null)

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using UnityEditor;
+using UnityEngine;
+
+namespace CyraVia.SoldeVik
+{
+    /// <summary>
+    /// Control panel of the workspace, docked above the preview. It holds the edit mode switch,
+    /// the editor skin named in the settings and the list of panels that show the edited project.
+    /// </summary>
+    public class ControlWindow : EditorWindow
+    {
+        public static ControlWindow Instance;
+
+        /// <summary>
+        /// Read by the preview, which draws its edit overlays only while this is on.
+        /// </summary>
+        public bool EditMode = true;
+
+        private static List<EditorWindow> _DataWindows = new List<EditorWindow>();
+
+        private static GUISkin _ActiveEditorSkin;
+        private static string _ActiveEditorSkinName;
+        private static bool _LastBlinkState;
+
+        /// <summary>
+        /// The skin named by the settings' ActiveSkinName, looked up the way the launcher finds
+        /// its skin. It is looked up again when the name changes, and on every call while no skin
+        /// was found.
+        /// </summary>
+        public static GUISkin ActiveEditorSkin
+        {
+            get
+            {
+                string skinName = XGUIEditor.Settings.ActiveSkinName;
+                if (_ActiveEditorSkin == null || _ActiveEditorSkinName != skinName)
+                {
+                    _ActiveEditorSkinName = skinName;
+                    string[] skinGUIDs = AssetDatabase.FindAssets(skinName + " t:GUISkin");
+                    _ActiveEditorSkin = skinGUIDs.Length > 0 ? AssetDatabase.LoadAssetAtPath(AssetDatabase.GUIDToAssetPath(skinGUIDs[0]), typeof(GUISkin)) as GUISkin : null;
+                }
+                return _ActiveEditorSkin;
+            }
+        }
+
+        /// <summary>
+        /// On for half a second, off for the next half.
+        /// </summary>
+        public static bool BlinkStateOn
+        {
+            get { return DateTime.Now.Millisecond < 500; }
+        }
+
+        public static void ShowControlWindow()
+        {
+            if (Instance == null)
+                Instance = EditorWindow.GetWindow<ControlWindow>("XGUI - Controls");
+            Instance.Show();
+        }
+
+        /// <summary>
+        /// Each panel is listed once; closed panels are dropped on the next refresh.
+        /// </summary>
+        public static void RegisterDataWindow(EditorWindow window)
+        {
+            if (!_DataWindows.Contains(window))
+                _DataWindows.Add(window);
+        }
+
+        /// <summary>
+        /// Repaints the registered panels and the preview window being edited.
+        /// </summary>
+        public static void RefreshDisplayWindows()
+        {
+            _DataWindows.RemoveAll(w => w == null);
+            for (int i = 0; i < _DataWindows.Count; i++)
+                _DataWindows[i].Repaint();
+
+            EditorWindow preview = XGUIEditor.ActivePreviewWindow as EditorWindow;
+            if (preview != null)
+                preview.Repaint();
+        }
+
+        /// <summary>
+        /// Called from the OnGUI of the preview and the hierarchy. No control keys are handled yet.
+        /// </summary>
+        public static void CheckForXGUIControlKeys()
+        {
+        }
+
+        public void OnEnable()
+        {
+            Instance = this;
+        }
+
+        public void Update()
+        {
+            // The panels are repainted when the blink state flips, so blinking entries show it.
+            if (_LastBlinkState != BlinkStateOn)
+            {
+                _LastBlinkState = BlinkStateOn;
+                RefreshDisplayWindows();
+            }
+        }
+
+        public void OnGUI()
+        {
+            GUI.skin = ActiveEditorSkin;
+            GUILayout.BeginHorizontal();
+            bool editMode = GUILayout.Toggle(EditMode, "Edit Mode");
+            if (editMode != EditMode)
+            {
+                EditMode = editMode;
+                RefreshDisplayWindows();
+            }
+            GUILayout.EndHorizontal();
+        }
+    }
+}

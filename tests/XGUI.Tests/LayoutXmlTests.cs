@@ -1,0 +1,36 @@
+using System.Linq;
+using CyraVia.SoldeVik;
+using Xunit;
+
+namespace XGUI.Tests
+{
+    public class LayoutXmlTests
+    {
+        [Fact]
+        public void LayoutWrittenToXmlAndReadBackKeepsTreeNamesAndValues()
+        {
+            new EditorSession();
+            IProject layout = XProject.CreateProject(new XProjectSettings(typeof(MonoBehaviourProject)) { Name = "Round Trip" });
+            var button = layout.AddUIElementAsChild(typeof(GUIButton), null);
+            button.ContentText = "Save & <Quit>";
+            var vertical = layout.AddUIElementAsChild(typeof(GUIVerticalLayout), null);
+            var label = layout.AddUIElementAsChild(typeof(GUILabel), vertical);
+            label.ContentText = "a < b \"quoted\"";
+
+            string xml = layout.ToXML();
+            Assert.Contains("versionMinor=\"9\"", xml);
+            IProject loaded = XProject.CreateProject(new XProjectSettings(typeof(MonoBehaviourProject)));
+            loaded.LoadFromXML(xml);
+
+            Assert.Equal("Round Trip", loaded.Settings.Name);
+            Assert.Equal(new[] { typeof(GUIButton), typeof(GUIVerticalLayout) }, loaded.Children.Select(c => c.GetType()));
+            var loadedButton = (XGUIElement)loaded.Children[0];
+            var loadedLabel = (XGUIElement)loaded.Children[1].Children.Single();
+            Assert.Equal(button.Name, loadedButton.Name);
+            Assert.Equal("Save & <Quit>", loadedButton.ContentText);
+            Assert.Equal(label.Name, loadedLabel.Name);
+            Assert.Equal("a < b \"quoted\"", loadedLabel.ContentText);
+            Assert.Same(loaded.Children[1], loadedLabel.Parent);
+        }
+    }
+}
