@@ -23,8 +23,9 @@ namespace CyraVia.SoldeVik
             // code.
             output.Append(LayoutGenerator.GetCodeDepthPadding());
             // The argument is whatever DebugSource yields, so a string literal must already carry
-            // its quotes.
-            output.AppendFormat("Debug.Log({0});\r\n", myElement.DebugSource.GetCodeValue());
+            // its quotes; an unset message yields nothing and logs an empty string.
+            string message = myElement.DebugSource.GetCodeValue();
+            output.AppendFormat("Debug.Log({0});\r\n", message == "" ? "\"\"" : message);
             output.AppendLine(GetPostDisplayCode(element));
             return output.ToString();
         }

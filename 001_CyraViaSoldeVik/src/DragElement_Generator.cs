@@ -16,9 +16,9 @@ namespace CyraVia.SoldeVik
             if (!element.Enabled) return "";
             DragElement myElement = (DragElement) element;
             if (string.IsNullOrEmpty(myElement.TargetElement) || myElement.TargetElement == "<none>") return "";
-            // The target's rect variable is named by appending "_rect" to TargetElement, e.g.
-            // "panel" becomes panel_rect.
-            return string.Format("{0}_rect += (Event.current.delta * {1});\r\n", myElement.TargetElement, myElement.MouseSensativity.GetCodeValue());
+            // The target's rect variable is its code name with "_Rect" appended, e.g.
+            // "my panel" becomes my_panel_Rect.
+            return string.Format("{0}_Rect.position += (Event.current.delta * {1});\r\n", myElement.TargetElement.Replace(" ", "_").Replace("(", "").Replace(")", ""), myElement.MouseSensativity.GetCodeValue());
         }
     }
 }

@@ -11,8 +11,8 @@ namespace CyraVia.SoldeVik {
         }
 
         /// <summary>
-        /// Emits only the pre- and post-display code around a padding line, with no drawing call
-        /// between them.
+        /// Draws the texture repeated over the element's rect: the texture coordinates are the
+        /// element size divided by the texture size.
         /// </summary>
         public override string GetDisplayCode(IElement element) {
             if (!element.Enabled) return "";
@@ -20,7 +20,10 @@ namespace CyraVia.SoldeVik {
             var varName = element.CodeName;
             sb.AppendLine(GetPreDisplayCode(element));
             sb.Append(XGUIEditor.LayoutGenerator.GetCodeDepthPadding());
-            
+            var item = (DrawTiledTexture)element;
+            string texture = item.TextureToDraw.GetCodeValue();
+            sb.AppendFormat("{{ Texture {0}_Texture = {1}; if ({0}_Texture != null) GUI.DrawTextureWithTexCoords({2}, {0}_Texture, new Rect(0f, 0f, {3}f / {0}_Texture.width, {4}f / {0}_Texture.height)); }}\r\n",
+                varName, string.IsNullOrEmpty(texture) ? "null" : texture, RectVariableCodeValue(element), element.Size.x.ToString(System.Globalization.CultureInfo.InvariantCulture), element.Size.y.ToString(System.Globalization.CultureInfo.InvariantCulture));
            sb.AppendLine(GetPostDisplayCode(element));
 
             return sb.ToString();

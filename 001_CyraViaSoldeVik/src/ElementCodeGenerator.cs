@@ -39,9 +39,9 @@ namespace CyraVia.SoldeVik
             if (xelement._ContentImage != null)
             {
   
-                // The branch checks the content colour source, not the image source, to decide
-                // between the loaded texture field and a generated expression.
-                if( xelement._ContentColor.Source ==  SourceType.Value )
+                // The image source decides between the loaded texture field and a generated
+                // expression.
+                if( xelement._ContentImage.Source ==  SourceType.Value )
                 {
                     // The texture field only exists when the image has an ExtraDataField, matching
                     // the condition in GetSetupFields; otherwise null is passed.
@@ -53,7 +53,7 @@ namespace CyraVia.SoldeVik
                 }
                 else
                 {
-                    imagecode = xelement._ContentColor.GetCodeValue();
+                    imagecode = xelement._ContentImage.GetCodeValue();
                 }
                
             }
@@ -224,12 +224,12 @@ namespace CyraVia.SoldeVik
                 if (xelement.ExpandWidth)
                     builder.AppendLine("		optionList.Add(GUILayout.ExpandWidth(true));");
                 else if (xelement.Size.x != 0)
-                    builder.AppendFormat("		optionList.Add(GUILayout.Width({0}));\r\n", xelement.Size.x);
+                    builder.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "		optionList.Add(GUILayout.Width({0}f));\r\n", xelement.Size.x);
 
                 if (xelement.ExpandHeight)
                     builder.AppendLine("		optionList.Add(GUILayout.ExpandHeight(true));\r\n");
                 else if (xelement.Size.y != 0)
-                    builder.AppendFormat("		optionList.Add(GUILayout.Height({0}));\r\n", xelement.Size.y);
+                    builder.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "		optionList.Add(GUILayout.Height({0}f));\r\n", xelement.Size.y);
 
                 builder.AppendFormat("		{0}_LayoutOptions = optionList.ToArray();\r\n", name);
 
@@ -269,8 +269,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Expanding without a size is not checked here, although GetSetupCode still emits options
-        /// for it. A caller that gates setup on this can skip those elements.
+        /// True exactly when GetSetupCode writes a Setup_ method, so each call has its method.
         /// </summary>
         public virtual bool HasSetup(IElement element)
         {
@@ -279,9 +278,9 @@ namespace CyraVia.SoldeVik
 
             Vector2 size = xelement.Size;
 
-            if (size.x != 0 || size.y != 0) return true;
+            if (xelement.ExpandWidth || xelement.ExpandHeight || size.x != 0 || size.y != 0) return true;
 
-            if (xelement.UsesGUIContent && xelement._ContentImage != null && !string.IsNullOrEmpty(xelement._ContentImage.ExtraDataField)) return true;
+            if (xelement._ContentImage != null && xelement._ContentImage.Source == SourceType.Value && !string.IsNullOrEmpty(xelement._ContentImage.ExtraDataField)) return true;
 
             return false;
         }

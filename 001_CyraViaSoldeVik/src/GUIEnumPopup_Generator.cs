@@ -24,16 +24,16 @@ namespace CyraVia.SoldeVik
             {
                 if (string.IsNullOrEmpty(temp.MyStyleName))
                 {
-                    // The cast type comes from the set source's endpoint type, so DataSource_Set
-                    // must be present for every branch.
-                    output.AppendFormat("{0} = ({1})EditorGUI.EnumPopup({2}, {3});\r\n", temp.Value.SetCodeValue(), XGUIUtilities.GetTypeCodePath(temp.Value.DataSource_Set.GetEndpointType()), RectVariableCodeValue(element),
+                    // The cast type comes from the set source's endpoint type, or from the value
+                    // when there is no set source.
+                    output.AppendFormat("{0} = ({1})EditorGUI.EnumPopup({2}, {3});\r\n", temp.Value.SetCodeValue(), XGUIUtilities.GetTypeCodePath(temp.Value.DataSource_Set != null ? temp.Value.DataSource_Set.GetEndpointType() : temp.Value.Value.GetType()), RectVariableCodeValue(element),
                                         temp.Value.GetCodeValue());
                 }
                 else
                 {
                     // In the Rect form the style name follows the current value as a quoted
                     // literal.
-                    output.AppendFormat("{0} = ({1})EditorGUI.EnumPopup({2}, {3}, \"{4}\");\r\n", temp.Value.SetCodeValue(), XGUIUtilities.GetTypeCodePath(temp.Value.DataSource_Set.GetEndpointType()), RectVariableCodeValue(element),
+                    output.AppendFormat("{0} = ({1})EditorGUI.EnumPopup({2}, {3}, \"{4}\");\r\n", temp.Value.SetCodeValue(), XGUIUtilities.GetTypeCodePath(temp.Value.DataSource_Set != null ? temp.Value.DataSource_Set.GetEndpointType() : temp.Value.Value.GetType()), RectVariableCodeValue(element),
                                         temp.Value.GetCodeValue(), temp.MyStyleName);
                 }
             }
@@ -44,12 +44,12 @@ namespace CyraVia.SoldeVik
                     // EnumPopup returns the base Enum type, so the cast is needed to assign it to
                     // a typed enum variable.
                     output.AppendFormat("{0} = ({1})EditorGUILayout.EnumPopup({2}, {3});\r\n", temp.Value.SetCodeValue(),
-                                        XGUIUtilities.GetTypeCodePath(temp.Value.DataSource_Set.GetEndpointType()), temp.Value.GetCodeValue(), LayoutOptionsCodeValue(element));
+                                        XGUIUtilities.GetTypeCodePath(temp.Value.DataSource_Set != null ? temp.Value.DataSource_Set.GetEndpointType() : temp.Value.Value.GetType()), temp.Value.GetCodeValue(), LayoutOptionsCodeValue(element));
                 }
                 else
                 {
                     // In the layout form the style name comes before the layout options.
-                    output.AppendFormat("{0} = ({1})EditorGUILayout.EnumPopup({2}, \"{3}\", {4});\r\n", temp.Value.SetCodeValue(), XGUIUtilities.GetTypeCodePath(temp.Value.DataSource_Set.GetEndpointType()), temp.Value.GetCodeValue(),
+                    output.AppendFormat("{0} = ({1})EditorGUILayout.EnumPopup({2}, \"{3}\", {4});\r\n", temp.Value.SetCodeValue(), XGUIUtilities.GetTypeCodePath(temp.Value.DataSource_Set != null ? temp.Value.DataSource_Set.GetEndpointType() : temp.Value.Value.GetType()), temp.Value.GetCodeValue(),
                                         temp.MyStyleName, LayoutOptionsCodeValue(element));
                 }
             }

@@ -29,13 +29,13 @@ namespace CyraVia.SoldeVik {
                     sb.AppendFormat("{0} = (int)GUI.HorizontalSlider({1}, {2}, {3}, {4}, \"{5}\", \"{6}\");\r\n", item.Value.SetCodeValue(), RectVariableCodeValue(element), item.Value.GetCodeValue(), item.MinValue.GetCodeValue(), item.MaxValue.GetCodeValue(), item.MyStyleName, item.MyStyleName);
             }
             else {
-                // Placeholder {4} supplies the layout options. In the styled case below, the
-                // options become argument index 7, which the format string never references.
+                // Placeholder {4} supplies the layout options; in the styled case below it is {6},
+                // after the slider and thumb style names.
                 if (string.IsNullOrEmpty(item.MyStyleName)) {
                     sb.AppendFormat("{0} = (int)GUILayout.HorizontalSlider({1}, {2}, {3}, {4});\r\n", item.Value.SetCodeValue(), item.Value.GetCodeValue(), item.MinValue.GetCodeValue(), item.MaxValue.GetCodeValue(), LayoutOptionsCodeValue(element));
                 }
                 else
-                    sb.AppendFormat("{0} = (int)GUILayout.HorizontalSlider({1}, {2}, {3}, {4}, \"{5}\", \"{6}\");\r\n", item.Value.SetCodeValue(), item.Value.GetCodeValue(), item.MinValue.GetCodeValue(), item.MaxValue.GetCodeValue(), item.MyStyleName, item.MyStyleName, LayoutOptionsCodeValue(element));
+                    sb.AppendFormat("{0} = (int)GUILayout.HorizontalSlider({1}, {2}, {3}, \"{4}\", \"{5}\", {6});\r\n", item.Value.SetCodeValue(), item.Value.GetCodeValue(), item.MinValue.GetCodeValue(), item.MaxValue.GetCodeValue(), item.MyStyleName, item.MyStyleName, LayoutOptionsCodeValue(element));
             }
             
             

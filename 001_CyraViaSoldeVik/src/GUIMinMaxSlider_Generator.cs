@@ -38,11 +38,11 @@ namespace CyraVia.SoldeVik
             // as the last argument.
             if (minmaxelement.PositionType == XGUI.ElementPositionType.Specify)
             {
-                builder.AppendFormat("EditorGUI.MinMaxSlider({0}, ref {1}_minValue, ref {1}_maxValue, ref {1}_minLimit, ref {1}_maxLimit);\r\n", RectVariableCodeValue(element), element.CodeName);
+                builder.AppendFormat("EditorGUI.MinMaxSlider({0}, ref {1}_minValue, ref {1}_maxValue, {1}_minLimit, {1}_maxLimit);\r\n", RectVariableCodeValue(element), element.CodeName);
             }
             else
             {
-                builder.AppendFormat("EditorGUI.MinMaxSlider(ref {0}_minValue, ref {0}_maxValue, ref {0}_minLimit, ref {0}_maxLimit, {1});\r\n", element.CodeName, LayoutOptionsCodeValue(element));
+                builder.AppendFormat("EditorGUILayout.MinMaxSlider(ref {0}_minValue, ref {0}_maxValue, {0}_minLimit, {0}_maxLimit, {1});\r\n", element.CodeName, LayoutOptionsCodeValue(element));
             }
             builder.AppendLine("if (EditorGUI.EndChangeCheck())");
             builder.AppendLine("{");

@@ -4,7 +4,8 @@ using System.Text;
 namespace CyraVia.SoldeVik
 {
     /// <summary>
-    /// Emits only the colour set-up and restore code; no property-drawing line is produced.
+    /// Emits a property field for the property its get source supplies, framed by the colour
+    /// set-up and restore code.
     /// </summary>
     public class GUIPropertyField_Generator : ElementCodeGenerator, IElementCodeGenerator
     {
@@ -22,9 +23,13 @@ namespace CyraVia.SoldeVik
                 return "";
 
             StringBuilder builder = new StringBuilder();
-            // The name local is not used by the emitted text.
-            var name = element.CodeName;
+            GUIPropertyField temp = (GUIPropertyField)element;
+            string property = temp.GetFieldSource != null ? temp.GetFieldSource.GetCodePath() : "null";
             builder.AppendLine(GetPreDisplayCode(element));
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
+                builder.AppendFormat("EditorGUI.PropertyField({0}, {1}, true);\r\n", RectVariableCodeValue(element), property);
+            else
+                builder.AppendFormat("EditorGUILayout.PropertyField({0}, true, {1});\r\n", property, LayoutOptionsCodeValue(element));
 
             builder.AppendLine(GetPostDisplayCode(element));
 

@@ -4,7 +4,7 @@ using System.Text;
 namespace CyraVia.SoldeVik
 {
     /// <summary>
-    /// Emits only the colour set-up and restore code; no slider line is produced.
+    /// Emits an editor slider in free or automatic layout, framed by the colour set-up and restore code.
     /// </summary>
     public class GUISlider_Generator : ElementCodeGenerator, IElementCodeGenerator
     {
@@ -22,10 +22,13 @@ namespace CyraVia.SoldeVik
                 return "";
 
             StringBuilder builder = new StringBuilder();
-            // The name local is not used by the emitted text.
-            var name = element.CodeName;
+            GUISlider temp = (GUISlider)element;
 
             builder.AppendLine(GetPreDisplayCode(element));
+            if (temp.PositionType == XGUI.ElementPositionType.Specify)
+                builder.AppendFormat("{0} = EditorGUI.Slider({1}, {2}, {3}, {4});\r\n", temp.Value.SetCodeValue(), RectVariableCodeValue(element), temp.Value.GetCodeValue(), temp.MinValue.GetCodeValue(), temp.MaxValue.GetCodeValue());
+            else
+                builder.AppendFormat("{0} = EditorGUILayout.Slider({1}, {2}, {3}, {4});\r\n", temp.Value.SetCodeValue(), temp.Value.GetCodeValue(), temp.MinValue.GetCodeValue(), temp.MaxValue.GetCodeValue(), LayoutOptionsCodeValue(element));
 
             builder.AppendLine(GetPostDisplayCode(element));
 

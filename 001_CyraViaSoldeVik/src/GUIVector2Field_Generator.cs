@@ -4,7 +4,7 @@ using System.Text;
 namespace CyraVia.SoldeVik
 {
     /// <summary>
-    /// Emits a Vector2 field drawn from a zero vector; the result is not assigned anywhere.
+    /// Emits a Vector2 field drawn from the element's value, with the result assigned back to it.
     /// </summary>
     public class GUIVector2Field_Generator : ElementCodeGenerator, IElementCodeGenerator
     {
@@ -28,13 +28,11 @@ namespace CyraVia.SoldeVik
             builder.AppendLine(GetPreDisplayCode(element));
             if (vector2.PositionType == XGUI.ElementPositionType.Specify)
             {
-                builder.AppendLine("EditorGUI.Vector2Field(" + element.CodeName + "_Rect, \"\", Vector2.zero);");
+                builder.AppendLine(vector2.Value.SetCodeValue() + " = EditorGUI.Vector2Field(" + element.CodeName + "_Rect, \"\", " + vector2.Value.GetCodeValue() + ");");
             }
             else
             {
-                // Refers to the options field by name directly, so it relies on that field being
-                // declared in setup.
-                builder.AppendLine("EditorGUILayout.Vector2Field(\"\", Vector2.zero, " + element.CodeName + "_LayoutOptions);");
+                builder.AppendLine(vector2.Value.SetCodeValue() + " = EditorGUILayout.Vector2Field(\"\", " + vector2.Value.GetCodeValue() + ", " + LayoutOptionsCodeValue(element) + ");");
             }
             builder.AppendLine(GetPostDisplayCode(element));
 

@@ -4,7 +4,7 @@ using System.Text;
 namespace CyraVia.SoldeVik
 {
     /// <summary>
-    /// Emits a Vector3 field drawn from a zero vector; the result is not assigned anywhere.
+    /// Emits a Vector3 field drawn from the element's value, with the result assigned back to it.
     /// </summary>
     public class GUIVector3Field_Generator : ElementCodeGenerator, IElementCodeGenerator
     {
@@ -27,13 +27,11 @@ namespace CyraVia.SoldeVik
             builder.AppendLine(GetPreDisplayCode(element));
             if (vector3.PositionType == XGUI.ElementPositionType.Specify)
             {
-                builder.AppendLine("EditorGUI.Vector3Field(" + element.CodeName + "_Rect, \"\", Vector3.zero);");
+                builder.AppendLine(vector3.Value.SetCodeValue() + " = EditorGUI.Vector3Field(" + element.CodeName + "_Rect, \"\", " + vector3.Value.GetCodeValue() + ");");
             }
             else
             {
-                // Refers to the options field by name directly, so it relies on that field being
-                // declared in setup.
-                builder.AppendLine("EditorGUILayout.Vector3Field(\"\", Vector3.zero, " + element.CodeName + "_LayoutOptions);");
+                builder.AppendLine(vector3.Value.SetCodeValue() + " = EditorGUILayout.Vector3Field(\"\", " + vector3.Value.GetCodeValue() + ", " + LayoutOptionsCodeValue(element) + ");");
             }
             builder.AppendLine(GetPostDisplayCode(element));
 

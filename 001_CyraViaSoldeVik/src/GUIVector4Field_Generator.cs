@@ -4,7 +4,7 @@ using System.Text;
 namespace CyraVia.SoldeVik
 {
     /// <summary>
-    /// Emits a Vector4 field drawn from a zero vector; the result is not assigned anywhere.
+    /// Emits a Vector4 field drawn from the element's value, with the result assigned back to it.
     /// </summary>
     public class GUIVector4Field_Generator : ElementCodeGenerator, IElementCodeGenerator
     {
@@ -28,13 +28,11 @@ namespace CyraVia.SoldeVik
             builder.AppendLine(GetPreDisplayCode(element));
             if (vector4.PositionType == XGUI.ElementPositionType.Specify)
             {
-                builder.AppendLine("EditorGUI.Vector4Field(" + element.CodeName + "_Rect, \"\", Vector4.zero);");
+                builder.AppendLine(vector4.Value.SetCodeValue() + " = EditorGUI.Vector4Field(" + element.CodeName + "_Rect, \"\", " + vector4.Value.GetCodeValue() + ");");
             }
             else
             {
-                // Refers to the options field by name directly, so it relies on that field being
-                // declared in setup.
-                builder.AppendLine("EditorGUILayout.Vector4Field(\"\", Vector4.zero, " + element.CodeName + "_LayoutOptions);");
+                builder.AppendLine(vector4.Value.SetCodeValue() + " = EditorGUILayout.Vector4Field(\"\", " + vector4.Value.GetCodeValue() + ", " + LayoutOptionsCodeValue(element) + ");");
             }
             builder.AppendLine(GetPostDisplayCode(element));
             return builder.ToString();

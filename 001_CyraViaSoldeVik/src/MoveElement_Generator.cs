@@ -15,9 +15,9 @@ namespace CyraVia.SoldeVik
             if (!element.Enabled) return "";
             MoveElement myElement = (MoveElement) element;
             if (string.IsNullOrEmpty(myElement.TargetElement) || myElement.TargetElement == "<none>") return "";
-            // For target "panel" with offsets 5 and 0, this gives "panel_rect += new
-            // Vector2(5,0);".
-            return string.Format("{0}_rect += new Vector2({1},{2});\r\n", myElement.TargetElement, myElement.XValue.GetCodeValue(), myElement.YValue.GetCodeValue());
+            // For target "my panel" with offsets 5 and 0, this gives "my_panel_Rect.position += new
+            // Vector2(5f,0f);".
+            return string.Format("{0}_Rect.position += new Vector2({1},{2});\r\n", myElement.TargetElement.Replace(" ", "_").Replace("(", "").Replace(")", ""), myElement.XValue.GetCodeValue(), myElement.YValue.GetCodeValue());
         }
     }
 }

@@ -413,8 +413,8 @@ namespace CyraVia.SoldeVik {
             }
                 
             // Access enum names are lowercased to become C# keywords. For example, Public becomes
-            // "public".
-            varcode.AppendFormat("\t{0} {1}{2} {3}{4};\r\n", variable.FieldAccessType.ToString().ToLower(), ststatic, fieldType, variable.Name, ending);
+            // "public"; Local has no keyword and becomes "private".
+            varcode.AppendFormat("\t{0} {1}{2} {3}{4};\r\n", variable.FieldAccessType == XGUI.FieldAccessorType.Local ? "private" : variable.FieldAccessType.ToString().ToLower(), ststatic, fieldType, variable.Name, ending);
             
 
             if (variable.CreateProperty)

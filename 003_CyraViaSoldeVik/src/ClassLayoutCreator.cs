@@ -72,7 +72,7 @@ namespace CyraVia.SoldeVik
                 GUILayout.EndHorizontal();
             }
             GUILayout.EndScrollView();
-            GUILayout.EndHorizontal();
+            GUILayout.EndVertical();
 
             GUILayout.BeginHorizontal(EditorStyles.toolbar);
             if (GUILayout.Button("Select All", EditorStyles.toolbarButton))

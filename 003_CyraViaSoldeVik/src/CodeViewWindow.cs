@@ -95,10 +95,14 @@ namespace CyraVia.SoldeVik
 
        public void OnEnable()
        {
+           if (GUIHierarchyWindow.Instance != null)
+               GUIHierarchyWindow.Instance.OnElementSelected += HandleElementSelected;
        }
 
        public void OnDisable()
        {
+           if (GUIHierarchyWindow.Instance != null)
+               GUIHierarchyWindow.Instance.OnElementSelected -= HandleElementSelected;
        }
 
        public void OnGUI()

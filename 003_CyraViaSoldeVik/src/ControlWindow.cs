@@ -23,6 +23,7 @@ namespace CyraVia.SoldeVik
         private static GUISkin _ActiveEditorSkin;
         private static string _ActiveEditorSkinName;
         private static bool _LastBlinkState;
+        private static DateTime _LastAutoSave = DateTime.Now;
 
         /// <summary>
         /// The skin named by the settings' ActiveSkinName, looked up the way the launcher finds
@@ -83,10 +84,30 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Called from the OnGUI of the preview and the hierarchy. No control keys are handled yet.
+        /// Called from the OnGUI of the preview and the hierarchy: Ctrl+S saves, Ctrl+Z undoes.
         /// </summary>
         public static void CheckForXGUIControlKeys()
         {
+            Event e = Event.current;
+            if (e.type != EventType.KeyDown || !e.control) return;
+            if (e.keyCode == KeyCode.S) { SaveActiveProject(); e.Use(); }
+            else if (e.keyCode == KeyCode.Z) { PerformUndo(); e.Use(); }
+        }
+
+        public static void SaveActiveProject()
+        {
+            if (XGUIEditor.ActiveProject != null)
+                XGUIEditor.ActiveProject.Save();
+        }
+
+        /// <summary>
+        /// Undoes the newest recorded change, then repaints the panels that show the layout.
+        /// </summary>
+        public static void PerformUndo()
+        {
+            XGUIEditor.PerformUndo();
+            RefreshDisplayWindows();
+            GUIHierarchyWindow.RefreshWindow();
         }
 
         public void OnEnable()
@@ -102,6 +123,13 @@ namespace CyraVia.SoldeVik
                 _LastBlinkState = BlinkStateOn;
                 RefreshDisplayWindows();
             }
+
+            // Saves the layout being edited every AutoSaveTimer minutes while AutoSave is on.
+            if (XGUIEditor.Settings.AutoSave && (DateTime.Now - _LastAutoSave).TotalMinutes >= XGUIEditor.Settings.AutoSaveTimer)
+            {
+                _LastAutoSave = DateTime.Now;
+                SaveActiveProject();
+            }
         }
 
         public void OnGUI()
@@ -114,6 +142,16 @@ namespace CyraVia.SoldeVik
                 EditMode = editMode;
                 RefreshDisplayWindows();
             }
+            if (GUILayout.Button("Save"))
+                SaveActiveProject();
+            if (GUILayout.Button("Undo"))
+                PerformUndo();
+            if (GUILayout.Button("Layout Settings"))
+                DynamicDisplayWindow.showDataPanel("Settings Panel");
+            if (GUILayout.Button("Generate Code"))
+                TemplateSelectionWindow.ShowWindow(XGUIEditor.ActiveProject);
+            if (GUILayout.Button("View Code"))
+                CodeViewWindow.ShowCodePreview();
             GUILayout.EndHorizontal();
         }
     }

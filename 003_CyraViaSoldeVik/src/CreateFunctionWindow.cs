@@ -414,6 +414,9 @@ namespace CyraVia.SoldeVik
 						// Display btnDeleteParam Button
 						if (GUILayout.Button(btnDeleteParam_Content, "XGUIDeleteButton"))
 						{
+							_ParameterNames.RemoveAt(i);
+							_ParametersTypes.RemoveAt(i);
+							GUIUtility.ExitGUI();
 						}
 						GUILayout.EndHorizontal();
 					}
@@ -454,6 +457,8 @@ namespace CyraVia.SoldeVik
 						// Display btnFindType Button
 						if (GUILayout.Button(btnFindType_Content, "XGUIButton"))
 						{
+							// Types are found and registered in the settings panel; the drop-downs list them.
+							DynamicDisplayWindow.showDataPanel("Settings Panel");
 						}
 
 						GUILayout.FlexibleSpace();

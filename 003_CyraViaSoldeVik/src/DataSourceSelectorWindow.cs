@@ -80,6 +80,8 @@ namespace CyraVia.SoldeVik
             window._TargetReturnType = TargetReturnType;
             window._SelectionCallback = selectionCallback;
             window._TargetLocation = TargetLocation.RemoteVariable;
+            window._DataSource = null;
+            window._CurrentType = null;
             window.SelectionAction = selectionAction;
             window.ShowUtility();
             window.CenterOnMainWin(new Vector2(500, 300));

@@ -59,7 +59,7 @@ namespace CyraVia.SoldeVik
                     // Only the first dropped object is passed to the action.
                     CurrentDropActions[a].OnDrop(droppedObjects[0], DroppedPosition, dropLayoutTarget, dropTarget);
                     ClearData();
-                    GUI.EndScrollView();
+                    GUILayout.EndScrollView();
                     // After ClearData this is always false.
                     return _ShowDropOptions;
                 }
@@ -68,7 +68,7 @@ namespace CyraVia.SoldeVik
             {
                 ClearData();
             }
-            GUI.EndScrollView();
+            GUILayout.EndScrollView();
             return _ShowDropOptions;
         }
 
@@ -148,9 +148,9 @@ namespace CyraVia.SoldeVik
                     {
                         if (data != null)
                         {
-                            // Element drags become a child of the target at once, without the
-                            // action menu.
-                            layout.AddUIElementAsChild(data.ElementType, dropTarget);
+                            // Element drags become a child of the target (or of the container
+                            // around it) at once, without the action menu.
+                            layout.AddUIElementAsChild(data.ElementType, dropTarget.AllowChildren ? dropTarget : dropTarget.Parent);
                             evt.Use();
                         }
                         else
@@ -172,8 +172,13 @@ namespace CyraVia.SoldeVik
                     }
                     else
                     {
-                        // An element drag onto no container is ignored and the event is not used.
-                        if (data == null)
+                        // An element drag onto no container goes to the layout's root.
+                        if (data != null)
+                        {
+                            layout.AddUIElementAsChild(data.ElementType, null);
+                            evt.Use();
+                        }
+                        else
                         {
                             dropLayoutTarget = layout;
                             droppedObjects = DragAndDrop.objectReferences;
@@ -216,7 +221,7 @@ namespace CyraVia.SoldeVik
             //ContentImage
             actionList.Add(new DropActionData("Set as content image", SetImageContent, SetImageContent_Validator));
             actionList.Add(new DropActionData("Add image as label", ImageToLabel, ImageToLabel_Validator));
-            actionList.Add(new DropActionData("Add image as button", ImageToLabel, ImageToLabel_Validator));
+            actionList.Add(new DropActionData("Add image as button", ImageToButton, ImageToLabel_Validator));
         }
 
         /// <summary>

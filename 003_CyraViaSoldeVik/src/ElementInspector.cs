@@ -579,6 +579,11 @@ namespace CyraVia.SoldeVik
 				XGUIEditor.DisplayDataFieldEditor(_TargetElement,_TargetElement._MyStyleName, _TargetElement.Layout);
 				EditorGUILayout.EndVertical();
 
+				GUILayout.BeginHorizontal();
+				GUILayout.Label("Search", "SectionLabel", GUILayout.Width(100));
+				txtStyleSearch = GUILayout.TextField(txtStyleSearch);
+				GUILayout.EndHorizontal();
+
 			if(txtStyleSearch.Length > 0)		
 			{
 				// The filtered list is rebuilt only on KeyUp; on every other event the last result
@@ -589,7 +594,7 @@ namespace CyraVia.SoldeVik
 
 				// Prefix matches are compared in lower case, so "btn" matches "Button".
 				filteredNames =StyleNames.Where(p => p.ToLower().StartsWith(txtStyleSearch.ToLower())).ToArray();
-					filteredNames.Concat(StyleNames.Where(p => p.ToLower().IndexOf(txtStyleSearch.ToLower()) > -1).ToArray());
+					filteredNames = filteredNames.Concat(StyleNames.Where(p => p.ToLower().IndexOf(txtStyleSearch.ToLower()) > -1)).Distinct().ToArray();
 			}
 				else if(filteredNames != null)
 				{
@@ -638,7 +643,8 @@ namespace CyraVia.SoldeVik
 				GUILayout.FlexibleSpace();
 				if(GUILayout.Button("Add Variable", "ButtonGreen"))
 				{
-				CreateVariableWindow.ShowCreateLocalVariableWindow(_TargetElement.Layout,_TargetElement, new CreateVariableWindow.CreateParameterCallback(delegate(string[] p, string n){_TargetElement.AddVariable(new ControlVariable(_TargetElement,n,p,true));}));
+				XGUIElement element = _TargetElement;
+				CreateVariableWindow.ShowCreateLocalVariableWindow(element.Layout,element, new CreateVariableWindow.CreateParameterCallback(delegate(string[] p, string n){element.AddVariable(new ControlVariable(element,n,p,true));}));
 
 				}
 				GUILayout.FlexibleSpace();

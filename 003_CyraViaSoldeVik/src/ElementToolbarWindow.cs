@@ -17,8 +17,8 @@ namespace CyraVia.SoldeVik
 
         private bool isDragging = false;
         /// <summary>
-        /// Keyed by group enum name; rebuilt from scratch on every focus, so entries never outlive
-        /// a settings change.
+        /// Keyed by group enum name; rebuilt from scratch on enable and on every focus, so entries
+        /// never outlive a settings change.
         /// </summary>
         private Dictionary<string, List<ElementInformation>> _VisibleElements = new Dictionary<string, List<ElementInformation>>();
         private List<string> _ElementGroupNames = new List<string>();
@@ -84,6 +84,11 @@ namespace CyraVia.SoldeVik
             string[] distinctKeys = _VisibleElements.Keys.Distinct().ToArray() as string[];
             if (distinctKeys != null)
                 _ElementGroupNames.AddRange(distinctKeys);
+        }
+
+        public void OnEnable()
+        {
+            RefreshVisibleElements();
         }
 
         public void OnFocus()
@@ -155,8 +160,9 @@ namespace CyraVia.SoldeVik
             {
                 if (Event.current.rawType == EventType.MouseDown)
                 {
-                    //Mouse Down, set element
+                    //Mouse Down, set element; a drag that ended over another window left isDragging set
                     m_StartDrag = typeData.ElementType;
+                    isDragging = false;
                 }
 
                 // isDragging stops a second drag from starting while the mouse keeps moving over

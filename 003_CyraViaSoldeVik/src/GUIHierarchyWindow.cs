@@ -13,7 +13,6 @@ namespace CyraVia.SoldeVik
         private List<XGUIElement> elementsToRemoveFromLayout = new List<XGUIElement>();
 
         XGUIElement _draggingItem = null;
-        string _ClipboardElement ="";
 
         public static GUIHierarchyWindow Instance;
         Color32 prevBackgroundColor;
@@ -206,9 +205,8 @@ namespace CyraVia.SoldeVik
 
                     if (Event.current.keyCode == KeyCode.C && Event.current.control)
                     {
-                        // The keyboard shortcut uses _ClipboardElement, while the context menu
-                        // uses clipboardElement; the two buffers are separate.
-                        _ClipboardElement = _currentElement.ToXML();
+                        // The keyboard shortcut and the context menu share clipboardElement.
+                        clipboardElement = _currentElement.ToXML();
                             
                         Event.current.Use();
                     }
@@ -218,9 +216,9 @@ namespace CyraVia.SoldeVik
                         // when something has been copied.
                         if (_currentElement.AllowChildren)
                         {
-                            if (String.IsNullOrEmpty(_ClipboardElement))
+                            if (String.IsNullOrEmpty(clipboardElement))
                                 return;
-                            XGUIEditor.ActiveProject.PasteXMLToNode(_ClipboardElement, _currentElement);
+                            XGUIEditor.ActiveProject.PasteXMLToNode(clipboardElement, _currentElement);
                             Event.current.Use();
                         }
                     }
@@ -613,7 +611,7 @@ namespace CyraVia.SoldeVik
                             break;
                     }
 
-                    menu.AddItem(new GUIContent("Add Child/" + mnuStr + eis[i].Name), false, () => mnuAddChild(t));
+                    menu.AddItem(new GUIContent("Add Child/" + mnuStr + eis[i].Name), false, () => mnuAddChild(t, currentElement));
                 }
             }
 
@@ -675,10 +673,11 @@ namespace CyraVia.SoldeVik
             var newEl = (XGUIElement)target.Layout.createElementFromXMLNode(xel, target, true);
             newEl.Name = newName;
         }
-        protected void mnuAddChild(Type type)
+        protected void mnuAddChild(Type type, XGUIElement parent)
         {
 
-            XGUIEditor.ActiveProject.AddUIElement(type);
+            XGUIEditor.ActiveProject.AddUIElementAsChild(type, parent);
+            parent.DisplayChildrenInEditor = true;
             ControlWindow.RefreshDisplayWindows();
         }
 
@@ -781,27 +780,24 @@ namespace CyraVia.SoldeVik
         }
         private void DropAboveTarget(XGUIElement draggingItem, XGUIElement dropTarget)
         {
-            // The target index is read before the dragged item is removed. If both share a parent
-            // and the dragged item sat earlier, the target shifts down by one, so inserting at the
-            // old index puts the item just above it. For example, with siblings A,B,C and A
-            // dragged above C, C's index is 2, A is removed to leave B,C, and inserting at 2 gives
-            // B,C,A.
+            //move it first
+            if (draggingItem.Parent == null)
+            {
+                XGUIEditor.ActiveProject.Children.Remove(draggingItem);
+            }
+            else
+            {
+                draggingItem.Parent.Children.Remove(draggingItem);
+            }
+
+            // The target index is read after the dragged item is removed, so inserting at it puts
+            // the item just above the target.
             int dropTargetIdx;
 
             if (dropTarget.Parent == null)
                 dropTargetIdx = XGUIEditor.ActiveProject.GetChildIndex(dropTarget);
             else
                 dropTargetIdx = dropTarget.Parent.GetChildIndex(dropTarget);
-
-            //move it first
-            if (draggingItem.Parent == null)
-            {
-                XGUIEditor.ActiveProject.removeElementFromUI(draggingItem);
-            }
-            else
-            {
-                draggingItem.Layout.removeElementFromUI(draggingItem);
-            }
 
             //insert the new one at the new index.
 
@@ -821,16 +817,7 @@ namespace CyraVia.SoldeVik
 
         private void DropInsideTarget(XGUIElement draggingItem, XGUIElement dropTarget)
         {
-            if (draggingItem.Parent == null)
-            {
-                draggingItem.Layout.removeElementFromUI(draggingItem);
-            }
-            else
-            {
-                draggingItem.Layout.removeElementFromUI(draggingItem);
-            }
-
-            dropTarget.Layout.AddElementToChild(draggingItem, dropTarget);
+            moveGUIItem(draggingItem, dropTarget);
 
             Repaint();
         }

@@ -66,8 +66,9 @@ namespace CyraVia.SoldeVik
 
 				for (var i = 0; i < parameterTypes.Length; i++)
 				{
-					ControlVariableDropDown.DisplayVariableDropDown(func.Parameters[i].Name, element, parameterTypes[i], "");
+					paramList[i] = ControlVariableDropDown.DisplayVariableDropDown(func.Parameters[i].Name, element, parameterTypes[i], paramList[i]);
 				}
+				field.SetValue(element, paramList);
 
 			}
 		}

@@ -12,7 +12,7 @@ namespace CyraVia.SoldeVik
     /// Preview window for inspector-style projects; the target field is filtered by the type named
     /// in the project's "TargetType" setting.
     /// </summary>
-    [RegisterProjectPreview(typeof(InspectorPreview))]
+    [RegisterProjectPreview(typeof(InspectorWindowProject))]
     public class InspectorPreview : PreviewWindow, IProjectPreview
     {
         private UnityEngine.Object targetObject = null;

@@ -50,7 +50,7 @@ namespace CyraVia.SoldeVik
 			GUILayout.Label("Layout Name", "SectionLabel", GUILayout.Width(100));
 			GUI.SetNextControlName("txtLayoutName");
 
-			projSettings.Name = EditorGUILayout.TextField(projSettings.Name);
+			layout.Name = projSettings.Name = EditorGUILayout.TextField(projSettings.Name);
 			GUILayout.EndHorizontal();
 
 			GUILayout.BeginHorizontal();
@@ -109,8 +109,9 @@ namespace CyraVia.SoldeVik
 			if (remove != -1)
 			{
 				// The type is removed from the global registry before its entry leaves the
-				// layout's list.
-				XGUI.RemoveRegisteredType(layout.Settings.DefaultTypes[remove]);
+				// layout's list; it is registered under its short name, the list holds its full name.
+				var typeName = layout.Settings.DefaultTypes[remove].Split('.', '+');
+				XGUI.RemoveRegisteredType(typeName[typeName.Length - 1]);
 				layout.Settings.DefaultTypes.RemoveAt(remove);
 			}
 

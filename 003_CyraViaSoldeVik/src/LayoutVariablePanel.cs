@@ -17,7 +17,7 @@ namespace CyraVia.SoldeVik
 
 		#region Variable Panel
 
-		static List<ControlVariable> _VariablesToDelete = new List<ControlVariable>();
+		static List<KeyValuePair<IElement, ControlVariable>> _VariablesToDelete = new List<KeyValuePair<IElement, ControlVariable>>();
 
 		static bool showVariables=true;
 		static bool showBuiltInVariables=true;
@@ -99,7 +99,7 @@ namespace CyraVia.SoldeVik
 			{
 				for (int i = 0; i < _VariablesToDelete.Count; i++)
 				{
-					project.RemoveVariable(_VariablesToDelete[i]);
+					_VariablesToDelete[i].Key.RemoveVariable(_VariablesToDelete[i].Value);
 				}
 				_VariablesToDelete.Clear();
 			}
@@ -141,7 +141,7 @@ namespace CyraVia.SoldeVik
 				if (GUILayout.Button("X", "VariableHeader", GUILayout.Width(24)))
 				{
 					// Deletion is only queued here; the variable stays until the end of Display.
-					if (EditorUtility.DisplayDialog("Confirm Delete Variable", "You sure you want to do this?", "Probably", "Maybe Not")) _VariablesToDelete.Add(variable);
+					if (EditorUtility.DisplayDialog("Confirm Delete Variable", "You sure you want to do this?", "Probably", "Maybe Not")) _VariablesToDelete.Add(new KeyValuePair<IElement, ControlVariable>(element, variable));
 				}
 			}
 			GUILayout.EndHorizontal();

@@ -61,7 +61,8 @@ namespace CyraVia.SoldeVik
 
 					GUILayout.BeginHorizontal();
 					GUILayout.Label("Return Variable", "SectionLabel", GUILayout.Width(100));					
-					EditorGUILayout.Popup(0, targetVarNames.ToArray(), "InspectorPopup");
+					var returnIndex = EditorGUILayout.Popup(Array.IndexOf(targetVarNames, methodCallData.ReturnVariable), targetVarNames, "InspectorPopup");
+					if (returnIndex >= 0) methodCallData.ReturnVariable = targetVarNames[returnIndex];
 					GUILayout.EndHorizontal();
 				}				
 

@@ -14,6 +14,8 @@ namespace CyraVia.SoldeVik
     {
 
         private GameObject targetObject = null;
+        private GameObject askedTarget = null;
+        private bool overwriteAnswer;
 
         /// <summary>
         /// Static twin of CreateProject() for callers that do not hold a controller instance.
@@ -91,6 +93,7 @@ namespace CyraVia.SoldeVik
             MonoBehaviourPreview editor = MonoBehaviourPreview.ShowWithTarget(project, runtimeController);
 
             targetObject = null;
+            askedTarget = null;
             return editor;
         }
 
@@ -103,7 +106,16 @@ namespace CyraVia.SoldeVik
             if (targetObject != null)
             {            
                 if (targetObject.GetComponent<RuntimeController>() != null)
-                    return EditorUtility.DisplayDialog("This GameObject already had a RuntimeController on it. Do you wish to overwrite it?", "Yes", "Nope");
+                {
+                    // Validation runs on every draw, so the question is asked once for each chosen
+                    // GameObject and its answer kept.
+                    if (askedTarget != targetObject)
+                    {
+                        askedTarget = targetObject;
+                        overwriteAnswer = EditorUtility.DisplayDialog("Action Required", "This GameObject already had a RuntimeController on it. Do you wish to overwrite it?", "Yes", "Nope");
+                    }
+                    return overwriteAnswer;
+                }
             }
 
             return true;

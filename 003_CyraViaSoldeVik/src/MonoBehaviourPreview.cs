@@ -54,7 +54,7 @@ namespace CyraVia.SoldeVik
 
         public override void setupEditorVariables()
         {
-
+            TargetRuntimeController.setupEditorVariables();
         }
 
         /// <summary>
@@ -70,6 +70,8 @@ namespace CyraVia.SoldeVik
             if (rc == null) return;
 
             TargetRuntimeController = rc;
+            titleContent = new GUIContent(((IElement)ActiveProject).Name);
+            wysiwyg = null;
             Repaint();
         }
 

@@ -170,9 +170,6 @@ namespace CyraVia.SoldeVik
 
 		public virtual void Update()
 		{
-			if (ActiveProject != null)
-				ActiveProject.RunFunction("Update");
-			
 			// Missing settings close the window on the next Update.
 			if (XGUIEditor.Settings == null)
 				Close();
@@ -245,14 +242,16 @@ namespace CyraVia.SoldeVik
 				if (ControlWindow.Instance != null)
 					editMode = ControlWindow.Instance.EditMode;
 
-			    ActiveProject.Display(false);
-
-				// Only the focused window handles drops and in-place editing; others just display
-				// the project.
-				if (focusedWindow != this)
-					return;
+				// The Update function runs inside OnGUI, where its GUI code blocks and Event.current work.
+				ActiveProject.RunFunction("Update");
+			    ActiveProject.Display(editMode);
 
                 DragDropManager.DropAreaGUI(this, ActiveProject, position, DropActions);
+
+				// Only the focused window handles in-place editing; others just display the
+				// project.
+				if (focusedWindow != this)
+					return;
 
 				// Edit overlays are hidden while the drop options menu is open.
 				if (!DragDropManager.ShowDropOptions && editMode)

@@ -105,15 +105,15 @@ namespace CyraVia.SoldeVik
 		}
 
 		/// <summary>
-		/// Dialog path check: a Unity path is made absolute, and the result must still pass
-		/// IsPathUnityPath and must exist.
+		/// Dialog path check: a Unity path is made absolute, and the result must be inside the
+		/// Unity project and must exist.
 		/// </summary>
 		public virtual bool ValidateProjectPath(string path)
 		{
 			if (string.IsNullOrEmpty(path)) return false;
 			if (path == "/" || path == "\\") return false;
 			if (PathUtilities.IsPathUnityPath(path)) path = PathUtilities.UnityToAbsolutePath(path);
-			if (!PathUtilities.IsPathUnityPath(path)) return false;
+			if (!PathUtilities.IsPathInUnityProject(path)) return false;
 			if (!Directory.Exists(path)) return false;
 			return true;
 		}

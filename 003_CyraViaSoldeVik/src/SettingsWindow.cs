@@ -163,6 +163,7 @@ namespace CyraVia.SoldeVik
             GUILayout.EndVertical();
 
             GUILayout.EndHorizontal();
+            _TargetSettings.SaveIfDirty();
 
             // Redraws on mouse moves only while this window has focus, so hover styles update
             // without repainting in the background.
@@ -231,8 +232,8 @@ namespace CyraVia.SoldeVik
             GUILayout.Label(new GUIContent("Apperance", "default window skin."), "LauncherButtonActive", GUILayout.ExpandWidth(true));
             GUILayout.BeginHorizontal();
             GUILayout.Label("Active Skin", "SectionLabel", GUILayout.Width(140));
-            // IndexOf returns -1 when the saved skin name is not in the list.
-            int skinIndex = Array.IndexOf(XGUIEditor.Settings.GUISkinNames, _TargetSettings.ActiveSkinName);
+            // A saved skin name that is not in the list shows the first skin.
+            int skinIndex = Math.Max(0, Array.IndexOf(XGUIEditor.Settings.GUISkinNames, _TargetSettings.ActiveSkinName));
             skinIndex = EditorGUILayout.Popup(skinIndex, XGUIEditor.Settings.GUISkinNames, "InspectorPopup");
             // The chosen index is mapped back to a name, so the setting holds a skin name and not
             // a position in the list.

@@ -34,7 +34,7 @@ namespace CyraVia.SoldeVik
             TemplateScrollPos = GUILayout.BeginScrollView(TemplateScrollPos);
             for (int i = 0; i < XGUIEditor.templateManager.TemplateList.Count; i++)
             {
-                if (GUILayout.Button(XGUIEditor.templateManager.TemplateList[i].Name, "XGUIBUtton"))
+                if (GUILayout.Button(XGUIEditor.templateManager.TemplateList[i].Name, "XGUIButton"))
                 {
                     buildLayout(XGUIEditor.templateManager.TemplateList[i]);
                     // The window closes after building. The build happens first, because

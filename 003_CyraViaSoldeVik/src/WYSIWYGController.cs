@@ -159,6 +159,7 @@ namespace CyraVia.SoldeVik
             if (overrect.Contains(Event.current.mousePosition))
             {
               _SelectedElement = _OverElement;
+              _Layout.ActiveGUIElement = _OverElement;
               window.Repaint();
             }
           }

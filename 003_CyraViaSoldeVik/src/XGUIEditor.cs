@@ -147,6 +147,7 @@ namespace CyraVia.SoldeVik
             // LoadFromJson returns defaults instead of failing.
             string settingsPath = XGUI_FOLDER + "/xgui.settings";
             _Settings = XGUIEditorSettings.LoadFromJson(settingsPath);
+            foreach (var type in _Settings.DefaultTypes.Select(XGUI.FindType).Where(t => t != null)) XGUI.RegisterType(type.Name, type);
         }
 
         /// <summary>
@@ -498,15 +499,18 @@ namespace CyraVia.SoldeVik
                                 "Yes", "Cancel"))
                     {
                         string saveToPath = EditorUtility.SaveFilePanel("Save Image To Folder", XGUIUtilities.GetImagesFolder(layout.Settings), nameNoExt, extNoDot);
-                        // Turns the absolute path from the save panel into an "Assets/..." path
-                        // for the AssetDatabase. A cancelled panel still becomes "Assets" and is
-                        // not empty, so the retry below depends on the checks that follow.
-                        saveToPath = "Assets" + saveToPath.Replace(Application.dataPath, "");
 
+                        // A cancelled panel answers "" and ends the prompting as Cancel does.
                         if (string.IsNullOrEmpty(saveToPath))
                         {
+                            fix = true;
+                            itc = null;
+                            dataField.ExtraDataField = "";
                             continue;
                         }
+                        // Turns the absolute path from the save panel into an "Assets/..." path
+                        // for the AssetDatabase.
+                        saveToPath = "Assets" + saveToPath.Replace(Application.dataPath, "");
 
                         if (File.Exists(saveToPath))
                         {

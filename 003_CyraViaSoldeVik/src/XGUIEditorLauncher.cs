@@ -650,6 +650,7 @@ namespace CyraVia.SoldeVik
                     // destroyed so it does not leak.
                     if (_NewProject != null) _NewProject.Destroy();
                     _NewProject = TypeList[i].ControllerType.CreateProject();
+                    _NewProject.Settings.ParentFolder = XGUIEditor.Settings.DefaultLayoutFolder;
                     _SelectedType = TypeList[i];
                     viewState = 4;
                 }

@@ -223,6 +223,7 @@ namespace CyraVia.SoldeVik
             {
                 XGUI.RegisterType(ty.Name, ty);
                 _DefaultTypes.Add(ty.FullName);
+                _IsDirty = true;
             }
         }
 

@@ -139,7 +139,6 @@ namespace CyraVia.SoldeVik
 			// A disabled element draws nothing and skips checkEvents for that pass.
 			if(!Enabled) return;
 
-            EditorGUI.BeginChangeCheck();
             // Absolute placement uses the stored rect; any other position type goes through
             // automatic layout with the configured options.
             if (PositionType == XGUI.ElementPositionType.Specify)

@@ -134,9 +134,6 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public override void Display(bool showDraggable = false)
 		{
-			// Begins change tracking before either branch, so both the placeholder and the live
-			// control fall inside it.
-			EditorGUI.BeginChangeCheck();
 			if (PositionType == XGUI.ElementPositionType.Specify)
 			{
 				if(showDraggable)

@@ -123,12 +123,13 @@ namespace CyraVia.SoldeVik
 
 
         /// <summary>
-        /// default(Enum) is null, so there is no enum type to list until a source supplies a value.
+        /// Starts on KeyCode.None, so the popup has choices to list until a source supplies a
+        /// value.
         /// </summary>
         public GUIEnumPopup()
             : base()
         {
-            Value = new DataField<Enum>(this, "Value", default(Enum));
+            Value = new DataField<Enum>(this, "Value", KeyCode.None);
         }
 
         /// <summary>

@@ -153,13 +153,13 @@ namespace CyraVia.SoldeVik
 				else
 				{
                     // Unlike the value fields, the foldout takes its state before its label.
-                    Value.Value = EditorGUI.Foldout(rect(), Value.Value, content);
+                    Value.Value = EditorGUI.Foldout(rect(), Value.Value, getContent());
 				}
 			}
 			else 
 			{
                 // Layout mode draws the live foldout even while dragging.
-                Value.Value = EditorGUILayout.Foldout(Value.Value, content);
+                Value.Value = EditorGUILayout.Foldout(Value.Value, getContent());
 			}
             // Reached only when enabled, after the open state is stored.
             checkEvents();

@@ -119,6 +119,10 @@ namespace CyraVia.SoldeVik
 			MaxValue = new DataField<float>(this, "MaxValue", 1.0f);
 			// An empty unit shows the number without a suffix.
 			Unit = new DataField<string>(this, "Unit", "");
+			KnobSize = new DataField<Vector2>(this, "KnobSize", new Vector2(64, 64));
+			KnobBgColor = new DataField<Color>(this, "KnobBgColor", new Color(0.2f, 0.2f, 0.2f, 1));
+			KnobActiveColor = new DataField<Color>(this, "KnobActiveColor", Color.white);
+			ShowValue = new DataField<bool>(this, "ShowValue", true);
 		}
 
 		// display the editor drawer

@@ -110,8 +110,6 @@ namespace CyraVia.SoldeVik
 		{
 			if (!Enabled) return;
 
-			EditorGUI.BeginChangeCheck();
-
 			// Absolute placement uses rect() and ignores layout options, while automatic layout
 			// passes them on.
 			if (this.PositionType == XGUI.ElementPositionType.Specify)

@@ -8,9 +8,6 @@ namespace CyraVia.SoldeVik
 	[ElementInformation(typeof(GUIObjectField), "GUIObjectField", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIObjectField : XGUIElement, IGUIItem
     {
-		/// <summary>
-		/// Value has no default, so it must be assigned before Display runs.
-		/// </summary>
 		public DataField<UnityEngine.Object> Value = null;
 		public Type ObjectType;
 		public string ObjectTypeStr = "";
@@ -108,7 +105,7 @@ namespace CyraVia.SoldeVik
 
 		public GUIObjectField ()
 		{
-
+			Value = new DataField<UnityEngine.Object>(this, "Value");
 		}
 
 		// display the editor drawer
@@ -139,18 +136,21 @@ namespace CyraVia.SoldeVik
 				else
 				{
 					// Passing true lets scene objects be assigned as well as assets.
-					EditorGUI.ObjectField(rect(), myFieldValue, ObjectType, true);
+					myFieldValue = EditorGUI.ObjectField(rect(), myFieldValue, ObjectType, true);
 				}
 			}
 			else
 			{
-				EditorGUILayout.ObjectField(myFieldValue, ObjectType, true);
+				myFieldValue = EditorGUILayout.ObjectField(myFieldValue, ObjectType, true);
 			}
 
-			// The whole data field is handed to SetFieldSource, and only when the user changed
+			// The picked object is handed to SetFieldSource, and only when the user changed
 			// something this frame.
 			if (EditorGUI.EndChangeCheck())
-				if (SetFieldSource != null) SetFieldSource.SetValue(Value);
+			{
+				Value.Value = myFieldValue;
+				if (SetFieldSource != null) SetFieldSource.SetValue(myFieldValue);
+			}
 
 			checkEvents();
 		}

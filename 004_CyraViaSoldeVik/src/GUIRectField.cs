@@ -11,7 +11,7 @@ namespace CyraVia.SoldeVik
 		public DataField<Rect> Value;
 		
 		
-		protected static string _elementName = "Vector4 Field";
+		protected static string _elementName = "Rect Field";
 		protected static  bool _AllowChildren = false;
 		protected static  bool _UsesGUIContent = false;
 		protected static  bool _canUseAbsolutePosition = true;

@@ -131,9 +131,6 @@ namespace CyraVia.SoldeVik
         {
             if (!Enabled) return;
 
-            // Starts a change check before drawing, so that checkEvents at the end can see whether
-            // the slider was edited this frame.
-            EditorGUI.BeginChangeCheck();
             if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // While the designer is dragging the element, a labelled placeholder box replaces

@@ -9,7 +9,7 @@ namespace CyraVia.SoldeVik
     /// differs from the element name "Space".
     /// </summary>
     [Serializable]
-    [ElementInformation(typeof(GUISpace), "Bounds Field", "valleMex",  ElementGroups.GroupTypes.EDITOR_GUI)]
+    [ElementInformation(typeof(GUISpace), "GUISpace", "valleMex",  ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUISpace : XGUIElement, IGUIItem
     {
         protected static string _elementName = "Space";
@@ -127,7 +127,6 @@ namespace CyraVia.SoldeVik
 
             // Adds a fixed-height gap to the current layout group. Its size is not configurable.
             EditorGUILayout.Space();
-            // Called without a BeginChangeCheck, unlike the value widgets.
             checkEvents();
         }
 

@@ -131,8 +131,6 @@ namespace CyraVia.SoldeVik
             // Writes the returned tag back every frame, even if it has not changed. This means a
             // Set binding receives the current value on each repaint.
             Value.Value = EditorGUILayout.TagField(Value.Value, getLayoutOptions());
-            // This widget does not call BeginChangeCheck before checkEvents, unlike the slider and
-            // vector fields.
             checkEvents();
         }
 

@@ -120,9 +120,6 @@ namespace CyraVia.SoldeVik
         {
             if (!Enabled) return;
 
-            // Must come before any control is drawn so the change check covers the field.
-            // checkEvents reads the result at the end.
-            EditorGUI.BeginChangeCheck();
             if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // In absolute mode while dragging, a labelled box stands in for the field, and

@@ -124,8 +124,6 @@ namespace CyraVia.SoldeVik
         {
             if (!Enabled) return;
 
-            // Opens the change check that checkEvents relies on after the field is drawn.
-            EditorGUI.BeginChangeCheck();
             if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // Both branches make the same call, so MyStyleName does not change the output.

@@ -124,8 +124,6 @@ namespace CyraVia.SoldeVik
         {
             if (!Enabled) return;
 
-            // Must come before the field is drawn for checkEvents to detect an edit.
-            EditorGUI.BeginChangeCheck();
             if (PositionType == XGUI.ElementPositionType.Specify)
             {
                 // In absolute mode, the element's rect sets the size and any layout options are

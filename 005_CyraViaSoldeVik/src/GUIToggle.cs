@@ -102,13 +102,13 @@ namespace CyraVia.SoldeVik
                 else
                 {
                     // Toggle returns the state after any click, which is stored back into Value.
-                    Value.Value = GUI.Toggle(rect(), Value.Value, content);
+                    Value.Value = GUI.Toggle(rect(), Value.Value, getContent());
                 }
             }
             else
             {
                 // Layout mode uses the same content label together with the layout options.
-                Value.Value = GUILayout.Toggle(Value.Value, content, getLayoutOptions());
+                Value.Value = GUILayout.Toggle(Value.Value, getContent(), getLayoutOptions());
             }
             checkEvents();
         }

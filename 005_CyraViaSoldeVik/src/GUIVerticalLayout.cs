@@ -101,13 +101,14 @@ namespace CyraVia.SoldeVik
             }
 
             // Children are drawn with a white background colour; the previous colour is saved in
-            // t.
+            // t and restored after them.
             Color t = GUI.backgroundColor;
             GUI.backgroundColor = Color.white;
 
             // Children must be drawn between BeginVertical and EndVertical to be stacked inside
             // this group.
             Layout.DisplayElementChildrent(this,showDraggable);
+            GUI.backgroundColor = t;
 
             GUILayout.EndVertical();
 

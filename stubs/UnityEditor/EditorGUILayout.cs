@@ -192,6 +192,11 @@ namespace UnityEditor
             return EditorGUI.DoRectField(Next(options), null, value);
         }
 
+        public static Rect RectField(string label, Rect value, params GUILayoutOption[] options)
+        {
+            return EditorGUI.DoRectField(Next(options), label, value);
+        }
+
         public static void Separator()
         {
             GUILayout.Space(6);

@@ -157,7 +157,10 @@ namespace UnityEditor.StandIn
         internal static void Open(EditorWindow window)
         {
             if (window.isOpen)
+            {
+                FocusWindow(window);
                 return;
+            }
             window.isOpen = true;
             s_Windows.Add(window);
             FocusWindow(window);
@@ -403,8 +406,9 @@ namespace UnityEditor.StandIn
         }
 
         // Control N of the focused window starts a drag (MouseDown, MouseDrag); the drag is then
-        // updated and dropped over control M of the window at windowIndex (M < 0: its centre),
-        // which takes focus.
+        // updated and dropped over control M of the window at windowIndex (M < 0: its centre);
+        // focus stays where it was. A press that starts no drag moves within its own window to
+        // control M and is let go there.
         public static void Drag(int controlIndex, int windowIndex, int targetControlIndex)
         {
             var source = s_Focused;
@@ -415,14 +419,17 @@ namespace UnityEditor.StandIn
                 throw new ArgumentOutOfRangeException(nameof(controlIndex), "no control #" + controlIndex);
             var target = s_Windows[windowIndex];
             Vector2 from = records[controlIndex].Rect.center;
+            Vector2 within = target == source && targetControlIndex >= 0 && targetControlIndex < records.Count
+                ? records[targetControlIndex].Rect.center : from;
 
             DragAndDrop.PrepareStartDrag();
             Pass(source, new Event { type = EventType.MouseDown, mousePosition = from });
             Pass(source, new Event { type = EventType.MouseDrag, mousePosition = from });
             if (!DragAndDrop.dragging)
             {
-                // No drag was started: the mouse is let go where it was pressed.
-                Pass(source, new Event { type = EventType.MouseUp, mousePosition = from });
+                // No drag was started: the mouse moves on within the window and is let go.
+                Pass(source, new Event { type = EventType.MouseDrag, mousePosition = within, delta = within - from });
+                Pass(source, new Event { type = EventType.MouseUp, mousePosition = within });
                 EndCommand();
                 return;
             }
@@ -431,11 +438,29 @@ namespace UnityEditor.StandIn
             Vector2 to = targetControlIndex >= 0 && targetControlIndex < targetRecords.Count
                 ? targetRecords[targetControlIndex].Rect.center
                 : new Vector2(target.position.width / 2, target.position.height / 2);
-            // The window that the drag is over takes focus.
-            FocusWindow(target);
             DragAndDrop.visualMode = DragAndDropVisualMode.None;
             Pass(target, new Event { type = EventType.DragUpdated, mousePosition = to });
             // Only a drag that the window accepted is dropped.
+            if (DragAndDrop.visualMode != DragAndDropVisualMode.None)
+                Pass(target, new Event { type = EventType.DragPerform, mousePosition = to });
+            DragAndDrop.EndDrag();
+            EndCommand();
+        }
+
+        // An asset dragged from the Project window by its path, dropped over control M of the window
+        // at windowIndex (M < 0: its centre).
+        public static void DragAsset(string assetPath, int windowIndex, int targetControlIndex)
+        {
+            var target = s_Windows[windowIndex];
+            var targetRecords = Records(target);
+            Vector2 to = targetControlIndex >= 0 && targetControlIndex < targetRecords.Count
+                ? targetRecords[targetControlIndex].Rect.center
+                : new Vector2(target.position.width / 2, target.position.height / 2);
+            DragAndDrop.PrepareStartDrag();
+            DragAndDrop.objectReferences = new UnityEngine.Object[] { AssetDatabase.LoadMainAssetAtPath(assetPath) };
+            DragAndDrop.StartDrag(assetPath);
+            DragAndDrop.visualMode = DragAndDropVisualMode.None;
+            Pass(target, new Event { type = EventType.DragUpdated, mousePosition = to });
             if (DragAndDrop.visualMode != DragAndDropVisualMode.None)
                 Pass(target, new Event { type = EventType.DragPerform, mousePosition = to });
             DragAndDrop.EndDrag();

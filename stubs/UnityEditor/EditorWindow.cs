@@ -27,10 +27,16 @@ namespace UnityEditor
         public Rect position
         {
             get { return m_Position; }
-            set { m_Position = value; }
+            // As in Unity, a window is never smaller than its minSize.
+            set { m_Position = new Rect(value.x, value.y, Math.Max(value.width, m_MinSize.x), Math.Max(value.height, m_MinSize.y)); }
         }
 
-        public Vector2 minSize { get; set; }
+        private Vector2 m_MinSize;
+        public Vector2 minSize
+        {
+            get { return m_MinSize; }
+            set { m_MinSize = value; position = m_Position; }
+        }
         public Vector2 maxSize { get; set; }
         public bool wantsMouseMove { get; set; }
 

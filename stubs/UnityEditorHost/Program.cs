@@ -145,6 +145,12 @@ static class Program
                     Console.WriteLine("nothing to choose \"" + rest + "\"");
                 break;
             case "drag":
+                var asset = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (!int.TryParse(asset[0], out n))
+                {
+                    EditorHost.DragAsset(asset[0], int.Parse(asset[1]), asset.Length > 2 ? int.Parse(asset[2]) : -1);
+                    break;
+                }
                 var d = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
                 EditorHost.Drag(d[0], d[1], d.Length > 2 ? d[2] : -1);
                 break;

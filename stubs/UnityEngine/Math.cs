@@ -104,6 +104,8 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size;
 
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
         public override string ToString() => "Center: " + center + ", Size: " + size;
     }
 

@@ -47,9 +47,11 @@ namespace XGUI.Tests
             return EditorHost.Show();
         }
 
-        public static string RepositoryRoot()
+        public static string RepositoryRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")
         {
-            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            // Built with --artifacts-path the binaries lie outside the tree; this file does not.
+            foreach (var start in new[] { AppContext.BaseDirectory, Path.GetDirectoryName(source) })
+            for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
                 if (File.Exists(Path.Combine(dir.FullName, "XGUI.sln")))
                     return dir.FullName;
             throw new DirectoryNotFoundException("XGUI.sln");

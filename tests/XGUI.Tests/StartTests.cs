@@ -31,7 +31,7 @@ namespace XGUI.Tests
             generator.LoadElementGenerators();
 
             var missing = ElementTable.GetAllElementInformation().Select(e => e.ElementType)
-                .Where(t => !generator.ElementGenerators.ContainsKey(t) && t != typeof(LocalVariable)).Select(t => t.Name).Distinct();
+                .Where(t => !generator.ElementGenerators.ContainsKey(t)).Select(t => t.Name).Distinct();
             Assert.Empty(missing);
         }
     }

@@ -574,7 +574,7 @@ namespace CyraVia.SoldeVik
                 // OrderBy is a stable sort, so styles with equal names keep their relative order.
                 // A new array replaces the old one.
                 menu.AddItem(new GUIContent("Arrange by Name"), false, () => targetSkin.customStyles = targetSkin.customStyles.OrderBy(s => s.name).ToArray());
-                menu.AddItem(new GUIContent("Delete"), false, null);
+                menu.AddItem(new GUIContent("Delete"), false, () => targetSkin.customStyles = targetSkin.customStyles.Where(s => s != style).ToArray());
             }
 
             menu.AddSeparator("");
@@ -689,7 +689,8 @@ namespace CyraVia.SoldeVik
             // get the path. This assumes this object is stored in assets.
             string texturepath = assetDirpath + "SkinImages/";
 
-            // The skin is copied first, and all texture rewiring below is done on the loaded copy.
+            // The skin is saved and copied first, and all texture rewiring below is done on the loaded copy.
+            AssetDatabase.SaveAssets();
             AssetDatabase.CopyAsset(AssetDatabase.GetAssetPath(skinToExport), projectRelativeFilePath);
 
             // make a directory for the textures

@@ -221,9 +221,9 @@ namespace CyraVia.SoldeVik
                 }
 
                 // The number of arguments must match the generic definition. For example, a base
-                // of List`1 with one argument gives List<int>, while a non-generic base throws
-                // InvalidOperationException.
-                Type type = baseType.MakeGenericType(types);
+                // of List`1 with one argument gives List<int>; an Array base, which is not generic,
+                // gives a one-dimensional array of the first argument (Int32[]).
+                Type type = baseType == typeof(Array) ? _FirstGenericType.MakeArrayType() : baseType.MakeGenericType(types);
 
                 _Type = type;
 
@@ -350,7 +350,7 @@ namespace CyraVia.SoldeVik
                         throw new Exception("Cant create generic type. Unable to locate first type: " + _FirstGenericType);
                     }
 
-                    _Type = baseType.MakeGenericType(new[] { _FirstGenericType });
+                    _Type = baseType == typeof(Array) ? _FirstGenericType.MakeArrayType() : baseType.MakeGenericType(new[] { _FirstGenericType });
                     break;
                 case 3:
                     // These early lookups are overwritten below once the names have been checked.

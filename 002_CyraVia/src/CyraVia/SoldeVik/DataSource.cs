@@ -249,15 +249,15 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Reads the endpoint as an object. The Local branch starts from a layout variable named by
-        /// the first child. The Remote branch starts from a null instance on BaseType, so only
-        /// static members resolve there.
+        /// Reads the endpoint as an object. The Local branch starts from the variable named by the
+        /// first child in the context element's scope. The Remote branch starts from a null
+        /// instance on BaseType, so only static members resolve there.
         /// </summary>
         public object GetValueObj(Type targetType, Element contextElement)
         {
             if (BaseLocation == DataSourceLocations.Local)
             {
-                ControlVariable variable = _Layout.GetVariableByName(_Children[0].Name);
+                ControlVariable variable = contextElement.GetVariableByName(_Children[0].Name);
             
                 if (variable == null)
                 {
@@ -407,8 +407,8 @@ namespace CyraVia.SoldeVik
                 tokens = path.Split(new char[] { '.' });
                 value = null;
 
-                // Here the variable is looked up on the context element, whereas GetValueObj and
-                // SetValue use the layout.
+                // The variable is looked up from the context element, so its own, its parents' and
+                // the layout's variables are all in scope.
                 ControlVariable variable = contextElement.GetVariableByName(tokens[0]);
                 if (variable != null)
                 {
@@ -520,11 +520,10 @@ namespace CyraVia.SoldeVik
             if (value == null)
                 return (T)value;
 
-            // Both sides of this check are the same string type, and every branch ends in a plain
-            // cast, so a type mismatch throws InvalidCastException.
-            if (typeof(T) != value.GetType())
-                if (typeof(T) == typeof(string) || typeof(T) == typeof(String))
-                    return (T)value;
+            // A value of another type is converted: ToString for a string, otherwise
+            // Convert.ChangeType (an int variable read as a float, for example).
+            if (!(value is T))
+                return typeof(T) == typeof(string) ? (T)(object)value.ToString() : (T)Convert.ChangeType(value, typeof(T));
 
             return (T)value;
 
@@ -547,7 +546,7 @@ namespace CyraVia.SoldeVik
 
             if (BaseLocation == DataSourceLocations.Local)
             {
-                ControlVariable variable = _Layout.GetVariableByName(tokens[0]);
+                ControlVariable variable = Owner.GetVariableByName(tokens[0]);
 
                 if (variable == null)
                 {

@@ -22,7 +22,7 @@ namespace CyraVia.SoldeVik {
         public void setupEditorVariables() {
             this.updateVariable("gameObject", typeof(GameObject),
                 () => this.gameObject, null);
-            this.updateVariable("transform", typeof(GameObject),
+            this.updateVariable("transform", typeof(Transform),
                 () => this.transform, null);
         }
 

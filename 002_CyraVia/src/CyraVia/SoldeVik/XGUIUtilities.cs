@@ -177,7 +177,7 @@ namespace CyraVia.SoldeVik
 				layoutSettings.ParentFolder = Application.dataPath + layoutSettings.ParentFolder.Replace("Assets/", "/");
 			
 			// pop the last '/' for folder consistency
-			layoutSettings.ParentFolder = Path.GetDirectoryName(layoutSettings.ParentFolder) + "/";
+			layoutSettings.ParentFolder = layoutSettings.ParentFolder.TrimEnd('/') + "/";
 	
 			string baseFolderName = layoutSettings.Name.Replace(" ", "_");
 			

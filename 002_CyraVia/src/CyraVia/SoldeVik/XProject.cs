@@ -381,7 +381,7 @@ namespace CyraVia.SoldeVik
 
         public virtual void removeElementsFromUI (List<XGUIElement> elements)
         {
-            for (int i = 0; i < elements.Count; i++)
+            for (int i = elements.Count - 1; i >= 0; i--)
             {
                 removeElementFromUI(elements[i]);
             }
@@ -655,7 +655,9 @@ namespace CyraVia.SoldeVik
             if (_variables == null) _variables = new List<ControlVariable>();
             _variables.Clear();
             _FunctionBlocks.Clear();
+            _ActiveGUIElement = null;
             LoadFromXML(serializedData);
+            RebootChildren();
             // The string is cleared after loading; it is regenerated on the next serialize.
             serializedData = "";
         }
@@ -705,10 +707,8 @@ namespace CyraVia.SoldeVik
                 throw (new Exception("XGUILayout: Save: Settings.SaveFile is null or empty."));
             }
             
-            // Writes to ParentFolder/CodeName/CodeName.xgui; the file name comes from the
-            // project's name, not SaveFile.
-            string path = Settings.ParentFolder + "/" + CodeName + "/" +
-                                            CodeName + ".xgui";
+            // Writes to SaveFile, in the folder CreateLayoutFolderStructure made.
+            string path = Settings.SaveFile;
             System.IO.File.WriteAllText(path, ToXML(), System.Text.Encoding.UTF8);
         }
 
@@ -719,11 +719,8 @@ namespace CyraVia.SoldeVik
         public static IProject LoadProject(string path)
         {
             string xml = System.IO.File.ReadAllText(path);
-            IProject layout = new XProject();
-            layout.Reset();
-            layout.LoadFromXML(xml);
+            IProject layout = LoadProjectFromXML(xml);
             layout.Settings.SaveFile = path;
-            layout.RebootChildren();
             return layout;
         }
 
@@ -743,6 +740,7 @@ namespace CyraVia.SoldeVik
             catch
             {
                 Debug.Log(xmlStr);
+                throw;
             }
 
             // load settings
@@ -773,6 +771,7 @@ namespace CyraVia.SoldeVik
                 layout.createElementFromXMLNode(methodNode, null);
             }
 
+            layout.RebootChildren();
             return layout;
         }
         #endregion
@@ -1090,9 +1089,7 @@ namespace CyraVia.SoldeVik
                     {
                         string name = propNode.Attributes["name"].Value;
                         string value = propNode.InnerText;
-                        // Add throws on a duplicate property name, including one already present
-                        // from an earlier load.
-                        Properties.Add(name, value);
+                        Properties[name] = value;
                     }
                 }
             }

@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Linq;
+using CyraVia.SoldeVik;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
+using UnityEditor.StandIn;
+using Xunit;
+
+namespace XGUI.Tests
+{
+    public class CodeGenerationTests
+    {
+        // Launcher: EditorWindow, a name, a menu link, Create.
+        static void CreateEditorWindowLayout(string name, string menuLink)
+        {
+            EditorHost.RunMenu("Window/XGUI/Launcher");
+            EditorHost.Click("EditorWindow");
+            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
+            EditorHost.Type(name);
+            EditorHost.Click(EditorHost.Show().Last(r => r.Kind == "TextField").Index);
+            EditorHost.Type(menuLink);
+            EditorHost.Click("Create");
+        }
+
+        // Control panel: Generate Code, pick the template, no save, no refresh.
+        static string GenerateCode(EditorSession session, string layoutName)
+        {
+            session.Show("XGUI - Controls");
+            EditorHost.Click("Generate Code");
+            session.Answers.Enqueue("cancel");
+            session.Answers.Enqueue("cancel");
+            session.Show("Select Template");
+            Assert.True(EditorHost.Click("EditorWindow"));
+            Assert.True(File.Exists(session.Asset("Assets/XGUI/Layouts/" + layoutName + "/Source/Editor/" + layoutName + ".cs")), string.Join("\n", session.Errors));
+            return File.ReadAllText(session.Asset("Assets/XGUI/Layouts/" + layoutName + "/Source/Editor/" + layoutName + ".cs"));
+        }
+
+        [Fact]
+        public void TheSourceOfALayoutWithAMenuLinkCarriesTheMenuItem()
+        {
+            var session = new EditorSession();
+            CreateEditorWindowLayout("MenuWin", "Tools/Menu Win");
+
+            string source = GenerateCode(session, "MenuWin");
+
+            Assert.True(source.Contains("[MenuItem(\"Tools/Menu Win\")]"), source);
+            Assert.Contains("class MenuWin : EditorWindow", source);
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
+        public void TheSourceGeneratedForALayoutOfEveryElementCompiles()
+        {
+            var session = new EditorSession();
+            CreateEditorWindowLayout("AllWin", "Tools/All Win");
+            session.Show("XGUI - Controls");
+            EditorHost.Click("Layout Settings");
+            var settings = EditorHost.Show();
+            EditorHost.Click(settings[settings.FindIndex(r => r.Text == "Namespace") + 1].Index);
+            EditorHost.Type("AllTools");
+
+            session.Show("XGUI: Toolbar");
+            // Every GUI and editor GUI element, and the code elements that need no variable bound
+            // (a scroll view, an if block, a call or a set need one, a texture its image, which is
+            // not done here).
+            var unbound = new[] { "GUIScrollView", "GUIDrawTexture", "Call Method", "ForLoop", "FunctionBlock", "IfBlock", "SetVariable" };
+            var elements = EditorHost.Show().Where(r => r.Kind == "Label" && !unbound.Contains(r.Text)).Select(r => r.Index).ToList();
+            int preview = EditorHost.Windows.ToList().FindIndex(w => w.titleContent.text == "AllWin");
+            foreach (int element in elements)
+                EditorHost.Drag(element, preview, -1);
+            var layout = XGUIEditor.ActiveProject;
+            Assert.True(elements.Count == layout.AllChildren.Count, string.Join(",", layout.AllChildren.Select(c => c.Name)));
+            string moved = layout.AllChildren.First(c => c.PositionType == CyraVia.SoldeVik.XGUI.ElementPositionType.Specify).Name;
+            layout.AllChildren.OfType<MoveElement>().Single().TargetElement = moved;
+            layout.AllChildren.OfType<DragElement>().Single().TargetElement = moved;
+
+            // A variable, and a function holding a code block.
+            ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Single", "speed"));
+            // The hierarchy is made tall enough to show every row, as a user would resize it.
+            EditorHost.Windows.First(w => w.titleContent.text == "XGUI - Hierarchy").position = new UnityEngine.Rect(0, 0, 300, 1400);
+            session.Show("XGUI - Hierarchy");
+            EditorHost.Click("Create Function");
+            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
+            EditorHost.Type("DoWork");
+            EditorHost.Click(EditorHost.Show().Last(r => r.Text == "Create Function").Index);
+            session.Show("XGUI - Hierarchy");
+            EditorHost.Click("DoWork");
+            session.Show("XGUI: Toolbar");
+            EditorHost.Click("Debug.Log()");
+            Assert.IsType<DebugLog>(layout.Functions.Single().Children.Single());
+
+            string source = GenerateCode(session, "AllWin");
+            foreach (string part in new[] { "namespace AllTools", "class AllWin", "[MenuItem(\"Tools/All Win\")]", "Single speed", "DoWork(", "Setup_", moved.Replace(" ", "_") + "_Rect.position +=" })
+                Assert.True(source.Contains(part), part + "\n" + source);
+
+            var references = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
+                .Concat(new[] { typeof(UnityEngine.GUI), typeof(UnityEditor.EditorWindow), typeof(CyraVia.SoldeVik.XGUI), typeof(XGUIEditor) }.Select(t => t.Assembly.Location))
+                .Where(p => !p.EndsWith("XGUI.Tests.dll")).Distinct().Select(p => MetadataReference.CreateFromFile(p));
+            var compilation = CSharpCompilation.Create("Generated", new[] { CSharpSyntaxTree.ParseText(source) }, references,
+                new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
+            var errors = compilation.GetDiagnostics().Where(d => d.Severity == DiagnosticSeverity.Error).Select(d => d.ToString()).ToList();
+            Assert.True(errors.Count == 0, string.Join("\n", errors) + "\n" + source);
+            Assert.Empty(session.Errors);
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System.IO;
+using System.Linq;
+using CyraVia.SoldeVik;
+using UnityEditor.StandIn;
+using Xunit;
+
+namespace XGUI.Tests
+{
+    public class LayoutSettingsTests
+    {
+        static void TypeInto(string label, string text)
+        {
+            var shown = EditorHost.Show();
+            var at = shown.FindIndex(r => r.Text == label);
+            EditorHost.Click(shown.Skip(at).First(r => r.Kind == "TextField").Index);
+            EditorHost.Type(text);
+        }
+
+        [Fact]
+        public void SettingsChangedInThePanelAreInTheSavedLayout()
+        {
+            var session = new EditorSession();
+            EditorHost.RunMenu("Window/XGUI/Launcher");
+            EditorHost.Show();
+            EditorHost.Click("EditorWindow");
+            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
+            EditorHost.Type("Set Me");
+            EditorHost.Show();
+            EditorHost.Click("Create");
+
+            session.Show("XGUI - Controls");
+            EditorHost.Click("Layout Settings");
+            TypeInto("Menu Link", "Tools/Set Me");
+            TypeInto("Namespace", "My.Tools");
+            TypeInto("Type Name: ", "LayoutSettingPanel");
+            EditorHost.Show();
+            EditorHost.Click("Find Type");
+            EditorHost.Show();
+            EditorHost.Click("Add Type");
+            EditorHost.Show();
+
+            session.Show("XGUI - Controls");
+            EditorHost.Click("Save");
+
+            var xml = File.ReadAllText(session.Asset("Assets/XGUI/Layouts/Set_Me/Set_Me.xgui"));
+            Assert.Contains("menuLink=\"Tools/Set Me\"", xml);
+            Assert.Contains("namespace=\"My.Tools\"", xml);
+            Assert.Contains("<defaulttype name=\"CyraVia.SoldeVik.LayoutSettingPanel\"", xml);
+            Assert.Empty(session.Errors);
+        }
+    }
+}

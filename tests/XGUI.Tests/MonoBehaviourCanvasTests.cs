@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using CyraVia.SoldeVik;
+using UnityEditor.StandIn;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace XGUI.Tests
+{
+    public class MonoBehaviourCanvasTests
+    {
+        // Creates a MonoBehaviour layout in the Launcher ("Create New" GameObject) and adds the
+        // named elements from the element toolbar, each after the one before.
+        static void CreateMonoBehaviourLayout(EditorSession session, string name, params string[] elements)
+        {
+            session.Answers.Enqueue("ok");
+            EditorHost.RunMenu("Window/XGUI/Launcher");
+            EditorHost.Show();
+            EditorHost.Click("MonoBehaviour");
+            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
+            EditorHost.Type(name);
+            EditorHost.Click("Create");
+            EditorHost.Focus(EditorHost.Windows.ToList().FindIndex(w => w is ElementToolbarWindow));
+            EditorHost.Show();
+            foreach (var element in elements)
+                EditorHost.Click(element);
+        }
+
+        static List<Transform> Children(GameObject go) =>
+            (List<Transform>)typeof(Transform).GetField("m_Children", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(go.transform);
+
+        [Fact]
+        public void MonoBehaviourLayoutMadeInTheLauncherDrawsInTheGameView()
+        {
+            var session = new EditorSession();
+            CreateMonoBehaviourLayout(session, "Hud", "GUILabel", "GUIButton");
+
+            var go = Scene.Objects.Single(o => o.name == "Hud");
+            Assert.Same(XGUIEditor.ActiveProject, go.GetComponent<RuntimeController>().MyProject);
+            var shown = EditorHost.Game();
+            Assert.Equal(new[] { "Label", "Button" }, shown.Select(r => r.Kind));
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
+        public void LabelTextBoundToGameObjectNameShowsTheGameObjectsName()
+        {
+            var session = new EditorSession();
+            CreateMonoBehaviourLayout(session, "Hud", "GUILabel");
+            EditorHost.Focus(EditorHost.Windows.ToList().FindIndex(w => w is ElementInspector));
+            EditorHost.Show();
+            EditorHost.Click("GUIContent");
+            ClickAfter("_ContentText", "Data Source");
+            EditorHost.Click("Local");
+            ClickAfter("gameObject", ">");
+            ClickAfter("name", "Select");
+
+            Assert.Equal("Hud", EditorHost.Game().Single(r => r.Kind == "Label").Text);
+            Assert.Empty(session.Errors);
+        }
+
+        // Clicks the first control with the given text after the one showing label.
+        static void ClickAfter(string label, string text)
+        {
+            var shown = EditorHost.Show();
+            var at = shown.First(r => r.Text == label).Index;
+            EditorHost.Click(shown.First(r => r.Index > at && r.Text == text).Index);
+        }
+
+        [Fact]
+        public void GenerateToCanvasMakesACanvasWithTheDrawnElements()
+        {
+            var session = new EditorSession();
+            CreateMonoBehaviourLayout(session, "Menu", "GUILabel", "GUIVerticalLayout", "GUIButton");
+            var button = EditorHost.Game().Single(r => r.Kind == "Button");
+
+            XGUIEditor.ActiveProject.GenerateToCanvas();
+
+            var canvas = Scene.Objects.Single(o => o.GetComponent<Canvas>() != null);
+            Assert.Equal(new[] { "Label_1", "Vertical Layout_2" }, Children(canvas).Select(t => t.gameObject.name));
+            var vertical = (RectTransform)Children(canvas)[1];
+            var inner = (RectTransform)Assert.Single(Children(vertical.gameObject));
+            Assert.Equal("Button_3", inner.gameObject.name);
+            Assert.Equal(new Vector2(button.Rect.x, -button.Rect.y), vertical.anchoredPosition + inner.anchoredPosition);
+            Assert.Equal(button.Rect.size, inner.sizeDelta);
+            Assert.Empty(session.Errors);
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Linq;
+using CyraVia.SoldeVik;
+using UnityEditor;
+using UnityEditor.StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace XGUI.Tests
+{
+    public class PreviewTests
+    {
+        // Creates an Editor Window layout in the Launcher; its preview is then the focused window.
+        static void CreateEditorWindowLayout(string name)
+        {
+            EditorHost.RunMenu("Window/XGUI/Launcher");
+            EditorHost.Show();
+            EditorHost.Click("EditorWindow");
+            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
+            EditorHost.Type(name);
+            EditorHost.Click("Create");
+        }
+
+        static void FocusWindow<T>() => EditorHost.Focus(EditorHost.Windows.ToList().FindIndex(w => w is T));
+
+        [Fact]
+        public void EveryElementTypeOfTheToolbarDrawsInThePreview()
+        {
+            var session = new EditorSession();
+            CreateEditorWindowLayout("AllElements");
+            FocusWindow<ElementToolbarWindow>();
+            var toolbar = EditorHost.Show();
+            var code = toolbar.First(r => r.Kind == "Button" && r.Text == "CODE").Index;
+            foreach (var entry in toolbar.Where(r => r.Kind == "Label" && r.Index < code).ToList())
+                EditorHost.Click(entry.Index);
+
+            FocusWindow<EditorWindowPreview>();
+            var shown = EditorHost.Show();
+
+            Assert.Equal(43, XGUIEditor.ActiveProject.AllChildren.Select(e => e.GetType()).Distinct().Count());
+            Assert.Contains(shown, r => r.Kind == "Knob" && (float)r.Value == 0.5f);
+            Assert.Contains(shown, r => r.Kind == "EnumPopup");
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
+        public void MovingAnElementWithItsHandleInEditModeChangesItsPosition()
+        {
+            var session = new EditorSession();
+            CreateEditorWindowLayout("Moving");
+            var button = XGUIEditor.ActiveProject.AddUIElement(typeof(GUIButton));
+            button.PositionType = CyraVia.SoldeVik.XGUI.ElementPositionType.Specify;
+            button.Position = new Vector2(100, 100);
+            button.Size = new Vector2(100, 30);
+
+            FocusWindow<EditorWindowPreview>();
+            var shown = EditorHost.Show();
+            EditorHost.Click(shown.First(r => r.Text == "Button_1").Index);
+            shown = EditorHost.Show();
+            var move = shown.First(r => (r.Value as Texture2D)?.name == "move-icon").Index;
+            var sizeLabel = shown.First(r => r.Text.StartsWith("L: 100")).Index;
+            EditorHost.Drag(move, EditorHost.Windows.ToList().IndexOf(EditorHost.Focused), sizeLabel);
+
+            Assert.NotEqual(new Vector2(100, 100), button.Position);
+            Assert.Equal(new Vector2(100, 30), button.Size);
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
+        public void ATextureDroppedOnThePreviewIsAddedAsAButton()
+        {
+            var session = new EditorSession();
+            CreateEditorWindowLayout("Dropped");
+            FocusWindow<EditorWindowPreview>();
+            var preview = EditorHost.Windows.ToList().IndexOf(EditorHost.Focused);
+
+            EditorHost.DragAsset("Assets/XGUI/Resources/XGUI/Images/UIControls/wysiwyg-handle.png", preview, -1);
+            Assert.IsType<DropActionWindow>(EditorHost.Focused);
+            EditorHost.Click("Add image as button");
+
+            var button = Assert.IsType<GUIButton>(Assert.Single(XGUIEditor.ActiveProject.Children));
+            Assert.Equal("wysiwyg-handle", button._ContentImage.Value.name);
+            Assert.Empty(session.Errors);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.IO;
+using CyraVia.SoldeVik;
+using UnityEditor.StandIn;
+using Xunit;
+
+namespace XGUI.Tests
+{
+    public class SettingsTests
+    {
+        [Fact]
+        public void SettingsWindowChangesAreSavedAndComeBackOnLoad()
+        {
+            var session = new EditorSession();
+            var folder = session.Asset("Assets/MyLayouts");
+            Directory.CreateDirectory(folder);
+            session.Answers.Enqueue(folder);
+
+            EditorHost.RunMenu("Window/XGUI/Settings");
+            var shown = EditorHost.Show();
+            EditorHost.Click(shown.Find(r => r.Kind == "HorizontalSlider").Index);
+            EditorHost.Type("20");
+            EditorHost.Click("Set");
+            EditorHost.Click("Registered Types");
+            shown = EditorHost.Show();
+            EditorHost.Click(shown.Find(r => r.Kind == "TextField").Index);
+            EditorHost.Type("RuntimeController");
+            EditorHost.Click("Add");
+            EditorHost.Close(0);
+
+            var typeName = typeof(RuntimeController).FullName;
+            Assert.Contains(typeName, File.ReadAllText(session.Asset("Assets/XGUI/xgui.settings")));
+            CyraVia.SoldeVik.XGUI.RemoveRegisteredType("RuntimeController");
+            XGUIEditor.LoadSettings();
+
+            Assert.Equal(20, XGUIEditor.Settings.AutoSaveTimer);
+            Assert.Equal(folder, XGUIEditor.Settings.DefaultLayoutFolder);
+            Assert.Equal(typeof(RuntimeController), CyraVia.SoldeVik.XGUI.GetRegisteredType("RuntimeController"));
+            Assert.Empty(session.Errors);
+        }
+    }
+}

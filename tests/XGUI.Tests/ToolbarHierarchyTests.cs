@@ -1,0 +1,62 @@
+using System.Linq;
+using CyraVia.SoldeVik;
+using UnityEditor.StandIn;
+using Xunit;
+
+namespace XGUI.Tests
+{
+    public class ToolbarHierarchyTests
+    {
+        static EditorSession CreateLayout()
+        {
+            var session = new EditorSession();
+            EditorHost.RunMenu("Window/XGUI/Launcher");
+            EditorHost.Show();
+            EditorHost.Click("EditorWindow");
+            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
+            EditorHost.Type("MyWin");
+            EditorHost.Click("Create");
+            return session;
+        }
+
+        [Fact]
+        public void ToolbarClickAddsElementIntoSelectedLayout()
+        {
+            var session = CreateLayout();
+            session.Show("XGUI: Toolbar");
+            EditorHost.Click("GUIVerticalLayout");
+            EditorHost.Click("GUIButton");
+
+            var root = XGUIEditor.ActiveProject.Children;
+            Assert.Single(root);
+            Assert.IsType<GUIVerticalLayout>(root[0]);
+            Assert.IsType<GUIButton>(Assert.Single(root[0].Children));
+            Assert.Contains(session.Show("XGUI - Hierarchy"), r => r.Text == root[0].Children[0].Name);
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
+        public void MovingElementWithChildrenInsideLayoutKeepsItsChildren()
+        {
+            var session = CreateLayout();
+            var windows = EditorHost.Windows.ToList();
+            var toolbar = session.Show("XGUI: Toolbar");
+            EditorHost.Click("GUIHorizontalLayout");
+            EditorHost.Click("GUIButton");
+            EditorHost.Drag(toolbar.First(r => r.Text == "GUIVerticalLayout").Index, windows.FindIndex(w => w.titleContent.text == "MyWin"), -1);
+            var project = XGUIEditor.ActiveProject;
+            var moved = project.Children[0];
+            var child = moved.Children[0];
+            var target = project.Children[1];
+
+            var shown = session.Show("XGUI - Hierarchy");
+            EditorHost.Drag(shown.First(r => r.Text == moved.Name).Index, windows.FindIndex(w => w.titleContent.text == "XGUI - Hierarchy"), shown.First(r => r.Text == target.Name).Index);
+            Assert.True(EditorHost.Choose("Inside " + target.Name));
+
+            Assert.Same(moved, Assert.Single(project.Children).Children.Single());
+            Assert.Same(child, Assert.Single(moved.Children));
+            Assert.Contains(child, project.AllChildren);
+            Assert.Empty(session.Errors);
+        }
+    }
+}

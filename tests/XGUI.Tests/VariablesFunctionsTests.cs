@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using System.Linq;
+using CyraVia.SoldeVik;
+using UnityEditor.StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace XGUI.Tests
+{
+    public class VariablesFunctionsTests
+    {
+        readonly EditorSession s = new EditorSession();
+        readonly List<string> logged = new List<string>();
+
+        public VariablesFunctionsTests()
+        {
+            Application.logMessageReceived += (message, trace, type) => logged.Add(message);
+        }
+
+        // Clicks the nth control of a window with this kind and text, as drawn now.
+        void Click(string window, string kind, string text, int nth = 0)
+        {
+            EditorHost.Click(s.Show(window).Where(r => r.Kind == kind && (r.Text ?? "") == text).ElementAt(nth).Index);
+        }
+
+        // Clicks the first control with this text drawn after the label.
+        void ClickAfter(string window, string label, string text)
+        {
+            var shown = s.Show(window);
+            EditorHost.Click(shown.Skip(shown.FindIndex(r => r.Text == label)).First(r => r.Text == text).Index);
+        }
+
+        void ClickAndType(string window, string kind, int nth, string typed)
+        {
+            Click(window, kind, "", nth);
+            EditorHost.Type(typed);
+        }
+
+        // Creates an Editor Window layout from the Launcher with a button, and a function whose
+        // first code block is added from the toolbar's code group; the button's OnClick calls it.
+        void CreateButtonCallingFunction(string function, string block)
+        {
+            EditorHost.RunMenu("Window/XGUI/Launcher");
+            Click("XGUI Launcher", "Button", "EditorWindow");
+            ClickAndType("XGUI Launcher", "TextField", 0, "MyWin");
+            Click("XGUI Launcher", "Button", "Create");
+            Click("XGUI: Toolbar", "Label", "GUIButton");
+
+            Click("XGUI - Hierarchy", "Button", "Create Function");
+            ClickAndType("Create Function", "TextField", 0, function);
+            Click("Create Function", "Button", "Create Function");
+            Click("XGUI - Hierarchy", "Label", function);
+            Click("XGUI: Toolbar", "Label", block);
+
+            Click("XGUI - Hierarchy", "Label", "Button_1");
+            Click("XGUI - Element Inspector", "Button", "Local");
+            Click("Data Source Selection", "Button", "Select");
+        }
+
+        void ClickButtonInPreview()
+        {
+            Click("XGUI - Controls", "Toggle", "Edit Mode");
+            Click("MyWin", "Button", "");
+        }
+
+        [Fact]
+        public void AButtonBoundToAFunctionRunsItWhenClickedInThePreview()
+        {
+            CreateButtonCallingFunction("Clicked", "Debug.Log()");
+            Click("XGUI: Toolbar", "Label", "GUILabel");
+            Click("XGUI - Hierarchy", "Label", "Clicked");
+            Click("XGUI: Toolbar", "Label", "SetVariable");
+            Click("Project Variables", "Button", "Add Parameter");
+            Click("Create New Field", "Popup", "");
+            EditorHost.Choose("string");
+            ClickAndType("Create New Field", "TextField", 0, "msg");
+            Click("Create New Field", "Button", "Create Field");
+
+            Click("XGUI - Hierarchy", "Label", "Log_2");
+            ClickAndType("XGUI - Element Inspector", "TextField", 1, "clicked!");
+            Click("XGUI - Hierarchy", "Label", "SetVariable_4");
+            Click("XGUI - Element Inspector", "Button", "Data Source");
+            Click("XGUI - Element Inspector", "Button", "Local");
+            ClickAfter("Data Source Selection", "msg", "Select");
+            ClickAndType("XGUI - Element Inspector", "TextField", 1, "done");
+            Click("XGUI - Hierarchy", "Label", "Label_3");
+            Click("XGUI - Element Inspector", "Button", "GUIContent");
+            Click("XGUI - Element Inspector", "Button", "Data Source");
+            Click("XGUI - Element Inspector", "Button", "Local");
+            Click("Data Source Selection", "Button", "Select");
+
+            ClickButtonInPreview();
+
+            Assert.Equal(1, logged.Count(m => m == "clicked!"));
+            Assert.Contains(s.Show("MyWin"), r => r.Kind == "Label" && r.Text == "done");
+            Assert.Empty(s.Errors);
+        }
+
+        [Fact]
+        public void AForBlockRunsItsChildrenTheNumberOfTimesItsBoundsGive()
+        {
+            CreateButtonCallingFunction("Looper", "ForLoop");
+            Click("XGUI - Hierarchy", "Label", "ForLoop_2");
+            Click("XGUI: Toolbar", "Label", "Debug.Log()");
+            Click("XGUI - Hierarchy", "Label", "Log_3");
+            ClickAndType("XGUI - Element Inspector", "TextField", 1, "tick");
+            Click("XGUI - Hierarchy", "Label", "ForLoop_2");
+            Click("XGUI - Element Inspector", "EnumPopup", "");
+            EditorHost.Choose("LT");
+            ClickAndType("XGUI - Element Inspector", "IntField", 1, "3");
+            ClickAndType("XGUI - Element Inspector", "IntField", 2, "1");
+
+            ClickButtonInPreview();
+
+            Assert.Equal(3, logged.Count(m => m == "tick"));
+            Assert.Empty(s.Errors);
+        }
+    }
+}
