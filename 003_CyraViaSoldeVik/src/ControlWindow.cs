@@ -152,6 +152,8 @@ namespace CyraVia.SoldeVik
                 TemplateSelectionWindow.ShowWindow(XGUIEditor.ActiveProject);
             if (GUILayout.Button("View Code"))
                 CodeViewWindow.ShowCodePreview();
+            if (GUILayout.Button("Generate Canvas") && XGUIEditor.ActiveProject != null)
+                XGUIEditor.ActiveProject.GenerateToCanvas();
             GUILayout.EndHorizontal();
         }
     }

@@ -384,6 +384,8 @@ namespace UnityEditor.StandIn
             window.guiState.PendingPopupIndex = window.guiState.OpenPopup;
             window.guiState.PendingPopupValue = index;
             window.guiState.OpenPopup = -1;
+            // The chosen value is taken in this pass; the repaint after it shows its effect.
+            Pass(window, new Event { type = EventType.Layout });
             EndCommand();
             return true;
         }

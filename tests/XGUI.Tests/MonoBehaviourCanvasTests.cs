@@ -69,13 +69,15 @@ namespace XGUI.Tests
         }
 
         [Fact]
-        public void GenerateToCanvasMakesACanvasWithTheDrawnElements()
+        public void GenerateCanvasButtonMakesACanvasWithTheDrawnElements()
         {
             var session = new EditorSession();
             CreateMonoBehaviourLayout(session, "Menu", "GUILabel", "GUIVerticalLayout", "GUIButton");
             var button = EditorHost.Game().Single(r => r.Kind == "Button");
 
-            XGUIEditor.ActiveProject.GenerateToCanvas();
+            EditorHost.Focus(EditorHost.Windows.ToList().FindIndex(w => w is ControlWindow));
+            EditorHost.Show();
+            EditorHost.Click("Generate Canvas");
 
             var canvas = Scene.Objects.Single(o => o.GetComponent<Canvas>() != null);
             Assert.Equal(new[] { "Label_1", "Vertical Layout_2" }, Children(canvas).Select(t => t.gameObject.name));
