@@ -17,9 +17,10 @@ namespace CyraVia.SoldeVik {
             var varName = element.CodeName;
             sb.AppendLine(GetPreDisplayCode(element));
             sb.Append(XGUIEditor.LayoutGenerator.GetCodeDepthPadding());
-            // Expects a field named <CodeName>_Content_Image to exist in the generated class,
-            // presumably declared by this element's setup fields.
-            sb.AppendFormat("GUI.DrawTexture({0}, {1}_Content_Image);\r\n", RectVariableCodeValue(element), varName);
+            // An image value is the <CodeName>_Content_Image field the setup fields declare; a
+            // bound image is read from its data source.
+            var image = ((XGUIElement)element)._ContentImage;
+            sb.AppendFormat("GUI.DrawTexture({0}, {1});\r\n", RectVariableCodeValue(element), image.Source == SourceType.Value ? varName + "_Content_Image" : image.GetCodeValue());
 
             sb.AppendLine(GetPostDisplayCode(element));
             return sb.ToString();

@@ -85,7 +85,10 @@ namespace CyraVia.SoldeVik
                 DragDropManager.DropAreaGUI(this, ActiveProject, this.position, DropActions);
             }
             else
+            {
+                ControlWindow.CheckForXGUIControlKeys();
                 _ActiveProject.Display(false);
+            }
         }
 
         public override void AddToolMenuOptions(GenericMenu menu)

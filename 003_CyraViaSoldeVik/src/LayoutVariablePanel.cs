@@ -43,6 +43,7 @@ namespace CyraVia.SoldeVik
 			// repaints.
 			builtInVariables.Clear();
 			elementVariables.Clear();
+			if (project.ActiveGUIElement != null) elementVariables.AddRange(project.ActiveGUIElement.variablesArray);
 
 			if (GUILayout.Button("Variables", "SectionHeader")) showVariables = !showVariables;
 			// Built-in variables are only sorted into their list inside this loop, so when the
@@ -88,7 +89,7 @@ namespace CyraVia.SoldeVik
 				GUILayout.BeginVertical("SectionPanel", GUILayout.ExpandWidth(true));
 				for (int i = 0; i < elementVariables.Count; i++)
 				{
-					displayVariableGUI(project, project, elementVariables[i]);
+					displayVariableGUI(project, project.ActiveGUIElement, elementVariables[i]);
 				}
 				GUILayout.EndVertical();
 			}

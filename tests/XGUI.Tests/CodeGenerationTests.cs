@@ -36,6 +36,16 @@ namespace XGUI.Tests
             return File.ReadAllText(session.Asset("Assets/XGUI/Layouts/" + layoutName + "/Source/Editor/" + layoutName + ".cs"));
         }
 
+        // Inspector: Data Source, Local, Select on a layout variable or function.
+        static void Bind(IDataField field, string name, Type type, DataSource.DataSourceLinkType link = DataSource.DataSourceLinkType.Field)
+        {
+            var source = new DataSource(XGUIEditor.ActiveProject, field.Parent, "this", null, DataSource.DataSourceLinkType.Field, DataSource.DataSourceLocations.Local);
+            source.AddChild(name, link, type, new System.Collections.Generic.List<Type>(), new System.Collections.Generic.List<string>());
+            field.Source = SourceType.DataSource;
+            if (field.UseSet) field.DataSource_Set = source;
+            if (field.UseGet) field.DataSource_Get = source;
+        }
+
         [Fact]
         public void TheSourceOfALayoutWithAMenuLinkCarriesTheMenuItem()
         {
@@ -61,11 +71,8 @@ namespace XGUI.Tests
             EditorHost.Type("AllTools");
 
             session.Show("XGUI: Toolbar");
-            // Every GUI and editor GUI element, and the code elements that need no variable bound
-            // (a scroll view, an if block, a call or a set need one, a texture its image, which is
-            // not done here).
-            var unbound = new[] { "GUIScrollView", "GUIDrawTexture", "Call Method", "ForLoop", "FunctionBlock", "IfBlock", "SetVariable" };
-            var elements = EditorHost.Show().Where(r => r.Kind == "Label" && !unbound.Contains(r.Text)).Select(r => r.Index).ToList();
+            // Every GUI and editor GUI element and every code element.
+            var elements = EditorHost.Show().Where(r => r.Kind == "Label").Select(r => r.Index).ToList();
             int preview = EditorHost.Windows.ToList().FindIndex(w => w.titleContent.text == "AllWin");
             foreach (int element in elements)
                 EditorHost.Drag(element, preview, -1);
@@ -75,8 +82,10 @@ namespace XGUI.Tests
             layout.AllChildren.OfType<MoveElement>().Single().TargetElement = moved;
             layout.AllChildren.OfType<DragElement>().Single().TargetElement = moved;
 
-            // A variable, and a function holding a code block.
+            // Variables, and a function holding a code block.
             ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Single", "speed"));
+            ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Vector2", "scroll"));
+            ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Int32", "count"));
             // The hierarchy is made tall enough to show every row, as a user would resize it.
             EditorHost.Windows.First(w => w.titleContent.text == "XGUI - Hierarchy").position = new UnityEngine.Rect(0, 0, 300, 1400);
             session.Show("XGUI - Hierarchy");
@@ -88,7 +97,19 @@ namespace XGUI.Tests
             EditorHost.Click("DoWork");
             session.Show("XGUI: Toolbar");
             EditorHost.Click("Debug.Log()");
-            Assert.IsType<DebugLog>(layout.Functions.Single().Children.Single());
+            Assert.IsType<DebugLog>(layout.Functions.Last().Children.Single());
+            // What the inspector gives the elements that need it: a layout variable or function
+            // picked as Local data source, a loop variable and bound, an image in the layout's folder.
+            Bind(layout.AllChildren.OfType<GUIScrollView>().Single().ScrollPos, "scroll", typeof(UnityEngine.Vector2));
+            Bind(layout.AllChildren.OfType<IfBlock>().Single().FirstVariable, "speed", typeof(float));
+            Bind(layout.AllChildren.OfType<SetVariable>().Single().FirstVariable, "speed", typeof(float));
+            Bind(layout.AllChildren.OfType<CallMethod>().Single().FunctionCall, "DoWork", typeof(void), DataSource.DataSourceLinkType.Method);
+            var loop = layout.AllChildren.OfType<ForLoop>().Single();
+            loop.controlVariable = "i";
+            loop.EqualityCheck = CyraVia.SoldeVik.XGUI.EqualityOperators.LT;
+            loop.StepValue.Value = 1;
+            Bind(loop.MaxValue, "count", typeof(int));
+            layout.AllChildren.OfType<GUIDrawTexture>().Single()._ContentImage.ExtraDataField = "Assets/XGUI/Layouts/AllWin/Resources/Images/gear-icon.png";
 
             string source = GenerateCode(session, "AllWin");
             foreach (string part in new[] { "namespace AllTools", "class AllWin", "[MenuItem(\"Tools/All Win\")]", "Single speed", "DoWork(", "Setup_", moved.Replace(" ", "_") + "_Rect.position +=" })

@@ -115,5 +115,51 @@ namespace XGUI.Tests
             Assert.Equal(3, logged.Count(m => m == "tick"));
             Assert.Empty(s.Errors);
         }
+
+        [Fact]
+        public void TheVariablesPanelDeletesTheSelectedElementsVariable()
+        {
+            EditorHost.RunMenu("Window/XGUI/Launcher");
+            Click("XGUI Launcher", "Button", "EditorWindow");
+            ClickAndType("XGUI Launcher", "TextField", 0, "MyWin");
+            Click("XGUI Launcher", "Button", "Create");
+            Click("XGUI: Toolbar", "Label", "GUIButton");
+            Click("XGUI - Hierarchy", "Button", "Create Function");
+            ClickAndType("Create Function", "TextField", 0, "Fn");
+            Click("Create Function", "Button", "Create Function");
+            Click("XGUI - Hierarchy", "Label", "Fn");
+            Click("XGUI: Toolbar", "Label", "Local Variable");
+            Click("XGUI - Element Inspector", "Button", "Add Variable");
+            Click("Create Local Variable", "Popup", "");
+            EditorHost.Choose("int");
+            ClickAndType("Create Local Variable", "TextField", 0, "count");
+            Click("Create Local Variable", "Button", "Create Field");
+
+            s.Answers.Enqueue("ok");
+            ClickAfter("Project Variables", "Element Variables", "X");
+            s.Show("Project Variables");
+
+            Assert.Empty(XGUIEditor.ActiveProject.ActiveGUIElement.variablesArray);
+            Assert.Empty(s.Errors);
+        }
+
+        [Fact]
+        public void CtrlZInAnInspectorLayoutsPreviewUndoes()
+        {
+            EditorHost.RunMenu("Window/XGUI/Launcher");
+            Click("XGUI Launcher", "Button", "InspectorWindow");
+            ClickAndType("XGUI Launcher", "TextField", 0, "MyInsp");
+            Click("XGUI Launcher", "Button", "Set");
+            EditorHost.Choose(0);
+            Click("XGUI Launcher", "Button", "Create");
+            Click("XGUI: Toolbar", "Label", "GUIButton");
+
+            s.Show("MyInsp");
+            s.Answers.Enqueue("ok");
+            EditorHost.Key(KeyCode.Z, ctrl: true);
+
+            Assert.Empty(XGUIEditor.ActiveProject.Children);
+            Assert.Empty(s.Errors);
+        }
     }
 }
