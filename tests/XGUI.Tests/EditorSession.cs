@@ -37,7 +37,10 @@ namespace XGUI.Tests
 
         public string Asset(string relative) => Path.Combine(Folder, relative);
 
-        public List<ControlRecord> Show(string windowTitle = null)
+        public List<ControlRecord> Show(string windowTitle = null) => ShowWindow(windowTitle);
+
+        // Focuses the window with this title (none: the focused one) and returns what it draws.
+        public static List<ControlRecord> ShowWindow(string windowTitle = null)
         {
             if (windowTitle != null)
             {
@@ -45,6 +48,52 @@ namespace XGUI.Tests
                 EditorHost.Focus(windows.FindIndex(w => w.titleContent.text == windowTitle));
             }
             return EditorHost.Show();
+        }
+
+        // Focuses the first open window of this class; returns its index.
+        public static int Focus<T>()
+        {
+            int index = EditorHost.Windows.ToList().FindIndex(w => w is T);
+            EditorHost.Focus(index);
+            return index;
+        }
+
+        // Clicks the nth control of a window with this kind and text, as drawn now.
+        public static void Click(string windowTitle, string kind, string text, int nth = 0)
+        {
+            EditorHost.Click(ShowWindow(windowTitle).Where(r => r.Kind == kind && (r.Text ?? "") == text).ElementAt(nth).Index);
+        }
+
+        // Clicks the nth control of this kind with no text (a field) and types into it.
+        public static void ClickAndType(string windowTitle, string kind, int nth, string typed)
+        {
+            Click(windowTitle, kind, "", nth);
+            EditorHost.Type(typed);
+        }
+
+        // Clicks the first control with this text drawn after the label.
+        public static void ClickAfter(string windowTitle, string label, string text)
+        {
+            var shown = ShowWindow(windowTitle);
+            EditorHost.Click(shown.Skip(shown.FindIndex(r => r.Text == label)).First(r => r.Text == text).Index);
+        }
+
+        // Creates a layout of this type (the Launcher's button) and name from the Launcher;
+        // an Inspector layout's target type is set to the first one offered.
+        public static void CreateLayout(string type, string name)
+        {
+            EditorHost.RunMenu("Window/XGUI/Launcher");
+            EditorHost.Show();
+            EditorHost.Click(type);
+            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
+            EditorHost.Type(name);
+            if (EditorHost.Show().Any(r => r.Text == "Set"))
+            {
+                EditorHost.Click("Set");
+                EditorHost.Choose(0);
+                EditorHost.Show();
+            }
+            EditorHost.Click("Create");
         }
 
         public static string RepositoryRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")

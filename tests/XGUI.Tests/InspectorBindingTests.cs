@@ -1,7 +1,7 @@
-using System.Linq;
 using CyraVia.SoldeVik;
 using UnityEditor.StandIn;
 using Xunit;
+using static XGUI.Tests.EditorSession;
 
 namespace XGUI.Tests
 {
@@ -9,20 +9,10 @@ namespace XGUI.Tests
     {
         readonly EditorSession s = new EditorSession();
 
-        // Clicks the nth control of a window with this kind and text, as drawn now.
-        void Click(string window, string kind, string text, int nth = 0)
-        {
-            EditorHost.Click(s.Show(window).Where(r => r.Kind == kind && (r.Text ?? "") == text).ElementAt(nth).Index);
-        }
-
         // Creates an Editor Window layout from the Launcher and adds a button and a label with the toolbar.
         void CreateLayoutWithButtonAndLabel()
         {
-            EditorHost.RunMenu("Window/XGUI/Launcher");
-            Click("XGUI Launcher", "Button", "EditorWindow");
-            Click("XGUI Launcher", "TextField", "");
-            EditorHost.Type("MyWin");
-            Click("XGUI Launcher", "Button", "Create");
+            CreateLayout("EditorWindow", "MyWin");
             Click("XGUI: Toolbar", "Label", "GUIButton");
             Click("XGUI: Toolbar", "Label", "GUILabel");
         }
@@ -34,14 +24,11 @@ namespace XGUI.Tests
             var button = ((IElement)XGUIEditor.ActiveProject).Children[0];
             Click("XGUI - Hierarchy", "Label", "Button_1");
 
-            Click("XGUI - Element Inspector", "TextField", "");
-            EditorHost.Type("Label_2");
+            ClickAndType("XGUI - Element Inspector", "TextField", 0, "Label_2");
             Assert.Equal("Button_1", button.Name);
-            Click("XGUI - Element Inspector", "TextField", "");
-            EditorHost.Type("OkButton");
+            ClickAndType("XGUI - Element Inspector", "TextField", 0, "OkButton");
             Click("XGUI - Element Inspector", "Button", "GUIContent");
-            Click("XGUI - Element Inspector", "TextField", "", 1);
-            EditorHost.Type("Hello");
+            ClickAndType("XGUI - Element Inspector", "TextField", 1, "Hello");
 
             Assert.Equal("OkButton", button.Name);
             Assert.Equal("Hello", button._ContentText.Value);
@@ -56,8 +43,7 @@ namespace XGUI.Tests
             Click("Project Variables", "Button", "Add Parameter");
             Click("Create New Field", "Popup", "");
             EditorHost.Choose("string");
-            Click("Create New Field", "TextField", "");
-            EditorHost.Type("greeting");
+            ClickAndType("Create New Field", "TextField", 0, "greeting");
             Click("Create New Field", "Button", "Create Field");
 
             Click("XGUI - Hierarchy", "Label", "Label_2");
@@ -67,8 +53,7 @@ namespace XGUI.Tests
             Click("Data Source Selection", "Button", "Select");
 
             Click("Project Variables", "Button", "greeting");
-            Click("Project Variables", "TextField", "");
-            EditorHost.Type("Hi there");
+            ClickAndType("Project Variables", "TextField", 0, "Hi there");
             Click("XGUI - Controls", "Toggle", "Edit Mode");
 
             Assert.Contains(s.Show("MyWin"), r => r.Kind == "Label" && r.Text == "Hi there");

@@ -20,13 +20,7 @@ namespace XGUI.Tests
         public void SettingsChangedInThePanelAreInTheSavedLayout()
         {
             var session = new EditorSession();
-            EditorHost.RunMenu("Window/XGUI/Launcher");
-            EditorHost.Show();
-            EditorHost.Click("EditorWindow");
-            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
-            EditorHost.Type("Set Me");
-            EditorHost.Show();
-            EditorHost.Click("Create");
+            EditorSession.CreateLayout("EditorWindow", "Set Me");
 
             session.Show("XGUI - Controls");
             EditorHost.Click("Layout Settings");

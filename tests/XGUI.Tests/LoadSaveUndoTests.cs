@@ -7,27 +7,11 @@ namespace XGUI.Tests
 {
     public class LoadSaveUndoTests
     {
-        static void CreateLayout(string type, string name)
-        {
-            EditorHost.RunMenu("Window/XGUI/Launcher");
-            EditorHost.Show();
-            EditorHost.Click(type);
-            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
-            EditorHost.Type(name);
-            if (EditorHost.Show().Any(r => r.Text == "Set"))
-            {
-                EditorHost.Click("Set");
-                EditorHost.Choose(0);
-                EditorHost.Show();
-            }
-            EditorHost.Click("Create");
-        }
-
         [Fact]
         public void SavedLayoutLoadsFromLauncherWithItsElementsVariableAndFunction()
         {
             var session = new EditorSession();
-            CreateLayout("EditorWindow", "Saved");
+            EditorSession.CreateLayout("EditorWindow", "Saved");
             session.Show("XGUI: Toolbar");
             EditorHost.Click("GUIButton");
             EditorHost.Click("GUILabel");
@@ -76,7 +60,7 @@ namespace XGUI.Tests
         {
             // An inspector layout, whose settings hold the "TargetType" property.
             var session = new EditorSession();
-            CreateLayout("InspectorWindow", "Undone");
+            EditorSession.CreateLayout("InspectorWindow", "Undone");
             session.Show("XGUI: Toolbar");
             EditorHost.Click("GUIButton");
             EditorHost.Click("GUILabel");

@@ -15,13 +15,8 @@ namespace XGUI.Tests
         static void CreateMonoBehaviourLayout(EditorSession session, string name, params string[] elements)
         {
             session.Answers.Enqueue("ok");
-            EditorHost.RunMenu("Window/XGUI/Launcher");
-            EditorHost.Show();
-            EditorHost.Click("MonoBehaviour");
-            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
-            EditorHost.Type(name);
-            EditorHost.Click("Create");
-            EditorHost.Focus(EditorHost.Windows.ToList().FindIndex(w => w is ElementToolbarWindow));
+            EditorSession.CreateLayout("MonoBehaviour", name);
+            EditorSession.Focus<ElementToolbarWindow>();
             EditorHost.Show();
             foreach (var element in elements)
                 EditorHost.Click(element);
@@ -48,24 +43,16 @@ namespace XGUI.Tests
         {
             var session = new EditorSession();
             CreateMonoBehaviourLayout(session, "Hud", "GUILabel");
-            EditorHost.Focus(EditorHost.Windows.ToList().FindIndex(w => w is ElementInspector));
+            EditorSession.Focus<ElementInspector>();
             EditorHost.Show();
             EditorHost.Click("GUIContent");
-            ClickAfter("_ContentText", "Data Source");
+            EditorSession.ClickAfter(null, "_ContentText", "Data Source");
             EditorHost.Click("Local");
-            ClickAfter("gameObject", ">");
-            ClickAfter("name", "Select");
+            EditorSession.ClickAfter(null, "gameObject", ">");
+            EditorSession.ClickAfter(null, "name", "Select");
 
             Assert.Equal("Hud", EditorHost.Game().Single(r => r.Kind == "Label").Text);
             Assert.Empty(session.Errors);
-        }
-
-        // Clicks the first control with the given text after the one showing label.
-        static void ClickAfter(string label, string text)
-        {
-            var shown = EditorHost.Show();
-            var at = shown.First(r => r.Text == label).Index;
-            EditorHost.Click(shown.First(r => r.Index > at && r.Text == text).Index);
         }
 
         [Fact]
@@ -75,7 +62,7 @@ namespace XGUI.Tests
             CreateMonoBehaviourLayout(session, "Menu", "GUILabel", "GUIVerticalLayout", "GUIButton");
             var button = EditorHost.Game().Single(r => r.Kind == "Button");
 
-            EditorHost.Focus(EditorHost.Windows.ToList().FindIndex(w => w is ControlWindow));
+            EditorSession.Focus<ControlWindow>();
             EditorHost.Show();
             EditorHost.Click("Generate Canvas");
 

@@ -9,31 +9,18 @@ namespace XGUI.Tests
 {
     public class PreviewTests
     {
-        // Creates an Editor Window layout in the Launcher; its preview is then the focused window.
-        static void CreateEditorWindowLayout(string name)
-        {
-            EditorHost.RunMenu("Window/XGUI/Launcher");
-            EditorHost.Show();
-            EditorHost.Click("EditorWindow");
-            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
-            EditorHost.Type(name);
-            EditorHost.Click("Create");
-        }
-
-        static void FocusWindow<T>() => EditorHost.Focus(EditorHost.Windows.ToList().FindIndex(w => w is T));
-
         [Fact]
         public void EveryElementTypeOfTheToolbarDrawsInThePreview()
         {
             var session = new EditorSession();
-            CreateEditorWindowLayout("AllElements");
-            FocusWindow<ElementToolbarWindow>();
+            EditorSession.CreateLayout("EditorWindow", "AllElements");
+            EditorSession.Focus<ElementToolbarWindow>();
             var toolbar = EditorHost.Show();
             var code = toolbar.First(r => r.Kind == "Button" && r.Text == "CODE").Index;
             foreach (var entry in toolbar.Where(r => r.Kind == "Label" && r.Index < code).ToList())
                 EditorHost.Click(entry.Index);
 
-            FocusWindow<EditorWindowPreview>();
+            EditorSession.Focus<EditorWindowPreview>();
             var shown = EditorHost.Show();
 
             Assert.Equal(43, XGUIEditor.ActiveProject.AllChildren.Select(e => e.GetType()).Distinct().Count());
@@ -46,13 +33,13 @@ namespace XGUI.Tests
         public void MovingAnElementWithItsHandleInEditModeChangesItsPosition()
         {
             var session = new EditorSession();
-            CreateEditorWindowLayout("Moving");
+            EditorSession.CreateLayout("EditorWindow", "Moving");
             var button = XGUIEditor.ActiveProject.AddUIElement(typeof(GUIButton));
             button.PositionType = CyraVia.SoldeVik.XGUI.ElementPositionType.Specify;
             button.Position = new Vector2(100, 100);
             button.Size = new Vector2(100, 30);
 
-            FocusWindow<EditorWindowPreview>();
+            EditorSession.Focus<EditorWindowPreview>();
             var shown = EditorHost.Show();
             EditorHost.Click(shown.First(r => r.Text == "Button_1").Index);
             shown = EditorHost.Show();
@@ -69,9 +56,8 @@ namespace XGUI.Tests
         public void ATextureDroppedOnThePreviewIsAddedAsAButton()
         {
             var session = new EditorSession();
-            CreateEditorWindowLayout("Dropped");
-            FocusWindow<EditorWindowPreview>();
-            var preview = EditorHost.Windows.ToList().IndexOf(EditorHost.Focused);
+            EditorSession.CreateLayout("EditorWindow", "Dropped");
+            var preview = EditorSession.Focus<EditorWindowPreview>();
 
             EditorHost.DragAsset("Assets/XGUI/Resources/XGUI/Images/UIControls/wysiwyg-handle.png", preview, -1);
             Assert.IsType<DropActionWindow>(EditorHost.Focused);

@@ -7,22 +7,11 @@ namespace XGUI.Tests
 {
     public class ToolbarHierarchyTests
     {
-        static EditorSession CreateLayout()
-        {
-            var session = new EditorSession();
-            EditorHost.RunMenu("Window/XGUI/Launcher");
-            EditorHost.Show();
-            EditorHost.Click("EditorWindow");
-            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
-            EditorHost.Type("MyWin");
-            EditorHost.Click("Create");
-            return session;
-        }
-
         [Fact]
         public void ToolbarClickAddsElementIntoSelectedLayout()
         {
-            var session = CreateLayout();
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "MyWin");
             session.Show("XGUI: Toolbar");
             EditorHost.Click("GUIVerticalLayout");
             EditorHost.Click("GUIButton");
@@ -38,7 +27,8 @@ namespace XGUI.Tests
         [Fact]
         public void MovingElementWithChildrenInsideLayoutKeepsItsChildren()
         {
-            var session = CreateLayout();
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "MyWin");
             var windows = EditorHost.Windows.ToList();
             var toolbar = session.Show("XGUI: Toolbar");
             EditorHost.Click("GUIHorizontalLayout");

@@ -4,6 +4,7 @@ using CyraVia.SoldeVik;
 using UnityEditor.StandIn;
 using UnityEngine;
 using Xunit;
+using static XGUI.Tests.EditorSession;
 
 namespace XGUI.Tests
 {
@@ -17,33 +18,11 @@ namespace XGUI.Tests
             Application.logMessageReceived += (message, trace, type) => logged.Add(message);
         }
 
-        // Clicks the nth control of a window with this kind and text, as drawn now.
-        void Click(string window, string kind, string text, int nth = 0)
-        {
-            EditorHost.Click(s.Show(window).Where(r => r.Kind == kind && (r.Text ?? "") == text).ElementAt(nth).Index);
-        }
-
-        // Clicks the first control with this text drawn after the label.
-        void ClickAfter(string window, string label, string text)
-        {
-            var shown = s.Show(window);
-            EditorHost.Click(shown.Skip(shown.FindIndex(r => r.Text == label)).First(r => r.Text == text).Index);
-        }
-
-        void ClickAndType(string window, string kind, int nth, string typed)
-        {
-            Click(window, kind, "", nth);
-            EditorHost.Type(typed);
-        }
-
         // Creates an Editor Window layout from the Launcher with a button, and a function whose
         // first code block is added from the toolbar's code group; the button's OnClick calls it.
         void CreateButtonCallingFunction(string function, string block)
         {
-            EditorHost.RunMenu("Window/XGUI/Launcher");
-            Click("XGUI Launcher", "Button", "EditorWindow");
-            ClickAndType("XGUI Launcher", "TextField", 0, "MyWin");
-            Click("XGUI Launcher", "Button", "Create");
+            CreateLayout("EditorWindow", "MyWin");
             Click("XGUI: Toolbar", "Label", "GUIButton");
 
             Click("XGUI - Hierarchy", "Button", "Create Function");
@@ -119,10 +98,7 @@ namespace XGUI.Tests
         [Fact]
         public void TheVariablesPanelDeletesTheSelectedElementsVariable()
         {
-            EditorHost.RunMenu("Window/XGUI/Launcher");
-            Click("XGUI Launcher", "Button", "EditorWindow");
-            ClickAndType("XGUI Launcher", "TextField", 0, "MyWin");
-            Click("XGUI Launcher", "Button", "Create");
+            CreateLayout("EditorWindow", "MyWin");
             Click("XGUI: Toolbar", "Label", "GUIButton");
             Click("XGUI - Hierarchy", "Button", "Create Function");
             ClickAndType("Create Function", "TextField", 0, "Fn");
@@ -146,12 +122,7 @@ namespace XGUI.Tests
         [Fact]
         public void CtrlZInAnInspectorLayoutsPreviewUndoes()
         {
-            EditorHost.RunMenu("Window/XGUI/Launcher");
-            Click("XGUI Launcher", "Button", "InspectorWindow");
-            ClickAndType("XGUI Launcher", "TextField", 0, "MyInsp");
-            Click("XGUI Launcher", "Button", "Set");
-            EditorHost.Choose(0);
-            Click("XGUI Launcher", "Button", "Create");
+            CreateLayout("InspectorWindow", "MyInsp");
             Click("XGUI: Toolbar", "Label", "GUIButton");
 
             s.Show("MyInsp");
