@@ -436,13 +436,19 @@ namespace UnityEditor.StandIn
                 return;
             }
 
+            DropOn(target, targetControlIndex);
+        }
+
+        // The drag in progress goes over control M of the target window (M < 0: its centre) and is
+        // dropped there; only a drag that the window accepted is dropped.
+        static void DropOn(EditorWindow target, int targetControlIndex)
+        {
             var targetRecords = Records(target);
             Vector2 to = targetControlIndex >= 0 && targetControlIndex < targetRecords.Count
                 ? targetRecords[targetControlIndex].Rect.center
                 : new Vector2(target.position.width / 2, target.position.height / 2);
             DragAndDrop.visualMode = DragAndDropVisualMode.None;
             Pass(target, new Event { type = EventType.DragUpdated, mousePosition = to });
-            // Only a drag that the window accepted is dropped.
             if (DragAndDrop.visualMode != DragAndDropVisualMode.None)
                 Pass(target, new Event { type = EventType.DragPerform, mousePosition = to });
             DragAndDrop.EndDrag();
@@ -453,20 +459,10 @@ namespace UnityEditor.StandIn
         // at windowIndex (M < 0: its centre).
         public static void DragAsset(string assetPath, int windowIndex, int targetControlIndex)
         {
-            var target = s_Windows[windowIndex];
-            var targetRecords = Records(target);
-            Vector2 to = targetControlIndex >= 0 && targetControlIndex < targetRecords.Count
-                ? targetRecords[targetControlIndex].Rect.center
-                : new Vector2(target.position.width / 2, target.position.height / 2);
             DragAndDrop.PrepareStartDrag();
             DragAndDrop.objectReferences = new UnityEngine.Object[] { AssetDatabase.LoadMainAssetAtPath(assetPath) };
             DragAndDrop.StartDrag(assetPath);
-            DragAndDrop.visualMode = DragAndDropVisualMode.None;
-            Pass(target, new Event { type = EventType.DragUpdated, mousePosition = to });
-            if (DragAndDrop.visualMode != DragAndDropVisualMode.None)
-                Pass(target, new Event { type = EventType.DragPerform, mousePosition = to });
-            DragAndDrop.EndDrag();
-            EndCommand();
+            DropOn(s_Windows[windowIndex], targetControlIndex);
         }
 
         // An asset path (its [CustomEditor] opens in the Inspector window) or a scene GameObject.
