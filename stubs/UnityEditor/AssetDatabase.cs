@@ -129,13 +129,13 @@ namespace UnityEditor
             s_Dirty.Clear();
         }
 
-        // A GUISkin is its custom style names, one a line; an image is a copy of the file it came from.
+        // A GUISkin is written whole (AssetFiles.WriteSkin); an image is a copy of the file it came from.
         static void Write(Object asset, string full)
         {
             var skin = asset as GUISkin;
             if (skin != null)
             {
-                File.WriteAllLines(full, (skin.customStyles ?? new GUIStyle[0]).Where(s => s != null).Select(s => s.name));
+                AssetFiles.WriteSkin(skin, full);
                 return;
             }
             string source = FullPath(asset.StandInAssetPath);

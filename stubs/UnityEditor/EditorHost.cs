@@ -299,15 +299,35 @@ namespace UnityEditor.StandIn
             var window = s_Focused;
             if (window == null)
                 return;
-            var records = Records(window);
-            if (controlIndex < 0 || controlIndex >= records.Count)
-                throw new ArgumentOutOfRangeException(nameof(controlIndex), "no control #" + controlIndex);
-            Vector2 at = records[controlIndex].Rect.center;
+            Vector2 at = VisibleCentre(Records(window), controlIndex);
             Pass(window, new Event { type = EventType.MouseDown, mousePosition = at, button = button });
             if (window.isOpen)
                 Pass(window, new Event { type = EventType.MouseUp, mousePosition = at, button = button });
             if (button == 1 && window.isOpen)
                 Pass(window, new Event { type = EventType.ContextClick, mousePosition = at, button = button });
+            EndCommand();
+        }
+
+        // The centre of the part of control N that shows; a control out of sight can't be reached.
+        static Vector2 VisibleCentre(List<ControlRecord> records, int controlIndex)
+        {
+            if (controlIndex < 0 || controlIndex >= records.Count)
+                throw new ArgumentOutOfRangeException(nameof(controlIndex), "no control #" + controlIndex);
+            Rect visible = records[controlIndex].Visible;
+            if (visible.width <= 0 || visible.height <= 0)
+                throw new InvalidOperationException("control #" + controlIndex + " is out of sight (scroll to it)");
+            return visible.center;
+        }
+
+        // The mouse wheel turned by dy (Unity's delta: positive scrolls down) over control N of the
+        // focused window.
+        public static void Scroll(int controlIndex, float dy)
+        {
+            var window = s_Focused;
+            if (window == null)
+                return;
+            Vector2 at = VisibleCentre(Records(window), controlIndex);
+            Pass(window, new Event { type = EventType.ScrollWheel, mousePosition = at, delta = new Vector2(0, dy) });
             EndCommand();
         }
 
@@ -417,12 +437,10 @@ namespace UnityEditor.StandIn
             if (source == null)
                 return;
             var records = Records(source);
-            if (controlIndex < 0 || controlIndex >= records.Count)
-                throw new ArgumentOutOfRangeException(nameof(controlIndex), "no control #" + controlIndex);
             var target = s_Windows[windowIndex];
-            Vector2 from = records[controlIndex].Rect.center;
+            Vector2 from = VisibleCentre(records, controlIndex);
             Vector2 within = target == source && targetControlIndex >= 0 && targetControlIndex < records.Count
-                ? records[targetControlIndex].Rect.center : from;
+                ? VisibleCentre(records, targetControlIndex) : from;
 
             DragAndDrop.PrepareStartDrag();
             Pass(source, new Event { type = EventType.MouseDown, mousePosition = from });
@@ -445,7 +463,7 @@ namespace UnityEditor.StandIn
         {
             var targetRecords = Records(target);
             Vector2 to = targetControlIndex >= 0 && targetControlIndex < targetRecords.Count
-                ? targetRecords[targetControlIndex].Rect.center
+                ? VisibleCentre(targetRecords, targetControlIndex)
                 : new Vector2(target.position.width / 2, target.position.height / 2);
             DragAndDrop.visualMode = DragAndDropVisualMode.None;
             Pass(target, new Event { type = EventType.DragUpdated, mousePosition = to });

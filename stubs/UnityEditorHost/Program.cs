@@ -43,6 +43,8 @@ static class Program
             if (!menuWasOpen && EditorHost.MenuItems != null && !line.StartsWith("show"))
                 PrintMenu();
         }
+        // As the Unity editor does when it quits, the assets changed in it are written.
+        AssetDatabase.SaveAssets();
         return 0;
     }
 
@@ -99,7 +101,7 @@ static class Program
                 for (int i = 0; i < EditorHost.Windows.Count; i++)
                 {
                     EditorWindow w = EditorHost.Windows[i];
-                    Console.WriteLine("#" + i + " " + w.GetType().Name + " \"" + w.titleContent.text + "\"" + (w == EditorHost.Focused ? " (focused)" : ""));
+                    Console.WriteLine("#" + i + " " + w.GetType().Name + " \"" + w.titleContent.text + "\"" + (w == EditorHost.Focused ? " (focused)" : "") + " " + w.position.width + "x" + w.position.height);
                 }
                 EditorHost.UpdateAll();
                 break;
@@ -130,6 +132,16 @@ static class Program
                     EditorHost.Click(n, button);
                 else if (!EditorHost.Click(rest, button))
                     Console.WriteLine("no control \"" + rest + "\"");
+                break;
+            case "resize":
+                var size = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                EditorWindow resized = EditorHost.Windows[int.Parse(size[0])];
+                resized.position = new Rect(resized.position.position, new Vector2(float.Parse(size[1], CultureInfo.InvariantCulture), float.Parse(size[2], CultureInfo.InvariantCulture)));
+                EditorHost.UpdateAll();
+                break;
+            case "scroll":
+                var wheel = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                EditorHost.Scroll(int.Parse(wheel[0]), float.Parse(wheel[1], CultureInfo.InvariantCulture));
                 break;
             case "type":
                 EditorHost.Type(rest);

@@ -1,8 +1,7 @@
 // Stand-in for Unity's UnityEngine API (assets, Resources, Application, Debug, JsonUtility), written for this project; not Unity's code.
 //
 // Asset files are read by UnityEngine.StandIn.AssetFiles (StandIn.cs): an image is a blank
-// Texture2D, a .prefab a GameObject with a RectTransform, a .guiskin a GUISkin whose custom styles
-// are the file's lines (one style name a line).
+// Texture2D, a .prefab a GameObject with a RectTransform, a .guiskin a GUISkin written as JSON.
 using System;
 using System.Collections.Generic;
 using System.IO;

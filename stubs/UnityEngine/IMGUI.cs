@@ -233,7 +233,7 @@ namespace UnityEngine
         public static void BeginGroup(Rect position, string text)
         {
             IMGUI.Record("BeginGroup", position, text, null, null);
-            IMGUI.PushClip(position.position);
+            IMGUI.PushClip(position, position.position);
         }
 
         public static void EndGroup() => IMGUI.PopClip();
@@ -324,13 +324,9 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options) =>
             ScrollView(scrollPosition, options);
 
-        // The view takes what is left of its group unless a Height is given; nothing scrolls it here.
-        static Vector2 ScrollView(Vector2 scrollPosition, GUILayoutOption[] options)
-        {
-            Rect view = IMGUI.GetLayoutRect(options, IMGUI.ScrollHeight());
-            IMGUI.BeginScroll(view, scrollPosition);
-            return scrollPosition;
-        }
+        // The mouse wheel over the view scrolls it (IMGUI.EndScroll).
+        static Vector2 ScrollView(Vector2 scrollPosition, GUILayoutOption[] options) =>
+            IMGUI.BeginScroll(IMGUI.GetScrollViewRect(options), scrollPosition);
 
         public static void EndScrollView() => IMGUI.EndScroll();
 
@@ -391,7 +387,11 @@ namespace UnityEngine
             set => IMGUI.State.KeyboardControl = value - 1;
         }
 
-        public static int hotControl { get; set; }
+        public static int hotControl
+        {
+            get => IMGUI.State.HotControl + 1;
+            set => IMGUI.State.HotControl = value - 1;
+        }
 
         public static void ExitGUI() => throw new ExitGUIException();
 

@@ -13,7 +13,10 @@
 //   OnEnable to a MonoBehaviour.
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using UnityEngine.StandIn;
+
+[assembly: InternalsVisibleTo("UnityEditor")]
 
 namespace UnityEngine
 {
@@ -22,8 +25,9 @@ namespace UnityEngine
         private string m_Name = "";
         internal bool m_Destroyed;
 
-        /// <summary>Stand-in only: "Assets/..." path of the asset file this object is, or null.</summary>
-        public string StandInAssetPath;
+        /// <summary>Stand-in only: "Assets/..." path of the asset file this object is, or null.
+        /// Not public: Unity's Object has no such member (the editor stand-in reads it).</summary>
+        internal string StandInAssetPath;
 
         public Object() { Loaded.Objects.Add(this); }
 

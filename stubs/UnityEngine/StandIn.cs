@@ -4,8 +4,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine.StandIn
 {
@@ -17,6 +20,7 @@ namespace UnityEngine.StandIn
         public object Value;
         public string Style;
         public Rect Rect;
+        public Rect Visible;              // the part of Rect inside the window and its clips (scroll views, areas, groups)
         public string[] Options;
     }
 
@@ -27,11 +31,13 @@ namespace UnityEngine.StandIn
         public int OpenPopup = -1;
         public int PendingPopupIndex = -1;
         public int PendingPopupValue;
+        public int HotControl = -1;       // Index of the control that took the MouseDown
         public List<ControlRecord> LastRecords = new List<ControlRecord>();
 
-        // Per layout group (by its order in the pass): the widths asked for and the number of
-        // children without one, measured in the last pass, so a horizontal group can split its width.
-        internal Dictionary<int, (float fixedWidth, int flexible)> Measures = new Dictionary<int, (float, int)>();
+        // Per layout group, area and scroll view (by its order in the pass): what it measured in
+        // the last pass, so a group can split its space; and the positions scroll views were moved to.
+        internal Dictionary<int, IMGUI.Measure> Measures = new Dictionary<int, IMGUI.Measure>();
+        internal Dictionary<int, Vector2> Scrolled = new Dictionary<int, Vector2>();
     }
 
     /// <summary>The scene: GameObjects made with new GameObject() (and Instantiate copies).</summary>
@@ -81,7 +87,7 @@ namespace UnityEngine.StandIn
         static readonly Dictionary<string, Object> Cache = new Dictionary<string, Object>();
 
         // Image (.png/.jpg/.psd/.tga): a blank Texture2D; .prefab: a GameObject with a RectTransform,
-        // not in the scene; .guiskin: a GUISkin with one custom style a line. Other kinds: null.
+        // not in the scene; .guiskin: a GUISkin (WriteSkin). Other kinds: null.
         // The object's name is the file name without extension, StandInAssetPath its "Assets/..." path.
         public static Object Load(string fullPath)
         {
@@ -126,13 +132,43 @@ namespace UnityEngine.StandIn
                     return go;
                 case ".guiskin":
                     var skin = ScriptableObject.CreateInstance<GUISkin>();
-                    var styles = new List<GUIStyle>();
-                    foreach (string line in File.ReadAllLines(file))
-                        if (line.Trim().Length > 0) styles.Add(new GUIStyle { name = line.Trim() });
-                    skin.customStyles = styles.ToArray();
+                    JsonConvert.PopulateObject(File.ReadAllText(file), skin, SkinSettings);
                     return skin;
             }
             return null;
+        }
+
+        // A .guiskin file is the skin as JSON: its styles with every member of GUIStyle, a texture
+        // or font as the "Assets/..." path of its file; a member left out keeps its default.
+        public static void WriteSkin(GUISkin skin, string fullPath) =>
+            File.WriteAllText(fullPath, JsonConvert.SerializeObject(skin, SkinSettings));
+
+        static readonly JsonSerializerSettings SkinSettings = new JsonSerializerSettings
+        {
+            ContractResolver = new SkinMembers(),
+            Converters = { new AssetReference() },
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
+            Formatting = Formatting.Indented,
+        };
+
+        // Structs (Color, Vector2) by their fields, the skin's classes by their settable properties.
+        sealed class SkinMembers : DefaultContractResolver
+        {
+            protected override List<MemberInfo> GetSerializableMembers(Type type) => type.IsValueType
+                ? type.GetFields(BindingFlags.Instance | BindingFlags.Public).Cast<MemberInfo>().ToList()
+                : type.GetProperties(BindingFlags.Instance | BindingFlags.Public)
+                    .Where(p => p.CanRead && p.CanWrite && p.DeclaringType != typeof(Object)).Cast<MemberInfo>().ToList();
+        }
+
+        sealed class AssetReference : JsonConverter
+        {
+            public override bool CanConvert(Type type) => typeof(Object).IsAssignableFrom(type) && type != typeof(GUISkin);
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) =>
+                writer.WriteValue(((Object)value)?.StandInAssetPath);
+
+            public override object ReadJson(JsonReader reader, Type type, object existing, JsonSerializer serializer) =>
+                reader.Value is string path ? Load(Path.Combine(Path.GetDirectoryName(Application.dataPath), path)) : null;
         }
 
         // Width and height from a PNG header; 1x1 for anything else.
@@ -148,20 +184,35 @@ namespace UnityEngine.StandIn
 
     public static class IMGUI
     {
+        // What a layout group measured of its children in a pass, for the next pass: along a
+        // horizontal group the least width they need and how many take a share of what is left;
+        // down a vertical group the heights of the children that do not stretch, and how many
+        // stretch (scroll views and groups without a Height option that expand or hold one that
+        // stretches) to share the rest.
+        internal sealed class Measure
+        {
+            public float MinWidth;
+            public int Flexible;
+            public float FixedHeight;
+            public int Stretchy;
+        }
+
         sealed class Group
         {
             public Rect Rect;          // local to the clip it is in; height is what is available
             public bool Horizontal;
             public float Cursor;       // length used along the group's direction
             public float Cross;        // largest size across it
-            public float Share;        // width of a child without a Width option (horizontal)
+            public float Extra;        // horizontal: width a child without a Width option gets beyond its least width
             public int Id;
-            public float FixedWidth;   // measured in this pass
-            public int Flexible;
+            public Measure Measured = new Measure();   // in this pass
             public float? Height;      // Height option
             public bool HasWidth;      // Width option
+            public bool Stretchy;      // takes a share of the height its vertical group has left
             public ControlRecord Record;
             public Rect OuterLastRect;  // area or scroll view: the last rect outside it, given back at its end
+            public Rect View;           // scroll view: its rect, outside it
+            public Vector2 Scroll;      // scroll view: its scroll position
         }
 
         sealed class Pass
@@ -170,6 +221,8 @@ namespace UnityEngine.StandIn
             public List<ControlRecord> Records = new List<ControlRecord>();
             public List<Group> Groups = new List<Group>();
             public List<Vector2> Clips = new List<Vector2>();
+            public List<Vector2> Mouse = new List<Vector2>();   // the mouse position outside each clip
+            public List<Rect> Visible = new List<Rect>();   // window coordinates, one a clip
             public Vector2 Offset;
             public Rect LastRect;
             public int NextGroupId;
@@ -179,10 +232,14 @@ namespace UnityEngine.StandIn
         {
             public float? Width;
             public float? Height;
+            public bool ExpandHeight;
         }
 
         const float DefaultShare = 100f;
+        const float MinFlexibleWidth = 50f;
         const float DefaultScrollHeight = 200f;
+        const float ScrollWheelPixels = 20f;
+        static readonly Vector2 FarAway = new Vector2(-100000, -100000);
 
         static Pass s_Pass = NewPass(new GUIState(), new Vector2(800, 600));
 
@@ -194,6 +251,7 @@ namespace UnityEngine.StandIn
         {
             var pass = new Pass { State = state };
             pass.Groups.Add(new Group { Rect = new Rect(0, 0, size.x, size.y), Id = -1 });
+            pass.Visible.Add(new Rect(0, 0, size.x, size.y));
             return pass;
         }
 
@@ -214,7 +272,10 @@ namespace UnityEngine.StandIn
             }
             finally
             {
-                if (e != null) e.mousePosition += s_Pass.Offset;
+                if (e != null && s_Pass.Mouse.Count > 0) e.mousePosition = s_Pass.Mouse[0];
+                // The mouse is let go: no control holds it any more.
+                if (e?.rawType == EventType.MouseUp) state.HotControl = -1;
+                state.Measures[-1] = s_Pass.Groups[0].Measured;
                 state.LastRecords = s_Pass.Records;
                 s_Pass = saved;
                 Event.current = savedEvent;
@@ -234,30 +295,38 @@ namespace UnityEngine.StandIn
             {
                 if (option.type == GUILayoutOption.Type.Width) o.Width = option.value;
                 if (option.type == GUILayoutOption.Type.Height) o.Height = option.value;
+                if (option.type == GUILayoutOption.Type.ExpandHeight) o.ExpandHeight = option.value != 0;
             }
             return o;
         }
 
-        static Rect NextRect(Group g, float? width, float height)
+        // minWidth: the least width of a child without a Width option.
+        static Rect NextRect(Group g, float? width, float height, float minWidth)
         {
-            float w = width ?? (g.Horizontal ? g.Share : g.Rect.width);
+            float w = width ?? (g.Horizontal ? minWidth + g.Extra : g.Rect.width);
             return g.Horizontal
                 ? new Rect(g.Rect.x + g.Cursor, g.Rect.y, w, height)
                 : new Rect(g.Rect.x, g.Rect.y + g.Cursor, w, height);
         }
 
-        static void Advance(Group g, Rect r, bool hasWidth)
+        static void Advance(Group g, Rect r, bool hasWidth, float minWidth, bool stretchy = false)
         {
+            Measure m = g.Measured;
+            float least = hasWidth ? r.width : minWidth;
             if (g.Horizontal)
             {
                 g.Cursor += r.width;
                 g.Cross = Math.Max(g.Cross, r.height);
-                if (hasWidth) g.FixedWidth += r.width; else g.Flexible++;
+                m.MinWidth += least;
+                if (!hasWidth) m.Flexible++;
+                if (stretchy) m.Stretchy++;
             }
             else
             {
                 g.Cursor += r.height;
                 g.Cross = Math.Max(g.Cross, r.width);
+                m.MinWidth = Math.Max(m.MinWidth, least);
+                if (stretchy) m.Stretchy++; else m.FixedHeight += r.height;
             }
         }
 
@@ -266,8 +335,8 @@ namespace UnityEngine.StandIn
         static Rect Place(float? width, float height, bool hasWidth)
         {
             Group g = Current;
-            Rect r = NextRect(g, width, height);
-            Advance(g, r, hasWidth);
+            Rect r = NextRect(g, width, height, MinFlexibleWidth);
+            Advance(g, r, hasWidth, MinFlexibleWidth);
             return s_Pass.LastRect = r;
         }
 
@@ -289,10 +358,24 @@ namespace UnityEngine.StandIn
             else Place(null, 0, true);
         }
 
-        // Height of a scroll view without a Height option: what is left of its group.
-        internal static float ScrollHeight()
+        // A scroll view without a Height option stretches.
+        internal static Rect GetScrollViewRect(GUILayoutOption[] options)
         {
-            float left = Remaining(Current);
+            LayoutOptions o = Read(options);
+            Group g = Current;
+            Rect r = NextRect(g, o.Width, o.Height ?? StretchHeight(g), MinFlexibleWidth);
+            Advance(g, r, o.Width != null, MinFlexibleWidth, o.Height == null);
+            return s_Pass.LastRect = r;
+        }
+
+        // The height of a child that stretches: down a vertical group, its share of what the
+        // group's other children leave (as measured in the last pass); else, and the first time,
+        // what is left of the group.
+        static float StretchHeight(Group g)
+        {
+            if (!g.Horizontal && State.Measures.TryGetValue(g.Id, out Measure m) && m.Stretchy > 0)
+                return Math.Max(0, (g.Rect.height - m.FixedHeight) / m.Stretchy);
+            float left = Remaining(g);
             return left > 0 ? left : DefaultScrollHeight;
         }
 
@@ -300,12 +383,16 @@ namespace UnityEngine.StandIn
         {
             LayoutOptions o = Read(options);
             Group parent = Current;
-            Rect r = NextRect(parent, o.Width, o.Height ?? Remaining(parent));
-            var g = new Group { Rect = r, Horizontal = horizontal, Id = s_Pass.NextGroupId++, Height = o.Height, HasWidth = o.Width != null };
+            int id = s_Pass.NextGroupId++;
+            State.Measures.TryGetValue(id, out Measure last);
+            float least = last != null ? Math.Max(last.MinWidth, MinFlexibleWidth) : MinFlexibleWidth;
+            bool stretchy = o.Height == null && (o.ExpandHeight || last?.Stretchy > 0);
+            Rect r = NextRect(parent, o.Width, o.Height ?? (stretchy ? StretchHeight(parent) : Remaining(parent)), least);
+            var g = new Group { Rect = r, Horizontal = horizontal, Id = id, Height = stretchy ? r.height : o.Height, HasWidth = o.Width != null, Stretchy = stretchy };
             if (horizontal)
-                g.Share = State.Measures.TryGetValue(g.Id, out var m) && m.flexible > 0
-                    ? Math.Max(0, (r.width - m.fixedWidth) / m.flexible)
-                    : DefaultShare;
+                g.Extra = last != null && last.Flexible > 0
+                    ? Math.Max(0, (r.width - last.MinWidth) / last.Flexible)
+                    : DefaultShare - MinFlexibleWidth;
             s_Pass.Groups.Add(g);
         }
 
@@ -320,10 +407,10 @@ namespace UnityEngine.StandIn
         {
             Group g = Current;
             s_Pass.Groups.RemoveAt(s_Pass.Groups.Count - 1);
-            State.Measures[g.Id] = (g.FixedWidth, g.Flexible);
+            State.Measures[g.Id] = g.Measured;
             var r = new Rect(g.Rect.x, g.Rect.y, g.Rect.width, g.Height ?? (g.Horizontal ? g.Cross : g.Cursor));
-            if (g.Record != null) g.Record.Rect = ToWindow(r);
-            Advance(Current, r, g.HasWidth);
+            if (g.Record != null) SetRect(g.Record, r);
+            Advance(Current, r, g.HasWidth, Math.Max(g.Measured.MinWidth, MinFlexibleWidth), g.Stretchy);
             s_Pass.LastRect = r;
         }
 
@@ -334,78 +421,140 @@ namespace UnityEngine.StandIn
 
         public static void EndArea()
         {
-            s_Pass.LastRect = Current.OuterLastRect;
+            Group g = Current;
+            State.Measures[g.Id] = g.Measured;
+            s_Pass.LastRect = g.OuterLastRect;
             s_Pass.Groups.RemoveAt(s_Pass.Groups.Count - 1);
             PopClip();
         }
 
-        // The content of a scroll view is shifted by the scroll position.
-        public static void BeginScroll(Rect rect, Vector2 scroll)
+        // The content of a scroll view is shifted by the scroll position. A ScrollWheel event
+        // over the view in the last pass moved it: the new position is returned here, as Unity
+        // does on the next pass.
+        public static Vector2 BeginScroll(Rect rect, Vector2 scroll)
         {
+            if (State.Scrolled.Remove(s_Pass.NextGroupId, out Vector2 moved)) scroll = moved;
             BeginClipped(rect, rect.position - scroll);
+            Current.View = rect;
+            Current.Scroll = scroll;
+            return scroll;
         }
 
         static void BeginClipped(Rect rect, Vector2 shift)
         {
-            PushClip(shift);
-            s_Pass.Groups.Add(new Group { Rect = new Rect(0, 0, rect.width, rect.height), Id = -1, OuterLastRect = s_Pass.LastRect });
+            PushClip(rect, shift);
+            s_Pass.Groups.Add(new Group { Rect = new Rect(0, 0, rect.width, rect.height), Id = s_Pass.NextGroupId++, OuterLastRect = s_Pass.LastRect });
         }
 
-        public static void EndScroll() => EndArea();
-
-        // GUI.BeginGroup: what is inside is drawn, and sees the mouse, relative to the group's corner.
-        internal static void PushClip(Vector2 shift)
+        // A ScrollWheel event over the view (not taken by a view inside it) scrolls it by 20 pixels
+        // a unit of the wheel's delta, kept within its content.
+        public static void EndScroll()
         {
+            Group content = Current;
+            EndArea();
+            Event e = Event.current;
+            if (e == null || e.type != EventType.ScrollWheel || !Hit(content.View)) return;
+            float maxX = Math.Max(0, content.Cross - content.View.width);
+            float maxY = Math.Max(0, content.Cursor - content.View.height);
+            State.Scrolled[content.Id] = new Vector2(
+                Mathf.Clamp(content.Scroll.x + e.delta.x * ScrollWheelPixels, 0, maxX),
+                Mathf.Clamp(content.Scroll.y + e.delta.y * ScrollWheelPixels, 0, maxY));
+            e.Use();
+        }
+
+        // GUI.BeginGroup, areas and scroll views: what is inside is drawn, and sees the mouse,
+        // relative to the shifted corner, and is visible only within rect; a mouse outside what
+        // is visible is far away for what is inside.
+        internal static void PushClip(Rect rect, Vector2 shift)
+        {
+            Event e = Event.current;
+            bool mouseInside = e != null && Visible.Contains(e.mousePosition + s_Pass.Offset) && rect.Contains(e.mousePosition);
+            s_Pass.Visible.Add(Intersect(Visible, ToWindow(rect)));
             s_Pass.Clips.Add(shift);
             s_Pass.Offset += shift;
-            if (Event.current != null) Event.current.mousePosition -= shift;
+            if (e == null) return;
+            s_Pass.Mouse.Add(e.mousePosition);
+            e.mousePosition = mouseInside ? e.mousePosition - shift : FarAway;
         }
 
         internal static void PopClip()
         {
             Vector2 shift = s_Pass.Clips[s_Pass.Clips.Count - 1];
             s_Pass.Clips.RemoveAt(s_Pass.Clips.Count - 1);
+            s_Pass.Visible.RemoveAt(s_Pass.Visible.Count - 1);
             s_Pass.Offset -= shift;
-            if (Event.current != null) Event.current.mousePosition += shift;
+            if (Event.current == null || s_Pass.Mouse.Count == 0) return;
+            Event.current.mousePosition = s_Pass.Mouse[s_Pass.Mouse.Count - 1];
+            s_Pass.Mouse.RemoveAt(s_Pass.Mouse.Count - 1);
         }
 
+        static Rect Visible => s_Pass.Visible[s_Pass.Visible.Count - 1];
+
         static Rect ToWindow(Rect r) => new Rect(r.x + s_Pass.Offset.x, r.y + s_Pass.Offset.y, r.width, r.height);
+
+        static Rect Intersect(Rect a, Rect b)
+        {
+            float x = Math.Max(a.x, b.x), y = Math.Max(a.y, b.y);
+            return new Rect(x, y, Math.Max(0, Math.Min(a.xMax, b.xMax) - x), Math.Max(0, Math.Min(a.yMax, b.yMax) - y));
+        }
 
         // ---- controls ----
 
         public static ControlRecord Record(string kind, Rect rect, string text, object value, GUIStyle style)
         {
-            var record = new ControlRecord { Index = Records.Count, Kind = kind, Text = text, Value = value, Style = style?.name, Rect = ToWindow(rect) };
+            var record = new ControlRecord { Index = Records.Count, Kind = kind, Text = text, Value = value, Style = style?.name };
+            SetRect(record, rect);
             Records.Add(record);
             return record;
         }
 
-        // The current event when it is of that type and the mouse is inside rect; else null.
+        static void SetRect(ControlRecord record, Rect rect)
+        {
+            record.Rect = ToWindow(rect);
+            record.Visible = Intersect(record.Rect, Visible);
+        }
+
+        // Whether the mouse is over the visible part of rect.
+        static bool Hit(Rect rect)
+        {
+            Event e = Event.current;
+            return e != null && rect.Contains(e.mousePosition) && Visible.Contains(e.mousePosition + s_Pass.Offset);
+        }
+
+        // The current event when it is of that type and the mouse is over rect; else null.
         static Event MouseIn(Rect rect, EventType type)
         {
             Event e = Event.current;
-            return e != null && e.type == type && rect.Contains(e.mousePosition) ? e : null;
+            return e != null && e.type == type && Hit(rect) ? e : null;
         }
 
-        public static bool Button(string kind, Rect rect, string text, GUIStyle style)
+        // As Unity's buttons and toggles: a MouseDown over the control makes it the hot control;
+        // only the hot control takes the MouseUp, which presses it when the mouse is still over it.
+        static bool Pressed(ControlRecord record, Rect rect)
         {
-            Record(kind, rect, text, null, style);
-            MouseIn(rect, EventType.MouseDown)?.Use();
-            Event up = MouseIn(rect, EventType.MouseUp);
-            if (up == null) return false;
-            up.Use();
-            GUI.changed = true;
-            return true;
+            Event down = MouseIn(rect, EventType.MouseDown);
+            if (down != null)
+            {
+                State.HotControl = record.Index;
+                down.Use();
+                return false;
+            }
+            Event e = Event.current;
+            if (e == null || e.type != EventType.MouseUp || State.HotControl != record.Index) return false;
+            State.HotControl = -1;
+            bool inside = Hit(rect);
+            e.Use();
+            if (inside) GUI.changed = true;
+            return inside;
         }
+
+        public static bool Button(string kind, Rect rect, string text, GUIStyle style) =>
+            Pressed(Record(kind, rect, text, null, style), rect);
 
         public static bool Toggle(string kind, Rect rect, string text, bool value, GUIStyle style)
         {
             ControlRecord record = Record(kind, rect, text, value, style);
-            MouseIn(rect, EventType.MouseDown)?.Use();
-            Event up = MouseIn(rect, EventType.MouseUp);
-            if (up == null) return value;
-            up.Use();
-            GUI.changed = true;
+            if (!Pressed(record, rect)) return value;
             record.Value = !value;
             return !value;
         }

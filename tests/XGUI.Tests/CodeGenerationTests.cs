@@ -21,6 +21,7 @@ namespace XGUI.Tests
             EditorHost.Click(EditorHost.Show().Last(r => r.Kind == "TextField").Index);
             EditorHost.Type(menuLink);
             EditorHost.Click("Create");
+            EditorSession.EnlargeWindows();
         }
 
         // Control panel: Generate Code, pick the template, no save, no refresh.

@@ -94,6 +94,14 @@ namespace XGUI.Tests
                 EditorHost.Show();
             }
             EditorHost.Click("Create");
+            EnlargeWindows();
+        }
+
+        // The workspace's panels dock as narrow strips: the user drags them larger.
+        public static void EnlargeWindows()
+        {
+            foreach (var window in EditorHost.Windows)
+                window.position = new Rect(window.position.position, new Vector2(Mathf.Max(window.position.width, 400), Mathf.Max(window.position.height, 1100)));
         }
 
         public static string RepositoryRoot([System.Runtime.CompilerServices.CallerFilePath] string source = "")

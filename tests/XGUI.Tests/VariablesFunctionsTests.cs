@@ -120,6 +120,24 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void APropertyVariableIsCreatedWithThePropertyNameGivenInTheWindow()
+        {
+            CreateLayout("EditorWindow", "MyWin");
+            Click("Project Variables", "Button", "Add Parameter");
+            Click("Create New Field", "Popup", "");
+            EditorHost.Choose("int");
+            ClickAndType("Create New Field", "TextField", 0, "count");
+            Click("Create New Field", "Toggle", "");
+            ClickAndType("Create New Field", "TextField", 1, "Count");
+            Click("Create New Field", "Button", "Create Field");
+
+            var variable = ((IElement)XGUIEditor.ActiveProject).variablesArray.Single(v => v.Name == "count");
+            Assert.True(variable.CreateProperty);
+            Assert.Equal("Count", variable.PropertyName);
+            Assert.Empty(s.Errors);
+        }
+
+        [Fact]
         public void CtrlZInAnInspectorLayoutsPreviewUndoes()
         {
             CreateLayout("InspectorWindow", "MyInsp");
