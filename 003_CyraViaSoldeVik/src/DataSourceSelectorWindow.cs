@@ -307,9 +307,9 @@ namespace CyraVia.SoldeVik
                     {
                         // The registered check is repeated at click time, so a name that was
                         // registered after the search is never registered twice.
-                        if (XGUI.GetRegisteredType(txtNewTypeName) == null)
+                        if (XGUI.GetRegisteredType(newTypeTargets[i].Name) == null)
                         {
-                            XGUI.RegisterType(txtNewTypeName, newTypeTargets[i]);
+                            XGUI.RegisterType(newTypeTargets[i].Name, newTypeTargets[i]);
                             // The entry is cleared so it disappears from the list once it has been
                             // added.
                             newTypeTargets[i] = null;

@@ -756,14 +756,14 @@ namespace CyraVia.SoldeVik
                 return;
             }
 
+            // An item cannot be dropped inside, above or below one of its own descendants, or
+            // the tree would form a cycle; in that case the drop is silently ignored and
+            // _draggingItem stays set until the caller clears it.
+            if (IsAncestor(_draggingItem, dropTarget))
+                return;
+
             if (dropTarget.AllowChildren)
             {
-                // A container cannot receive an item that is itself or one of its own ancestors,
-                // or the tree would form a cycle; in that case the drop is silently ignored and
-                // _draggingItem stays set until the caller clears it.
-                if (IsAncestor(_draggingItem, dropTarget))
-                    return;
-
                 GenericMenu insideMenu = GenerateDropMenu(_draggingItem, dropTarget);
                 // The drag state is cleared before the menu is shown because ShowAsContext returns
                 // at once and the chosen action runs later from a closure that already captured

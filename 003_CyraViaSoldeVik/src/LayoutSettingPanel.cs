@@ -181,13 +181,13 @@ namespace CyraVia.SoldeVik
 					{
 						// Registration is checked again at click time, so a second Add for the
 						// same name is ignored.
-						var alreadyRegistered = XGUI.GetRegisteredType(txtNewTypeName);
+						var alreadyRegistered = XGUI.GetRegisteredType(newTypeTargets[i].Name);
 						if (alreadyRegistered == null)
 						{
-							// The layout stores the type's full name while the registry key is the
-							// typed name.
+							// The layout stores the type's full name while the registry key is its
+							// short name.
 							layout.Settings.AddDefaultType(newTypeTargets[i].FullName);
-							XGUI.RegisterType(txtNewTypeName, newTypeTargets[i]);
+							XGUI.RegisterType(newTypeTargets[i].Name, newTypeTargets[i]);
 							// The added entry is set to null so the loop above skips it on later
 							// draws.
 							newTypeTargets[i] = null;

@@ -59,5 +59,25 @@ namespace XGUI.Tests
             Assert.Contains(s.Show("MyWin"), r => r.Kind == "Label" && r.Text == "Hi there");
             Assert.Empty(s.Errors);
         }
+
+        [Fact]
+        public void ALabelBoundToAStaticMemberOfATypeFoundByItsFullNameShowsItsValue()
+        {
+            CreateLayoutWithButtonAndLabel();
+            Click("XGUI - Hierarchy", "Label", "Label_2");
+            Click("XGUI - Element Inspector", "Button", "GUIContent");
+            Click("XGUI - Element Inspector", "Button", "Data Source");
+            Click("XGUI - Element Inspector", "Button", "Remote");
+            EnlargeWindows();
+            ClickAndType("Data Source Selection", "TextField", 0, "System.Environment");
+            Click("Data Source Selection", "Button", "Find Type");
+            Click("Data Source Selection", "Button", "Add Type");
+            Click("Data Source Selection", "Button", "Environment");
+            ClickAfter("Data Source Selection", "MachineName", "Select");
+            Click("XGUI - Controls", "Toggle", "Edit Mode");
+
+            Assert.Contains(s.Show("MyWin"), r => r.Kind == "Label" && r.Text == System.Environment.MachineName);
+            Assert.Empty(s.Errors);
+        }
     }
 }

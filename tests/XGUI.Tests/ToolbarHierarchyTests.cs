@@ -48,5 +48,27 @@ namespace XGUI.Tests
             Assert.Contains(child, project.AllChildren);
             Assert.Empty(session.Errors);
         }
+
+        [Fact]
+        public void DroppingALayoutAboveItsOwnChildLeavesTheTreeAsItWas()
+        {
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "MyWin");
+            session.Show("XGUI: Toolbar");
+            EditorHost.Click("GUIVerticalLayout");
+            EditorHost.Click("GUILabel");
+            var project = XGUIEditor.ActiveProject;
+            var layout = project.Children[0];
+            var label = layout.Children[0];
+
+            var shown = session.Show("XGUI - Hierarchy");
+            int hierarchy = EditorHost.Windows.ToList().FindIndex(w => w.titleContent.text == "XGUI - Hierarchy");
+            EditorHost.Drag(shown.First(r => r.Text == layout.Name).Index, hierarchy, shown.First(r => r.Text == label.Name).Index);
+            Assert.False(EditorHost.Choose("Above " + label.Name));
+
+            Assert.Same(layout, Assert.Single(project.Children));
+            Assert.Same(label, Assert.Single(layout.Children));
+            Assert.Empty(session.Errors);
+        }
     }
 }
