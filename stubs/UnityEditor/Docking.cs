@@ -11,7 +11,7 @@ namespace UnityEditor
         // Set by the dragging code just before PerformDrop: the dock area the dropped window leaves.
         private static object s_OriginalDragSource;
 
-        internal readonly EditorWindow owner;
+        internal EditorWindow owner;
         internal ContainerWindow container;
 
         internal DockArea(EditorWindow owner)

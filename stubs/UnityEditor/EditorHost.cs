@@ -23,6 +23,7 @@ namespace UnityEditor.StandIn
         static InspectorWindow s_Inspector;
         static GUIState s_GameState = new GUIState();
         static bool s_Started;
+        static List<MethodInfo> s_StartUpMethods = new List<MethodInfo>();
 
         // The context menu shown by GenericMenu.ShowAsContext, until one of its items is chosen.
         internal static GenericMenu OpenMenu;
@@ -94,10 +95,9 @@ namespace UnityEditor.StandIn
 
             var types = assemblies.SelectMany(LoadableTypes).ToList();
             var methods = types.SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)).ToList();
-            foreach (var m in methods.Where(m => m.IsDefined(typeof(InitializeOnLoadMethodAttribute), false)))
-                Run(m);
-            foreach (var m in methods.Where(m => m.IsDefined(typeof(DidReloadScripts), false)))
-                Run(m);
+            s_StartUpMethods = methods.Where(m => m.IsDefined(typeof(InitializeOnLoadMethodAttribute), false))
+                .Concat(methods.Where(m => m.IsDefined(typeof(DidReloadScripts), false))).ToList();
+            s_StartUpMethods.ForEach(Run);
             foreach (var m in methods)
             {
                 var item = m.GetCustomAttribute<MenuItem>(false);
@@ -110,6 +110,47 @@ namespace UnityEditor.StandIn
                 if (custom != null && typeof(Editor).IsAssignableFrom(t))
                     s_CustomEditors[custom.inspectedType] = t;
             }
+        }
+
+        // A script reload, as Unity's domain reload on a recompile or on entering Play mode: the
+        // open windows and the scene's components that scripts define are serialized
+        // (OnBeforeSerialize), the reload is announced (beforeAssemblyReload), they get OnDisable,
+        // and new objects of the same types are built in their places from their serialized
+        // fields (OnAfterDeserialize); the old ones are dropped without a message. The start-up
+        // methods run again; then the windows get OnEnable, the components that run in edit mode
+        // Awake and OnEnable, and the focused window OnFocus. Static fields keep their values
+        // here: a process can't unload its assemblies.
+        public static void Reload()
+        {
+            var scripts = s_Windows.Where(w => w.GetType().Assembly != typeof(EditorWindow).Assembly).Cast<UnityEngine.Object>()
+                .Concat(Scene.Objects.SelectMany(Components).OfType<MonoBehaviour>().Where(c => c.GetType().Assembly != typeof(MonoBehaviour).Assembly))
+                .ToList();
+            var saved = scripts.Select(JsonUtility.ToJson).ToList();
+            AssemblyReloadEvents.RaiseBeforeAssemblyReload();
+            scripts.ForEach(o => Send(o, "OnDisable"));
+            OpenMenu = null;
+            var rebuilt = scripts.Select(o => o.StandInReload()).ToList();
+            for (int i = 0; i < scripts.Count; i++)
+            {
+                int index = s_Windows.FindIndex(w => ReferenceEquals(w, scripts[i]));
+                if (index >= 0)
+                    s_Windows[index] = (EditorWindow)rebuilt[i];
+                if (ReferenceEquals(s_Focused, scripts[i]))
+                    s_Focused = (EditorWindow)rebuilt[i];
+            }
+            for (int i = 0; i < rebuilt.Count; i++)
+                JsonUtility.FromJsonOverwrite(saved[i], rebuilt[i]);
+            s_StartUpMethods.ForEach(Run);
+            foreach (var window in rebuilt.OfType<EditorWindow>())
+                Send(window, "OnEnable");
+            foreach (var component in rebuilt.OfType<MonoBehaviour>().Where(c => c.GetType().IsDefined(typeof(ExecuteInEditMode), true)))
+            {
+                Send(component, "Awake");
+                Send(component, "OnEnable");
+            }
+            if (s_Focused != null)
+                Send(s_Focused, "OnFocus");
+            EndCommand();
         }
 
         static IEnumerable<Type> LoadableTypes(Assembly assembly)

@@ -136,6 +136,21 @@ namespace UnityEditor
             EditorHost.CloseWindow(this);
         }
 
+        // A script reload: the new window takes this one's place on screen and in its dock.
+        protected internal override UnityEngine.Object StandInReload()
+        {
+            var fresh = (EditorWindow)base.StandInReload();
+            fresh.m_Position = m_Position;
+            fresh.m_MinSize = m_MinSize;
+            fresh.maxSize = maxSize;
+            fresh.wantsMouseMove = wantsMouseMove;
+            fresh.m_TitleContent = m_TitleContent;
+            fresh.m_Parent = m_Parent;
+            ((DockArea)m_Parent).owner = fresh;
+            fresh.isOpen = isOpen;
+            return fresh;
+        }
+
         // Nothing is drawn on screen; the next Show draws the window again.
         public void Repaint()
         {

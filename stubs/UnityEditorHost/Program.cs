@@ -170,6 +170,9 @@ static class Program
                 if (!EditorHost.Select(rest))
                     Console.WriteLine("nothing named " + rest);
                 break;
+            case "reload":
+                EditorHost.Reload();
+                break;
             case "game":
                 Print(EditorHost.Game(), null);
                 break;

@@ -196,7 +196,9 @@ namespace UnityEngine
     }
 
     // Hands on to Newtonsoft.Json over the fields Unity would serialize: public fields and
-    // [SerializeField] fields, not properties; ISerializationCallbackReceiver is called around it.
+    // [SerializeField] fields, not properties, of the types Unity serializes; a UnityEngine.Object
+    // in a field is written as {"instanceID": n} and read back as the live object with that id;
+    // ISerializationCallbackReceiver is called around it.
     public static class JsonUtility
     {
         static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
@@ -209,6 +211,40 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, Settings);
 
+        public static void FromJsonOverwrite(string json, object objectToOverwrite) =>
+            JsonConvert.PopulateObject(json, objectToOverwrite, Settings);
+
+        // Unity's rule: primitives, enums, strings, structs, UnityEngine.Object references,
+        // [Serializable] classes, and arrays and Lists of these; not delegates, interfaces or
+        // other generic types.
+        static bool Serializable(Type type)
+        {
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type.IsValueType || typeof(Object).IsAssignableFrom(type)) return true;
+            if (type.IsArray) return type.GetArrayRank() == 1 && Serializable(type.GetElementType());
+            if (type.IsGenericType) return type.GetGenericTypeDefinition() == typeof(List<>) && Serializable(type.GetGenericArguments()[0]);
+            return type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type);
+        }
+
+        sealed class ObjectReference : JsonConverter
+        {
+            public override bool CanConvert(Type type) => typeof(Object).IsAssignableFrom(type);
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                writer.WriteStartObject();
+                writer.WritePropertyName("instanceID");
+                writer.WriteValue(value is Object o && o != null ? o.m_InstanceID : 0);
+                writer.WriteEndObject();
+            }
+
+            public override object ReadJson(JsonReader reader, Type type, object existing, JsonSerializer serializer)
+            {
+                if (reader.TokenType == JsonToken.Null) return null;
+                int id = serializer.Deserialize<Dictionary<string, int>>(reader)["instanceID"];
+                return Loaded.Objects.FirstOrDefault(o => o.m_InstanceID == id && type.IsInstanceOfType(o));
+            }
+        }
+
         sealed class UnityFieldsResolver : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
@@ -216,7 +252,7 @@ namespace UnityEngine
                 var fields = new List<MemberInfo>();
                 for (Type t = objectType; t != null && t != typeof(object); t = t.BaseType)
                     fields.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly));
+                        .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType)));
                 return fields;
             }
 
@@ -224,6 +260,10 @@ namespace UnityEngine
             {
                 JsonProperty property = base.CreateProperty(member, memberSerialization);
                 property.Readable = property.Writable = true;
+                Type type = property.PropertyType;
+                Type item = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
+                if (typeof(Object).IsAssignableFrom(type)) property.Converter = new ObjectReference();
+                else if (item != null && typeof(Object).IsAssignableFrom(item)) property.ItemConverter = new ObjectReference();
                 return property;
             }
 

@@ -108,11 +108,16 @@ namespace UnityEngine
     {
     }
 
+    [Serializable]
     public class GUIContent
     {
-        public string text { get; set; } = "";
-        public Texture image { get; set; }
-        public string tooltip { get; set; } = "";
+        [SerializeField] private string m_Text = "";
+        [SerializeField] private Texture m_Image;
+        [SerializeField] private string m_Tooltip = "";
+
+        public string text { get => m_Text; set => m_Text = value; }
+        public Texture image { get => m_Image; set => m_Image = value; }
+        public string tooltip { get => m_Tooltip; set => m_Tooltip = value; }
 
         public GUIContent() { }
         public GUIContent(string text) { this.text = text; }

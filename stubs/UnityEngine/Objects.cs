@@ -22,8 +22,12 @@ namespace UnityEngine
 {
     public class Object
     {
+        static int s_LastInstanceID;
+
         private string m_Name = "";
         internal bool m_Destroyed;
+        // As in Unity, the object keeps its instance id across a script reload (StandInReload).
+        internal int m_InstanceID = ++s_LastInstanceID;
 
         /// <summary>Stand-in only: "Assets/..." path of the asset file this object is, or null.
         /// Not public: Unity's Object has no such member (the editor stand-in reads it).</summary>
@@ -66,6 +70,19 @@ namespace UnityEngine
         {
             m_Destroyed = true;
             Loaded.Objects.Remove(this);
+        }
+
+        /// <summary>A script reload: a new object of this type, with this one's instance id and
+        /// name and no message sent, takes this one's place; this one is dropped without a message.
+        /// Its serialized fields are then read into it (JsonUtility.FromJsonOverwrite).</summary>
+        protected internal virtual Object StandInReload()
+        {
+            var fresh = (Object)Activator.CreateInstance(GetType(), true);
+            fresh.m_InstanceID = m_InstanceID;
+            fresh.m_Name = m_Name;
+            m_Destroyed = true;
+            Loaded.Objects.Remove(this);
+            return fresh;
         }
 
         public override string ToString() => m_Name + " (" + GetType().FullName + ")";
@@ -198,6 +215,14 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+        protected internal override Object StandInReload()
+        {
+            var fresh = (Component)base.StandInReload();
+            fresh.gameObject = gameObject;
+            gameObject.m_Components[gameObject.m_Components.IndexOf(this)] = fresh;
+            return fresh;
+        }
 
         internal virtual Component CloneFor()
         {

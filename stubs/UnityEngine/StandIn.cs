@@ -410,7 +410,8 @@ namespace UnityEngine.StandIn
             State.Measures[g.Id] = g.Measured;
             var r = new Rect(g.Rect.x, g.Rect.y, g.Rect.width, g.Height ?? (g.Horizontal ? g.Cross : g.Cursor));
             if (g.Record != null) SetRect(g.Record, r);
-            Advance(Current, r, g.HasWidth, Math.Max(g.Measured.MinWidth, MinFlexibleWidth), g.Stretchy);
+            // It stretches also when a child of it was found to stretch in this pass.
+            Advance(Current, r, g.HasWidth, Math.Max(g.Measured.MinWidth, MinFlexibleWidth), g.Stretchy || (g.Height == null && g.Measured.Stretchy > 0));
             s_Pass.LastRect = r;
         }
 

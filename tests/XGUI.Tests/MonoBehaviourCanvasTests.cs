@@ -39,6 +39,24 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void MonoBehaviourLayoutDrawsInTheGameViewAfterAScriptReload()
+        {
+            var session = new EditorSession();
+            CreateMonoBehaviourLayout(session, "Hud", "GUILabel", "GUIButton");
+            var go = Scene.Objects.Single(o => o.name == "Hud");
+            var before = go.GetComponent<RuntimeController>();
+            var project = before.MyProject;
+
+            EditorHost.Reload();
+
+            var after = go.GetComponent<RuntimeController>();
+            Assert.NotSame(before, after);
+            Assert.NotSame(project, after.MyProject);
+            Assert.Equal(new[] { "Label", "Button" }, EditorHost.Game().Select(r => r.Kind));
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
         public void LabelTextBoundToGameObjectNameShowsTheGameObjectsName()
         {
             var session = new EditorSession();
