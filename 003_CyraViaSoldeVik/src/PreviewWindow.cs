@@ -287,6 +287,9 @@ namespace CyraVia.SoldeVik
 					
 					if (ActiveProject != null)
 						setupEditorVariables();
+
+					// The workspace's panels follow the rebuilt project, as they did before.
+					XGUIEditor.RegisterPreviewWindow(this, ActiveProject);
 				};
 			}
 		}

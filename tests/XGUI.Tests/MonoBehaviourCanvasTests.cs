@@ -52,6 +52,7 @@ namespace XGUI.Tests
             var after = go.GetComponent<RuntimeController>();
             Assert.NotSame(before, after);
             Assert.NotSame(project, after.MyProject);
+            Assert.Same(after.MyProject, XGUIEditor.ActiveProject);
             Assert.Equal(new[] { "Label", "Button" }, EditorHost.Game().Select(r => r.Kind));
             Assert.Empty(session.Errors);
         }
