@@ -354,10 +354,9 @@ namespace UnityEditor.StandIn
         {
             if (controlIndex < 0 || controlIndex >= records.Count)
                 throw new ArgumentOutOfRangeException(nameof(controlIndex), "no control #" + controlIndex);
-            Rect visible = records[controlIndex].Visible;
-            if (visible.width <= 0 || visible.height <= 0)
+            if (!records[controlIndex].InSight)
                 throw new InvalidOperationException("control #" + controlIndex + " is out of sight (scroll to it)");
-            return visible.center;
+            return records[controlIndex].Visible.center;
         }
 
         // The mouse wheel turned by dy (Unity's delta: positive scrolls down) over control N of the
@@ -611,7 +610,7 @@ namespace UnityEditor.StandIn
         // The components of a scene object, in the order they were added.
         internal static IEnumerable<Component> Components(GameObject go)
         {
-            return (List<Component>)typeof(GameObject).GetField("m_Components", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(go);
+            return go.m_Components;
         }
 
         // After a command the focused window is drawn again, so its records show what it shows

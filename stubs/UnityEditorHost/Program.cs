@@ -188,7 +188,7 @@ static class Program
         foreach (ControlRecord r in records)
         {
             string value = Format(r);
-            Console.WriteLine("#" + r.Index + " " + r.Kind + " \"" + r.Text + "\"" + (value == null ? "" : " = " + value) + (r.Visible.width <= 0 || r.Visible.height <= 0 ? " (out of sight)" : ""));
+            Console.WriteLine("#" + r.Index + " " + r.Kind + " \"" + r.Text + "\"" + (value == null ? "" : " = " + value) + (r.InSight ? "" : " (out of sight)"));
             if (state != null && state.OpenPopup == r.Index && r.Options != null)
                 for (int i = 0; i < r.Options.Length; i++)
                     Console.WriteLine("    " + i + ": " + r.Options[i]);

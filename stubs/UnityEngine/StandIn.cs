@@ -22,6 +22,9 @@ namespace UnityEngine.StandIn
         public Rect Rect;
         public Rect Visible;              // the part of Rect inside the window and its clips (scroll views, areas, groups)
         public string[] Options;
+
+        // Whether any of it shows, so that the mouse can reach it.
+        public bool InSight => Visible.width > 0 && Visible.height > 0;
     }
 
     public class GUIState
@@ -215,14 +218,21 @@ namespace UnityEngine.StandIn
             public Vector2 Scroll;      // scroll view: its scroll position
         }
 
+        // GUI.BeginGroup, an area or a scroll view.
+        sealed class Clip
+        {
+            public Vector2 Shift;      // of what is inside, from outside
+            public Vector2 Mouse;      // the mouse position outside it
+            public Rect Visible;       // window coordinates
+        }
+
         sealed class Pass
         {
             public GUIState State;
             public List<ControlRecord> Records = new List<ControlRecord>();
             public List<Group> Groups = new List<Group>();
-            public List<Vector2> Clips = new List<Vector2>();
-            public List<Vector2> Mouse = new List<Vector2>();   // the mouse position outside each clip
-            public List<Rect> Visible = new List<Rect>();   // window coordinates, one a clip
+            public List<Clip> Clips = new List<Clip>();
+            public Rect Window;
             public Vector2 Offset;
             public Rect LastRect;
             public int NextGroupId;
@@ -249,9 +259,8 @@ namespace UnityEngine.StandIn
 
         static Pass NewPass(GUIState state, Vector2 size)
         {
-            var pass = new Pass { State = state };
-            pass.Groups.Add(new Group { Rect = new Rect(0, 0, size.x, size.y), Id = -1 });
-            pass.Visible.Add(new Rect(0, 0, size.x, size.y));
+            var pass = new Pass { State = state, Window = new Rect(0, 0, size.x, size.y) };
+            pass.Groups.Add(new Group { Rect = pass.Window, Id = -1 });
             return pass;
         }
 
@@ -272,7 +281,7 @@ namespace UnityEngine.StandIn
             }
             finally
             {
-                if (e != null && s_Pass.Mouse.Count > 0) e.mousePosition = s_Pass.Mouse[0];
+                if (e != null && s_Pass.Clips.Count > 0) e.mousePosition = s_Pass.Clips[0].Mouse;
                 // The mouse is let go: no control holds it any more.
                 if (e?.rawType == EventType.MouseUp) state.HotControl = -1;
                 state.Measures[-1] = s_Pass.Groups[0].Measured;
@@ -469,27 +478,21 @@ namespace UnityEngine.StandIn
         internal static void PushClip(Rect rect, Vector2 shift)
         {
             Event e = Event.current;
-            bool mouseInside = e != null && Visible.Contains(e.mousePosition + s_Pass.Offset) && rect.Contains(e.mousePosition);
-            s_Pass.Visible.Add(Intersect(Visible, ToWindow(rect)));
-            s_Pass.Clips.Add(shift);
+            bool mouseInside = Hit(rect);
+            s_Pass.Clips.Add(new Clip { Shift = shift, Mouse = e?.mousePosition ?? default, Visible = Intersect(Visible, ToWindow(rect)) });
             s_Pass.Offset += shift;
-            if (e == null) return;
-            s_Pass.Mouse.Add(e.mousePosition);
-            e.mousePosition = mouseInside ? e.mousePosition - shift : FarAway;
+            if (e != null) e.mousePosition = mouseInside ? e.mousePosition - shift : FarAway;
         }
 
         internal static void PopClip()
         {
-            Vector2 shift = s_Pass.Clips[s_Pass.Clips.Count - 1];
+            Clip clip = s_Pass.Clips[s_Pass.Clips.Count - 1];
             s_Pass.Clips.RemoveAt(s_Pass.Clips.Count - 1);
-            s_Pass.Visible.RemoveAt(s_Pass.Visible.Count - 1);
-            s_Pass.Offset -= shift;
-            if (Event.current == null || s_Pass.Mouse.Count == 0) return;
-            Event.current.mousePosition = s_Pass.Mouse[s_Pass.Mouse.Count - 1];
-            s_Pass.Mouse.RemoveAt(s_Pass.Mouse.Count - 1);
+            s_Pass.Offset -= clip.Shift;
+            if (Event.current != null) Event.current.mousePosition = clip.Mouse;
         }
 
-        static Rect Visible => s_Pass.Visible[s_Pass.Visible.Count - 1];
+        static Rect Visible => s_Pass.Clips.Count > 0 ? s_Pass.Clips[s_Pass.Clips.Count - 1].Visible : s_Pass.Window;
 
         static Rect ToWindow(Rect r) => new Rect(r.x + s_Pass.Offset.x, r.y + s_Pass.Offset.y, r.width, r.height);
 

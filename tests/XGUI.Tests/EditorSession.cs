@@ -78,6 +78,16 @@ namespace XGUI.Tests
             EditorHost.Click(shown.Skip(shown.FindIndex(r => r.Text == label)).First(r => r.Text == text).Index);
         }
 
+        // Project Variables' Add Parameter: the Create New Field window given this type and name,
+        // the field not created yet.
+        public static void FillNewField(string type, string name)
+        {
+            Click("Project Variables", "Button", "Add Parameter");
+            Click("Create New Field", "Popup", "");
+            EditorHost.Choose(type);
+            ClickAndType("Create New Field", "TextField", 0, name);
+        }
+
         // Creates a layout of this type (the Launcher's button) and name from the Launcher;
         // an Inspector layout's target type is set to the first one offered.
         public static void CreateLayout(string type, string name)

@@ -40,10 +40,7 @@ namespace XGUI.Tests
         public void ALabelBoundToALayoutVariableShowsItsValue()
         {
             CreateLayoutWithButtonAndLabel();
-            Click("Project Variables", "Button", "Add Parameter");
-            Click("Create New Field", "Popup", "");
-            EditorHost.Choose("string");
-            ClickAndType("Create New Field", "TextField", 0, "greeting");
+            FillNewField("string", "greeting");
             Click("Create New Field", "Button", "Create Field");
 
             Click("XGUI - Hierarchy", "Label", "Label_2");

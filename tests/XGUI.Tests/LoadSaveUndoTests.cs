@@ -23,14 +23,8 @@ namespace XGUI.Tests
             EditorHost.Show();
             EditorHost.Click("Create Function");
 
-            session.Show("Project Variables");
-            EditorHost.Click("Add Parameter");
-            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "Popup").Index);
-            EditorHost.Choose("int");
-            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "TextField").Index);
-            EditorHost.Type("count");
-            EditorHost.Show();
-            EditorHost.Click("Create Field");
+            EditorSession.FillNewField("int", "count");
+            EditorSession.Click("Create New Field", "Button", "Create Field");
 
             session.Show("XGUI - Controls");
             EditorHost.Click("Save");

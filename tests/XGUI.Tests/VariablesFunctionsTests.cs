@@ -49,10 +49,7 @@ namespace XGUI.Tests
             Click("XGUI: Toolbar", "Label", "GUILabel");
             Click("XGUI - Hierarchy", "Label", "Clicked");
             Click("XGUI: Toolbar", "Label", "SetVariable");
-            Click("Project Variables", "Button", "Add Parameter");
-            Click("Create New Field", "Popup", "");
-            EditorHost.Choose("string");
-            ClickAndType("Create New Field", "TextField", 0, "msg");
+            FillNewField("string", "msg");
             Click("Create New Field", "Button", "Create Field");
 
             Click("XGUI - Hierarchy", "Label", "Log_2");
@@ -123,10 +120,7 @@ namespace XGUI.Tests
         public void APropertyVariableIsCreatedWithThePropertyNameGivenInTheWindow()
         {
             CreateLayout("EditorWindow", "MyWin");
-            Click("Project Variables", "Button", "Add Parameter");
-            Click("Create New Field", "Popup", "");
-            EditorHost.Choose("int");
-            ClickAndType("Create New Field", "TextField", 0, "count");
+            FillNewField("int", "count");
             Click("Create New Field", "Toggle", "");
             ClickAndType("Create New Field", "TextField", 1, "Count");
             Click("Create New Field", "Button", "Create Field");
