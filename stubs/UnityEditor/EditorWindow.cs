@@ -2,6 +2,7 @@
 // EditorWindow: the windows of the stand-in editor. Opening, focus and drawing are kept by
 // UnityEditor.StandIn.EditorHost, which calls the window's messages by reflection as Unity does.
 using System;
+using System.Collections.Generic;
 using UnityEditor.StandIn;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -27,8 +28,14 @@ namespace UnityEditor
         public Rect position
         {
             get { return m_Position; }
-            // As in Unity, a window is never smaller than its minSize.
-            set { m_Position = new Rect(value.x, value.y, Math.Max(value.width, m_MinSize.x), Math.Max(value.height, m_MinSize.y)); }
+            // As in Unity, a window is never smaller than its minSize; a new size lays it out anew.
+            set
+            {
+                var old = m_Position.size;
+                m_Position = new Rect(value.x, value.y, Math.Max(value.width, m_MinSize.x), Math.Max(value.height, m_MinSize.y));
+                if (!m_Position.size.Equals(old))
+                    guiState.LastRecords = new List<ControlRecord>();
+            }
         }
 
         private Vector2 m_MinSize;
