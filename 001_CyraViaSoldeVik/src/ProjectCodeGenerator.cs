@@ -390,13 +390,10 @@ namespace CyraVia.SoldeVik {
                 fieldType = variable.FirstGenericType.FullName + "[]";
             }
             else
-            if(typeof(IDictionary<,>).IsAssignableFrom(variable.Type))
+            if(typeof(IDictionary).IsAssignableFrom(variable.Type))
 
             {
-                // Prefixes FieldTypeStr onto the Dictionary text instead of replacing it.
-                // IsAssignableFrom against the open IDictionary<,> is false for closed generic
-                // types, so this branch is not reached for typical dictionaries.
-                fieldType = fieldType + "Dictionary<" + variable.FirstGenericType.FullName + "," + variable.SecondGenericType.FullName + ">";
+                fieldType = "Dictionary<" + variable.FirstGenericType.FullName + "," + variable.SecondGenericType.FullName + ">";
             }
             else
             if(typeof(IList).IsAssignableFrom(variable.Type))

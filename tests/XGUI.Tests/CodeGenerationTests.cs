@@ -87,6 +87,7 @@ namespace XGUI.Tests
             ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Single", "speed"));
             ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Vector2", "scroll"));
             ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Int32", "count"));
+            ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "lookup", new[] { typeof(System.Collections.Generic.Dictionary<,>).FullName, "System.String", "System.Int32" }));
             // The hierarchy is made tall enough to show every row, as a user would resize it.
             EditorHost.Windows.First(w => w.titleContent.text == "XGUI - Hierarchy").position = new UnityEngine.Rect(0, 0, 300, 1400);
             session.Show("XGUI - Hierarchy");
@@ -113,7 +114,7 @@ namespace XGUI.Tests
             layout.AllChildren.OfType<GUIDrawTexture>().Single()._ContentImage.ExtraDataField = "Assets/XGUI/Layouts/AllWin/Resources/Images/gear-icon.png";
 
             string source = GenerateCode(session, "AllWin");
-            foreach (string part in new[] { "namespace AllTools", "class AllWin", "[MenuItem(\"Tools/All Win\")]", "Single speed", "DoWork(", "Setup_", moved.Replace(" ", "_") + "_Rect.position +=" })
+            foreach (string part in new[] { "namespace AllTools", "class AllWin", "[MenuItem(\"Tools/All Win\")]", "Single speed", "Dictionary<System.String,System.Int32> lookup", "DoWork(", "Setup_", moved.Replace(" ", "_") + "_Rect.position +=" })
                 Assert.True(source.Contains(part), part + "\n" + source);
 
             var references = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
