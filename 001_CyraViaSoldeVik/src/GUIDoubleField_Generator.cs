@@ -39,7 +39,7 @@ namespace CyraVia.SoldeVik
                 // one is set.
                 if (string.IsNullOrEmpty(temp.MyStyleName)) output.AppendFormat("{0} = EditorGUILayout.DoubleField({1}, {2} );\r\n", temp.Value.SetCodeValue(), temp.Value.GetCodeValue(), LayoutOptionsCodeValue(element));
                 else
-                    output.AppendFormat("{0} = EditorGUILayout.DoubleField({1}, \"{2}\", {3} );", temp.Value.SetCodeValue(), temp.Value.GetCodeValue(), temp.MyStyleName, LayoutOptionsCodeValue(element));
+                    output.AppendFormat("{0} = EditorGUILayout.DoubleField({1}, \"{2}\", {3} );\r\n", temp.Value.SetCodeValue(), temp.Value.GetCodeValue(), temp.MyStyleName, LayoutOptionsCodeValue(element));
             }
             output.AppendLine(GetPostDisplayCode(element));
             return output.ToString();

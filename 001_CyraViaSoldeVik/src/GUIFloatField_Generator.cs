@@ -29,7 +29,7 @@ namespace CyraVia.SoldeVik
                 }
                 else
                 {
-                    output.AppendFormat("{0} = EditorGUI.FloatField({1}, {2}, \"{3}\");", temp.Value.SetCodeValue(), RectVariableCodeValue(element), temp.Value.GetCodeValue(), temp.MyStyleName);
+                    output.AppendFormat("{0} = EditorGUI.FloatField({1}, {2}, \"{3}\");\r\n", temp.Value.SetCodeValue(), RectVariableCodeValue(element), temp.Value.GetCodeValue(), temp.MyStyleName);
                 }
             }
             else
