@@ -151,6 +151,11 @@ namespace UnityEditor
             return DoRectField(position, null, value);
         }
 
+        public static Rect RectField(Rect position, string label, Rect value)
+        {
+            return DoRectField(position, label, value);
+        }
+
         public static float Slider(Rect position, float value, float leftValue, float rightValue)
         {
             return DoSlider(position, null, value, leftValue, rightValue);

@@ -87,6 +87,7 @@ namespace XGUI.Tests
             ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Single", "speed"));
             ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Vector2", "scroll"));
             ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Int32", "count"));
+            ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "Texture2D", "icon"));
             ((IElement)layout).AddVariable(new ControlVariable((IElement)layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Private, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "lookup", new[] { typeof(System.Collections.Generic.Dictionary<,>).FullName, "System.String", "System.Int32" }));
             // The hierarchy is made tall enough to show every row, as a user would resize it.
             EditorHost.Windows.First(w => w.titleContent.text == "XGUI - Hierarchy").position = new UnityEngine.Rect(0, 0, 300, 1400);
@@ -111,10 +112,16 @@ namespace XGUI.Tests
             loop.EqualityCheck = CyraVia.SoldeVik.XGUI.EqualityOperators.LT;
             loop.StepValue.Value = 1;
             Bind(loop.MaxValue, "count", typeof(int));
+            // A button's image bound to a texture variable (its colour static), a rect field placed by its rect.
+            var button = layout.AllChildren.OfType<GUIButton>().Single();
+            Bind(button._ContentImage, "icon", typeof(UnityEngine.Texture2D));
+            var rectField = layout.AllChildren.OfType<GUIRectField>().Single();
+            rectField.PositionType = CyraVia.SoldeVik.XGUI.ElementPositionType.Specify;
             layout.AllChildren.OfType<GUIDrawTexture>().Single()._ContentImage.ExtraDataField = "Assets/XGUI/Layouts/AllWin/Resources/Images/gear-icon.png";
 
             string source = GenerateCode(session, "AllWin");
-            foreach (string part in new[] { "namespace AllTools", "class AllWin", "[MenuItem(\"Tools/All Win\")]", "Single speed", "Dictionary<System.String,System.Int32> lookup", "DoWork(", "Setup_", moved.Replace(" ", "_") + "_Rect.position +=" })
+            foreach (string part in new[] { "namespace AllTools", "class AllWin", "[MenuItem(\"Tools/All Win\")]", "Single speed", "Dictionary<System.String,System.Int32> lookup", "DoWork(", "Setup_", moved.Replace(" ", "_") + "_Rect.position +=",
+                "GUILayout.Button(new GUIContent (" + button._ContentText.GetCodeValue() + ",icon,", "EditorGUI.RectField(" + rectField.CodeName + "_Rect," })
                 Assert.True(source.Contains(part), part + "\n" + source);
 
             var references = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
