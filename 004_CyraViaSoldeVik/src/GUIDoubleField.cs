@@ -142,7 +142,7 @@ namespace CyraVia.SoldeVik
             {
                 if (showDraggable)
                 {
-                    GUI.Box(rect(), "Float Field");
+                    GUI.Box(rect(), "Double Field");
                 }
                 else
                 {

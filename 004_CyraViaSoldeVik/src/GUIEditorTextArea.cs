@@ -144,7 +144,7 @@ namespace CyraVia.SoldeVik
 				// bounds.
 				if(showDraggable)
 				{
-					GUI.Box(rect(),"Int Field");
+					GUI.Box(rect(),"Text Area");
 				}
 				else
 				{

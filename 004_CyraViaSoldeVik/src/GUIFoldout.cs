@@ -148,7 +148,7 @@ namespace CyraVia.SoldeVik
 			{
 				if(showDraggable)
 				{
-					GUI.Box(rect(),"Toggle Field");
+					GUI.Box(rect(),"Foldout");
 				}
 				else
 				{

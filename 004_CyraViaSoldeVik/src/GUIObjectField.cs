@@ -131,7 +131,7 @@ namespace CyraVia.SoldeVik
 			{
 				if (showDraggable)
 				{
-					GUI.Box( rect(), "Int Field" );
+					GUI.Box( rect(), "Object Field" );
 				}
 				else
 				{
