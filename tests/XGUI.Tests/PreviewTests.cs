@@ -53,6 +53,22 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void AnObjectPickedInTheObjectFieldBecomesItsValue()
+        {
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "Picking");
+            var field = (GUIObjectField)XGUIEditor.ActiveProject.AddUIElement(typeof(GUIObjectField));
+            field.Value.Value = AssetDatabase.LoadAssetAtPath("Assets/XGUI/Resources/XGUI/Images/UI Icons/information-icon.png", typeof(Texture2D));
+
+            EditorSession.Focus<EditorWindowPreview>();
+            EditorHost.Click(EditorHost.Show().First(r => r.Kind == "ObjectField").Index);
+            EditorHost.Type("Assets/XGUI/Resources/XGUI/Images/UI Icons/gameobject-icon.png");
+
+            Assert.Equal("gameobject-icon", field.Value.Value.name);
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
         public void ATextureDroppedOnThePreviewIsAddedAsAButton()
         {
             var session = new EditorSession();
