@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using CyraVia.SoldeVik;
 using UnityEditor.StandIn;
 using Xunit;
@@ -74,6 +76,47 @@ namespace XGUI.Tests
             Click("XGUI - Controls", "Toggle", "Edit Mode");
 
             Assert.Contains(s.Show("MyWin"), r => r.Kind == "Label" && r.Text == System.Environment.MachineName);
+            Assert.Empty(s.Errors);
+        }
+
+        [Fact]
+        public void APathPassesEachMethodItsOwnArgumentsAndEndsWithNullAtANullOrMissingMember()
+        {
+            CreateLayoutWithButtonAndLabel();
+            var layout = (IElement)XGUIEditor.ActiveProject;
+            var label = (Element)layout.Children[1];
+            layout.AddVariable(new ControlVariable(layout, typeof(Exception), "error", null, null));
+            layout.GetVariableByName("error").Value = new Exception("outer");
+
+            // error.InnerException.Message, whose inner exception is null.
+            var local = new DataSource(XGUIEditor.ActiveProject, label, "this", null, DataSource.DataSourceLinkType.Field, DataSource.DataSourceLocations.Local);
+            local.AddChild("error", DataSource.DataSourceLinkType.Field, typeof(Exception));
+            local.AddChild("InnerException", DataSource.DataSourceLinkType.Property, typeof(Exception));
+            local.AddChild("Message", DataSource.DataSourceLinkType.Property, typeof(string));
+            Assert.Null(local.GetValue<string>(label));
+            Assert.Null(local.GetValueObj(typeof(string), label));
+
+            // String.Concat("ab", "cd").Length: the method in the middle takes its own arguments.
+            var concat = new DataSource(XGUIEditor.ActiveProject, label, "String", typeof(string), DataSource.DataSourceLinkType.Type, DataSource.DataSourceLocations.Remote);
+            concat.AddChild("Concat", DataSource.DataSourceLinkType.Method, typeof(string), new List<Type> { typeof(string), typeof(string) }, new List<string> { "str0", "str1" });
+            concat.GetChild(0).MethodParameterFields[0].SetObjValue("ab");
+            concat.GetChild(0).MethodParameterFields[1].SetObjValue("cd");
+            concat.AddChild("Length", DataSource.DataSourceLinkType.Property, typeof(int));
+            Assert.Equal(4, concat.GetValue<int>(label));
+            Assert.Equal(4, concat.GetValueObj(typeof(int), null));
+
+            // Environment.MachineName.Length, then a member that string lacks, then a method
+            // returning null.
+            var remote = new DataSource(XGUIEditor.ActiveProject, label, "Environment", typeof(Environment), DataSource.DataSourceLinkType.Type, DataSource.DataSourceLocations.Remote);
+            remote.AddChild("MachineName", DataSource.DataSourceLinkType.Property, typeof(string));
+            remote.AddChild("Length", DataSource.DataSourceLinkType.Property, typeof(int));
+            Assert.Equal(Environment.MachineName.Length, remote.GetValueObj(typeof(int), null));
+            remote.GetChild(1).Name = "Size";
+            Assert.Null(remote.GetValueObj(typeof(int), null));
+            remote.ClearChildren();
+            remote.AddChild("GetEnvironmentVariable", DataSource.DataSourceLinkType.Method, typeof(string), new List<Type> { typeof(string) }, new List<string> { "variable" });
+            remote.GetChild(0).MethodParameterFields[0].SetObjValue("XGUI_UNSET_VARIABLE");
+            Assert.Null(remote.GetValueObj(typeof(string), null));
             Assert.Empty(s.Errors);
         }
     }

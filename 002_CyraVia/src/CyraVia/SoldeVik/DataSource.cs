@@ -251,7 +251,7 @@ namespace CyraVia.SoldeVik
         /// <summary>
         /// Reads the endpoint as an object. The Local branch starts from the variable named by the
         /// first child in the context element's scope. The Remote branch starts from a null
-        /// instance on BaseType, so only static members resolve there.
+        /// instance on BaseType, so its first link must be a static member.
         /// </summary>
         public object GetValueObj(Type targetType, Element contextElement)
         {
@@ -313,6 +313,10 @@ namespace CyraVia.SoldeVik
                         Debug.Log("MemberInfo Type: " + (members[0] != null ? members[0].MemberType.ToString() : "null"));
                         return null;
                     }
+
+                    // A member that yields null ends the walk, since null has no members to read.
+                    if (targetValue == null)
+                        return null;
                 }
 
                 // When a string is requested and the types differ, ToString is used. Any other
@@ -334,13 +338,13 @@ namespace CyraVia.SoldeVik
 
                 for (int i = 1; i < tokens.Length; i++)
                 {
-                    // Lookup uses the declared BaseType, not a runtime type, because the instance
-                    // here starts as null.
+                    // Lookup uses the declared types, starting at BaseType, not a runtime type,
+                    // because the instance here starts as null.
                     MemberInfo[] members = currentTargetType.GetMember(tokens[i]);
                 
                     // Overloaded methods are let through here. The exact overload is chosen later
                     // by parameter types.
-                    if (members.Length != 1 && members[0].MemberType != MemberTypes.Method)
+                    if (members.Length == 0 || (members.Length != 1 && members[0].MemberType != MemberTypes.Method))
                     {
                         Debug.Log("TO MANY MEMBERS !!!");
                         return null;
@@ -354,17 +358,22 @@ namespace CyraVia.SoldeVik
                         {
                             case MemberTypes.Field:
                                 targetValue = currentTargetType.GetField(tokens[i]).GetValue(targetValue);
+                                currentTargetType = currentTargetType.GetField(tokens[i]).FieldType;
                                 break;
                             case MemberTypes.Property:
                                 targetValue = currentTargetType.GetProperty(tokens[i]).GetValue(targetValue, null);
+                                currentTargetType = currentTargetType.GetProperty(tokens[i]).PropertyType;
                                 break;
                             case MemberTypes.Method:
                         
-                                // Child i-1 matches token i, because token 0 is the base. The
-                                // arguments, however, come from the last child.
+                                // Child i-1 matches token i, because token 0 is the base, and
+                                // gives both the parameter types and the arguments.
                                 MethodInfo method = currentTargetType.GetMethod(tokens[i], _Children[i - 1].MethodParameterTypes.ToArray());
                                 if (method != null)
-                                    targetValue = method.Invoke(targetValue, GetLastChild().GetParameterValueArray(contextElement));
+                                {
+                                    targetValue = method.Invoke(targetValue, _Children[i - 1].GetParameterValueArray(contextElement));
+                                    currentTargetType = method.ReturnType;
+                                }
                                 else
                                     throw new Exception("Unable to find DataSource method");
 
@@ -381,7 +390,7 @@ namespace CyraVia.SoldeVik
                     }
                 }
 
-                if (targetType != targetValue.GetType())
+                if (targetValue != null && targetType != targetValue.GetType())
                     if (targetType == typeof(System.String))
                         return targetValue.ToString();
 
@@ -456,6 +465,10 @@ namespace CyraVia.SoldeVik
                         return (T)Activator.CreateInstance(_Children[i - 1].Type, _Children[i - 1].GetParameterValueArray(contextElement));
                     }
                 }
+                // A member earlier in the path that yielded null ends the walk, since null has no
+                // members to read.
+                if (value == null && i > 1)
+                    return default(T);
                 // Token i matches child i-1. For example, "v.A.B" has tokens v, A and B, which map
                 // to children A and B (indices 0 and 1).
                 MemberInfo[] members = currentType.GetMember(tokens[i]);
@@ -493,7 +506,7 @@ namespace CyraVia.SoldeVik
                         MethodInfo method = currentType.GetMethod(tokens[i], _Children[i - 1].MethodParameterTypes.ToArray());
                         if (method != null)
                         {
-                            value = method.Invoke(value, GetLastChild().GetParameterValueArray(contextElement));
+                            value = method.Invoke(value, _Children[i - 1].GetParameterValueArray(contextElement));
                             // The return type becomes the type for the next step of the walk.
                             currentType = method.ReturnType;
                         }
@@ -505,7 +518,7 @@ namespace CyraVia.SoldeVik
                             var methods = currentType.GetMethods().Where(m => m.Name == tokens[i]).ToArray();
                             if (methods.Length == 1)
                             {
-                                value = methods[0].Invoke(value, GetLastChild().GetParameterValueArray(contextElement));
+                                value = methods[0].Invoke(value, _Children[i - 1].GetParameterValueArray(contextElement));
                             }
                             else
                             {
