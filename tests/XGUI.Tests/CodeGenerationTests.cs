@@ -52,6 +52,11 @@ namespace XGUI.Tests
         {
             var session = new EditorSession();
             CreateEditorWindowLayout("MenuWin", "Tools/Menu Win");
+            // A label whose text was switched to Data Source with none picked yet.
+            session.Show("XGUI: Toolbar");
+            EditorHost.Click("GUILabel");
+            EditorSession.Click("XGUI - Element Inspector", "Button", "GUIContent");
+            EditorSession.Click("XGUI - Element Inspector", "Button", "Data Source");
 
             string source = GenerateCode(session, "MenuWin");
 
@@ -110,6 +115,7 @@ namespace XGUI.Tests
             loop.EqualityCheck = CyraVia.SoldeVik.XGUI.EqualityOperators.LT;
             loop.StepValue.Value = 1;
             Bind(loop.MaxValue, "count", typeof(int));
+            layout.AllChildren.OfType<GUIButton>().First()._ContentText.Value = "Say \"hi\" \\ now\r\nbye";
             layout.AllChildren.OfType<GUIDrawTexture>().Single()._ContentImage.ExtraDataField = "Assets/XGUI/Layouts/AllWin/Resources/Images/gear-icon.png";
 
             string source = GenerateCode(session, "AllWin");
