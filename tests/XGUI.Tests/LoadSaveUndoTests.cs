@@ -22,6 +22,15 @@ namespace XGUI.Tests
             EditorHost.Type("DoIt");
             EditorHost.Show();
             EditorHost.Click("Create Function");
+            // A List<int> variable of a Local Variable block in the function.
+            EditorSession.Click("XGUI - Hierarchy", "Label", "DoIt");
+            EditorSession.Click("XGUI: Toolbar", "Label", "Local Variable");
+            EditorSession.Click("XGUI - Element Inspector", "Button", "Add Variable");
+            EditorSession.Click("Create Local Variable", "Button", "List<T>");
+            EditorSession.Click("Create Local Variable", "Popup", "");
+            EditorHost.Choose("int");
+            EditorSession.ClickAndType("Create Local Variable", "TextField", 0, "items");
+            EditorSession.Click("Create Local Variable", "Button", "Create Field");
 
             EditorSession.FillNewField("int", "count");
             EditorSession.Click("Create New Field", "Button", "Create Field");
@@ -42,6 +51,7 @@ namespace XGUI.Tests
             Assert.IsType<EditorWindowProject>(layout);
             Assert.Equal(new[] { "Button_1", "Label_2" }, layout.Children.Select(e => e.Name));
             Assert.Equal("DoIt", Assert.Single(layout.Functions).Name);
+            Assert.Equal(typeof(System.Collections.Generic.List<int>), Assert.Single(layout.Functions[0].Children.Single().variablesArray).Type);
             Assert.NotNull(((XProject)layout).GetVariableByName("count"));
             var hierarchy = session.Show("XGUI - Hierarchy").Select(r => r.Text).ToList();
             Assert.Contains("Button_1", hierarchy);

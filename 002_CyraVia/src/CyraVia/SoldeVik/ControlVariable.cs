@@ -351,6 +351,7 @@ namespace CyraVia.SoldeVik
                     }
 
                     _Type = baseType == typeof(Array) ? _FirstGenericType.MakeArrayType() : baseType.MakeGenericType(new[] { _FirstGenericType });
+                    _FirstGenericFieldStr = firstType;
                     break;
                 case 3:
                     // These early lookups are overwritten below once the names have been checked.
@@ -383,6 +384,8 @@ namespace CyraVia.SoldeVik
                     }
 
                     _Type = baseType.MakeGenericType(new[] { _FirstGenericType, _SecondGenericType });
+                    _FirstGenericFieldStr = firstType;
+                    _SecondGenericFieldStr = secondType;
                     break;
                 // More than three entries leaves _Type null, and the code after the switch then
                 // fails on it.
