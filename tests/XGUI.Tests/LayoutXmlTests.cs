@@ -16,6 +16,12 @@ namespace XGUI.Tests
             var vertical = layout.AddUIElementAsChild(typeof(GUIVerticalLayout), null);
             var label = layout.AddUIElementAsChild(typeof(GUILabel), vertical);
             label.ContentText = "a < b \"quoted\"";
+            // A tooltip read through an indexer, items[2], keeps its index type and value.
+            var source = new DataSource(layout, label, "this", null, DataSource.DataSourceLinkType.Field, DataSource.DataSourceLocations.Local);
+            source.AddChild("items", DataSource.DataSourceLinkType.Property, typeof(string), new System.Collections.Generic.List<System.Type> { typeof(int) });
+            source.GetChild(0).IndexerDataFields[0].SetObjValue(2);
+            label._ContentTooltip.Source = SourceType.DataSource;
+            label._ContentTooltip.DataSource_Get = source;
 
             string xml = layout.ToXML();
             Assert.Contains("versionMinor=\"9\"", xml);
@@ -31,6 +37,9 @@ namespace XGUI.Tests
             Assert.Equal(label.Name, loadedLabel.Name);
             Assert.Equal("a < b \"quoted\"", loadedLabel.ContentText);
             Assert.Same(loaded.Children[1], loadedLabel.Parent);
+            var indexed = loadedLabel._ContentTooltip.DataSource_Get.GetChild(0);
+            Assert.Equal(new[] { typeof(int) }, indexed.IndexerTypes);
+            Assert.Equal(2, Assert.Single(indexed.IndexerDataFields).ObjValue());
         }
     }
 }

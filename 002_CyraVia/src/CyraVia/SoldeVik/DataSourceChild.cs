@@ -115,7 +115,8 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Nothing in this class adds to IndexerTypes. AddIndexType fills only IndexerDataFields.
+        /// IndexerTypes and IndexerDataFields are parallel lists, kept at the same length by
+        /// AddIndexType.
         /// </summary>
         private List<Type> _IndexerTypes = new List<Type>();
         public List<Type> IndexerTypes
@@ -196,6 +197,7 @@ namespace CyraVia.SoldeVik
             dataField.Parent = this.Parent.Owner;
             dataField.UseSet = false;
             dataField.UseGet = true;
+            _IndexerTypes.Add(targetType);
             _IndexerDataFields.Add(dataField);
         }
   
