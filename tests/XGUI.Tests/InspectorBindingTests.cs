@@ -103,6 +103,7 @@ namespace XGUI.Tests
             concat.GetChild(0).MethodParameterFields[1].SetObjValue("cd");
             concat.AddChild("Length", DataSource.DataSourceLinkType.Property, typeof(int));
             Assert.Equal(4, concat.GetValue<int>(label));
+            Assert.Equal("4", concat.GetValue<string>(label));
             Assert.Equal(4, concat.GetValueObj(typeof(int), null));
 
             // Environment.MachineName.Length, then a member that string lacks, then a method
