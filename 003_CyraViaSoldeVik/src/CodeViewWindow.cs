@@ -20,14 +20,16 @@ namespace CyraVia.SoldeVik
         public delegate void SetCodeDel(string code);
 
         /// <summary>
-        /// getCodeFunction and setCodeFunction are accepted but not stored. A reused window keeps
-        /// its existing editor, so a new code string does not replace the text shown.
+        /// getCodeFunction and setCodeFunction are accepted but not stored. A reused window shows
+        /// the new code string in its existing editor.
         /// </summary>
         public static void ShowCodePreview(string title, string code, GetCodeDel getCodeFunction, SetCodeDel setCodeFunction)
       {
           CodeEditorWindow window = EditorWindow.GetWindow<CodeEditorWindow>("XCode: " + title);
           window._Title = title;
           window.displayCode = code;
+          if (window.editorGUI != null)
+              window.editorGUI.Text = code;
       }
 
         public void OnGUI()

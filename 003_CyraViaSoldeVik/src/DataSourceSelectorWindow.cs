@@ -242,9 +242,9 @@ namespace CyraVia.SoldeVik
                     if (GUILayout.Button("Add", "XGUIButton"))
                     {
                         // The new variable is added to the layout itself, with the requested
-                        // return type's name. It is then selected at once as the origin of the
-                        // path.
-                        var newVar = new ControlVariable((IElement)_Layout, XGUI.FieldAccessorType.Private, XGUI.FieldInstanceType.Instance, _TargetReturnType.Name, newFieldName);
+                        // return type's name (System.Object when none was given). It is then
+                        // selected at once as the origin of the path.
+                        var newVar = new ControlVariable((IElement)_Layout, XGUI.FieldAccessorType.Private, XGUI.FieldInstanceType.Instance, _TargetReturnType != null ? _TargetReturnType.Name : "System.Object", newFieldName);
                         ((IElement)_Layout).AddVariable(newVar);
                         addChild(newVar.Name, DataSource.DataSourceLinkType.Field, newVar.Type);
                         ReturnSelection();
@@ -492,11 +492,13 @@ namespace CyraVia.SoldeVik
                 GUILayout.Label(fields[i].FieldType.Name, "DataSelectorVariable", GUILayout.Width(100));
                 GUILayout.Label(fields[i].Name, "HierarchyItem");
                 var fieldType = fields[i].FieldType;
+                // In Set mode a readonly or const field cannot be selected.
+                bool isGetAction = SelectionAction == SelectionActionType.Get || !(fields[i].IsInitOnly || fields[i].IsLiteral);
                 if (!fields[i].FieldType.IsValueType && fieldType != typeof(string))
                 {
                     if (IsTypeSelectable(_TargetReturnType, fieldType))
                     {
-                        if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
+                        if (isGetAction && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             addChild(fields[i].Name, DataSource.DataSourceLinkType.Property, fields[i].FieldType);
                             ReturnSelection();
@@ -512,7 +514,7 @@ namespace CyraVia.SoldeVik
                 {
                     if (IsTypeSelectable(_TargetReturnType, fieldType))
                     {
-                        if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
+                        if (isGetAction && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             addChild(fields[i].Name, DataSource.DataSourceLinkType.Property, fields[i].FieldType);
                             ReturnSelection();
@@ -537,15 +539,15 @@ namespace CyraVia.SoldeVik
                 GUILayout.Label(properties[i].PropertyType.Name, "DataSelectorVariable", GUILayout.Width(100));
                 GUILayout.Label(properties[i].Name, "HierarchyItem");
                 var propType = properties[i].PropertyType;
+                // In Set mode a property can be selected only if it has a public setter.
+                // Browsing into it with ">" stays available either way.
+                bool isGetAction = (SelectionAction == SelectionActionType.Get
+                    || (SelectionAction == SelectionActionType.Set && properties[i].GetSetMethod() != null));
                 // This branch is chosen with IsPrimitive, unlike the field lists, which use
                 // IsValueType. Non-primitive structs such as Vector2 therefore get the browse
                 // button.
                 if (!properties[i].PropertyType.IsPrimitive && propType != typeof(string))
                 {
-                    // In Set mode a property can be selected only if it has a public setter.
-                    // Browsing into it with ">" stays available either way.
-                    bool isGetAction = (SelectionAction == SelectionActionType.Get
-                        || (SelectionAction == SelectionActionType.Set && properties[i].GetSetMethod() != null));
                     if (isGetAction)
                     {
                         if (IsTypeSelectable(_TargetReturnType, propType))
@@ -587,7 +589,7 @@ namespace CyraVia.SoldeVik
                 {
                     if (IsTypeSelectable(_TargetReturnType, propType))
                     {
-                        if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
+                        if (isGetAction && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             var parameters = properties[i].GetIndexParameters();
                             if (parameters.Length > 0)

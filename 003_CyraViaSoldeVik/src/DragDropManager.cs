@@ -101,11 +101,13 @@ namespace CyraVia.SoldeVik
                     if (DropTarget != null)
                         GUI.DrawTexture(DropTarget.LastRealDisplayRect, XGUI.WhiteTexture, ScaleMode.StretchToFill, false, 1.0f, XGUIEditor.Settings.OutlineColor, 1.0f, 0);
 
-                    // While an element is hovered, the stored drop target is cleared. From the
-                    // next repaint, only the hovered container is outlined.
+                    // While an element is hovered and no drop waits for its action, the stored
+                    // drop target is cleared. From the next repaint, only the hovered container is
+                    // outlined.
                     if (overElement != null)
                     {
-                        dropTarget = null;
+                        if (!_ShowDropOptions)
+                            dropTarget = null;
                         GUI.DrawTexture(overElement.LastRealDisplayRect, XGUI.WhiteTexture, ScaleMode.StretchToFill, false, 1.0f, XGUIEditor.Settings.OutlineColor, 1.0f, 0);
                     }
 
@@ -178,7 +180,7 @@ namespace CyraVia.SoldeVik
                             layout.AddUIElementAsChild(data.ElementType, null);
                             evt.Use();
                         }
-                        else
+                        else if (DragAndDrop.objectReferences != null && DragAndDrop.objectReferences.Length > 0 && DragAndDrop.objectReferences[0] != null)
                         {
                             dropLayoutTarget = layout;
                             droppedObjects = DragAndDrop.objectReferences;

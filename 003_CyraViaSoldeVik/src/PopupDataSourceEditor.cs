@@ -49,9 +49,9 @@ namespace CyraVia.SoldeVik
 
             if (Event.current.type == EventType.Layout)
             {
-                // Each Layout pass that meets this condition adds 30 pixels of height and
-                // repaints, until it no longer holds.
-                if (editorRect.yMin > this.position.y)
+                // Each Layout pass where the editor ends below the window's bottom adds 30
+                // pixels of height and repaints, until the editor fits.
+                if (editorRect.yMax > this.position.height)
                 {
                     Rect windowRect = this.position;
                     float newHeight = windowRect.height + 30;

@@ -3,6 +3,7 @@ using CyraVia.SoldeVik;
 using UnityEditor;
 using UnityEditor.StandIn;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace XGUI.Tests
@@ -58,12 +59,31 @@ namespace XGUI.Tests
             var session = new EditorSession();
             EditorSession.CreateLayout("EditorWindow", "Dropped");
             var preview = EditorSession.Focus<EditorWindowPreview>();
+            EditorHost.DragAsset("Assets/XGUI/Layouts", preview, -1);
+            Assert.IsType<EditorWindowPreview>(EditorHost.Focused);
 
             EditorHost.DragAsset("Assets/XGUI/Resources/XGUI/Images/UIControls/wysiwyg-handle.png", preview, -1);
             Assert.IsType<DropActionWindow>(EditorHost.Focused);
             EditorHost.Click("Add image as button");
 
             var button = Assert.IsType<GUIButton>(Assert.Single(XGUIEditor.ActiveProject.Children));
+            Assert.Equal("wysiwyg-handle", button._ContentImage.Value.name);
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
+        public void ATextureDroppedOnAButtonSetsItsImageAfterThePreviewRepaints()
+        {
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "Dropped");
+            var button = XGUIEditor.ActiveProject.AddUIElement(typeof(GUIButton));
+            var preview = EditorSession.Focus<EditorWindowPreview>();
+            var window = (EditorWindowPreview)EditorHost.Focused;
+
+            EditorHost.DragAsset("Assets/XGUI/Resources/XGUI/Images/UIControls/wysiwyg-handle.png", preview, EditorHost.Show().First(r => r.Text == button.Name).Index);
+            IMGUI.RunPass(EditorHost.StateOf(window), new Event { type = EventType.Repaint }, window.position.size, window.OnGUI);
+            EditorHost.Click("Set as content image");
+
             Assert.Equal("wysiwyg-handle", button._ContentImage.Value.name);
             Assert.Empty(session.Errors);
         }
