@@ -70,5 +70,26 @@ namespace XGUI.Tests
             Assert.Same(label, Assert.Single(layout.Children));
             Assert.Empty(session.Errors);
         }
+
+        [Fact]
+        public void DroppingAnElementAboveALaterSiblingPutsItJustAboveIt()
+        {
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "MyWin");
+            session.Show("XGUI: Toolbar");
+            EditorHost.Click("GUILabel");
+            EditorHost.Click("GUIButton");
+            EditorHost.Click("GUIToggle");
+            var project = XGUIEditor.ActiveProject;
+            var (first, second, third) = (project.Children[0], project.Children[1], project.Children[2]);
+
+            var shown = session.Show("XGUI - Hierarchy");
+            int hierarchy = EditorHost.Windows.ToList().FindIndex(w => w.titleContent.text == "XGUI - Hierarchy");
+            EditorHost.Drag(shown.First(r => r.Text == first.Name).Index, hierarchy, shown.First(r => r.Text == third.Name).Index);
+            Assert.True(EditorHost.Choose("Above " + third.Name));
+
+            Assert.Equal(new[] { second, first, third }, project.Children);
+            Assert.Empty(session.Errors);
+        }
     }
 }
