@@ -438,14 +438,11 @@ namespace CyraVia.SoldeVik
 				for (var j = 0; j < value.Keys.Count; j++)
 				{
 					GUILayout.BeginHorizontal();
-					var valueI = value[j];
-					foreach (object k in keys)
-					{
-						GUILayout.Label(k.ToString());
-						object val = value[k];
-						ShowDefaultEditor(valueType, ref val);
-						value[k] = val;
-					}
+					object k = keys[j];
+					GUILayout.Label(k.ToString());
+					object val = value[k];
+					ShowDefaultEditor(valueType, ref val);
+					value[k] = val;
 					GUILayout.EndHorizontal();
 				}
 			}

@@ -107,7 +107,9 @@ namespace CyraVia.SoldeVik
             GUILayout.Label("No Runtime Controller has been selected. Please select one from the main hierarchy window");
         }
 
-        public override void OnDestroy() { }
+        // The project belongs to the RuntimeController in the scene, so it is not destroyed with
+        // the window; the window only leaves the preview registry.
+        public override void OnDestroy() { XGUIEditor.UnregisterPreviewWindow(this); }
 
         #region IProjectPreview implements
 

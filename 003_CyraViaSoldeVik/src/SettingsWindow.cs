@@ -73,8 +73,8 @@ namespace CyraVia.SoldeVik
         public void OnGUI()
         {
             // The settings can be missing when the window first draws, so they are fetched again
-            // before giving up. This goes through the static instance, not this.
-            if (_TargetSettings == null) myWindow._TargetSettings = XGUIEditor.Settings;
+            // before giving up.
+            if (_TargetSettings == null) _TargetSettings = XGUIEditor.Settings;
             if (_TargetSettings == null)
             {
                 // The window is not closed from inside OnGUI. The flag is picked up in Update,
@@ -223,9 +223,9 @@ namespace CyraVia.SoldeVik
             GUILayout.Label(_TargetSettings.DefaultLayoutFolder, "SectionLabel");
             if (GUILayout.Button("Set", "XGUIButton"))
             {
-                // If the folder dialog is cancelled, it returns an empty string and that value is
-                // stored as the folder.
-                _TargetSettings.DefaultLayoutFolder = EditorUtility.SaveFolderPanel("Default Project Folder", _TargetSettings.DefaultLayoutFolder, "");
+                // A cancelled folder dialog returns an empty string and keeps the current folder.
+                string folder = EditorUtility.SaveFolderPanel("Default Project Folder", _TargetSettings.DefaultLayoutFolder, "");
+                if (!string.IsNullOrEmpty(folder)) _TargetSettings.DefaultLayoutFolder = folder;
             }
             GUILayout.EndHorizontal();
 

@@ -428,7 +428,6 @@ namespace CyraVia.SoldeVik
       if (Event.current.shift)
       {
         // With Shift, both axes grow by the larger delta: a drag of (3, -2) adds 3 to each side.
-        // No minimum size is applied on this path.
         float newSpot = Mathf.Max(Event.current.delta.x, Event.current.delta.y);
         newSize += new Vector2(newSpot, newSpot);
       }
@@ -437,7 +436,8 @@ namespace CyraVia.SoldeVik
        newSize += Event.current.delta;
       }
       
-      target.Size = newSize;
+      // Each side stays at least 4 pixels, as in the horizontal and vertical resizes.
+      target.Size = new Vector2(Mathf.Max(4, newSize.x), Mathf.Max(4, newSize.y));
 
       window.Repaint();
       Event.current.Use();

@@ -667,11 +667,11 @@ namespace CyraVia.SoldeVik
             {
                 if (ProjectPreviews[i] == previewWindow)
                 {
-                    // Removing an entry shifts every later index down by one. Only the case where
-                    // the removed window was the edited one is adjusted; removing window 0 while
-                    // it is edited leaves -1.
+                    // Removing an entry shifts every later index down by one, so the edited index
+                    // follows its window; removing the edited window itself edits the one before
+                    // it, and removing window 0 while it is edited leaves -1.
                     ProjectPreviews.RemoveAt(i);
-                    if (i == _EditingProjectID)
+                    if (i <= _EditingProjectID)
                         _EditingProjectID--;
                     return;
                 }

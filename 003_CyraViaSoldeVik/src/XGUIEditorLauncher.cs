@@ -87,10 +87,10 @@ namespace CyraVia.SoldeVik
             get { return _NewProject; }
             set
             {
+                _NewProject = value;
                 if (_NewProject != null)
                 {
                     _SelectedType = _NewProject.Settings.TypeData;
-                    _NewProject = value;
                 }
             }
         }

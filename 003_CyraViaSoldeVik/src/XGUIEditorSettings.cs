@@ -147,7 +147,7 @@ namespace CyraVia.SoldeVik
         [SerializeField] public bool _DisplayInSceneView = false;
 
 
-        [SerializeField] protected string[] _GUISkinNames = new string[0];
+        protected string[] _GUISkinNames = new string[0];
 
         [SerializeField] protected ElementGroups.GroupTypes _ToolbarGroups = ElementGroups.ALL_UI;
 

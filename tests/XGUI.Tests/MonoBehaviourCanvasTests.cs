@@ -35,6 +35,11 @@ namespace XGUI.Tests
             Assert.Same(XGUIEditor.ActiveProject, go.GetComponent<RuntimeController>().MyProject);
             var shown = EditorHost.Game();
             Assert.Equal(new[] { "Label", "Button" }, shown.Select(r => r.Kind));
+
+            var preview = (IProjectPreview)EditorHost.Windows[EditorSession.Focus<MonoBehaviourPreview>()];
+            EditorHost.Close(EditorHost.Windows.ToList().IndexOf(EditorHost.Focused));
+            Assert.DoesNotContain(preview, XGUIEditor.ProjectPreviews);
+            Assert.NotNull(go.GetComponent<RuntimeController>().MyProject);
             Assert.Empty(session.Errors);
         }
 

@@ -53,6 +53,41 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void DraggingTheCornerHandlePastTheTopLeftKeepsTheElementsMinimumSize()
+        {
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "Corner");
+            var button = XGUIEditor.ActiveProject.AddUIElement(typeof(GUIButton));
+            button.PositionType = CyraVia.SoldeVik.XGUI.ElementPositionType.Specify;
+            button.Position = new Vector2(100, 100);
+            button.Size = new Vector2(100, 30);
+
+            EditorSession.Focus<EditorWindowPreview>();
+            EditorHost.Click(EditorHost.Show().First(r => r.Text == "Button_1").Index);
+            var shown = EditorHost.Show();
+            var corner = shown.First(r => (r.Value as Texture2D)?.name == "wysiwyg-handle").Index;
+            var aboveLeft = shown.First(r => r.Kind == "Button" && r.Rect.yMax <= 100).Index;
+            EditorHost.Drag(corner, EditorHost.Windows.ToList().IndexOf(EditorHost.Focused), aboveLeft);
+
+            Assert.Equal(new Vector2(23, 4), button.Size);
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
+        public void ClosingAnEarlierLayoutsPreviewKeepsTheLaterLayoutEdited()
+        {
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "First");
+            EditorSession.CreateLayout("EditorWindow", "Second");
+            var second = XGUIEditor.ActiveProject;
+
+            EditorHost.Close(EditorHost.Windows.ToList().FindIndex(w => w.titleContent.text == "First"));
+
+            Assert.Same(second, XGUIEditor.ActiveProject);
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
         public void ATextureDroppedOnThePreviewIsAddedAsAButton()
         {
             var session = new EditorSession();

@@ -30,11 +30,13 @@ namespace XGUI.Tests
             var typeName = typeof(RuntimeController).FullName;
             Assert.Contains(typeName, File.ReadAllText(session.Asset("Assets/XGUI/xgui.settings")));
             CyraVia.SoldeVik.XGUI.RemoveRegisteredType("RuntimeController");
+            File.Copy(session.Asset("Assets/XGUI/Skins/XGUISkin.guiskin"), session.Asset("Assets/XGUI/Skins/Added.guiskin"));
             XGUIEditor.LoadSettings();
 
             Assert.Equal(20, XGUIEditor.Settings.AutoSaveTimer);
             Assert.Equal(folder, XGUIEditor.Settings.DefaultLayoutFolder);
             Assert.Equal(typeof(RuntimeController), CyraVia.SoldeVik.XGUI.GetRegisteredType("RuntimeController"));
+            Assert.Contains("Added", XGUIEditor.Settings.GUISkinNames);
             Assert.Empty(session.Errors);
         }
     }

@@ -132,6 +132,29 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void ADictionaryVariablesValueShowsEachEntryOnce()
+        {
+            CreateLayout("EditorWindow", "MyWin");
+            Click("Project Variables", "Button", "Add Parameter");
+            Click("Create New Field", "Button", "Dictionary<T,V>");
+            Click("Create New Field", "Popup", "", 0);
+            EditorHost.Choose("string");
+            Click("Create New Field", "Popup", "", 1);
+            EditorHost.Choose("int");
+            ClickAndType("Create New Field", "TextField", 0, "scores");
+            Click("Create New Field", "Button", "Create Field");
+            var variable = ((IElement)XGUIEditor.ActiveProject).variablesArray.Single(v => v.Name == "scores");
+            variable.Value = new Dictionary<string, int> { { "a", 1 }, { "b", 2 } };
+
+            Click("Project Variables", "Button", "scores");
+            var shown = s.Show("Project Variables");
+
+            Assert.Equal(new[] { "a", "b" }, shown.Where(r => r.Text == "a" || r.Text == "b").Select(r => r.Text));
+            Assert.Equal(2, shown.Count(r => r.Kind == "IntField"));
+            Assert.Empty(s.Errors);
+        }
+
+        [Fact]
         public void CtrlZInAnInspectorLayoutsPreviewUndoes()
         {
             CreateLayout("InspectorWindow", "MyInsp");

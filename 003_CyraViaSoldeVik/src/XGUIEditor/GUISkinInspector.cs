@@ -310,7 +310,7 @@ namespace CyraVia.SoldeVik
                             targetStyle.onFocused.textColor = EditorGUILayout.ColorField(targetStyle.onFocused.textColor);
                             GUILayout.EndHorizontal();
 
-                            GUILayout.EndHorizontal();
+                            GUILayout.EndVertical();
                             GUILayout.Space(5);
 
                         }
@@ -693,8 +693,9 @@ namespace CyraVia.SoldeVik
             AssetDatabase.SaveAssets();
             AssetDatabase.CopyAsset(AssetDatabase.GetAssetPath(skinToExport), projectRelativeFilePath);
 
-            // make a directory for the textures
-            if (!Directory.Exists(texturepath)) Directory.CreateDirectory(texturepath);
+            // make a directory for the textures; the refresh imports it, so the texture copies below
+            // have a folder the asset database knows
+            if (!Directory.Exists(texturepath)) { Directory.CreateDirectory(texturepath); AssetDatabase.Refresh(); }
 
             // All later changes go to this loaded copy, never to skinToExport.
             GUISkin workingSkin = (GUISkin)AssetDatabase.LoadMainAssetAtPath(projectRelativeFilePath); //this is the target GUISkin
