@@ -61,9 +61,9 @@ namespace CyraVia.SoldeVik
 
 			if (GUILayout.Button(EditorGUIUtility.IconContent("FolderEmpty Icon"), EditorStyles.miniButtonRight, GUILayout.Height(16), GUILayout.Width(30)))
 			{
-				// A cancelled folder dialog returns an empty string, which replaces the current
-				// folder.
-				projSettings.ParentFolder = EditorUtility.OpenFolderPanel("Select Layout Folder", "", "NewLayout");
+				// A cancelled folder dialog returns an empty string and keeps the current folder.
+				string folder = EditorUtility.OpenFolderPanel("Select Layout Folder", "", "NewLayout");
+				if (!string.IsNullOrEmpty(folder)) projSettings.ParentFolder = folder;
 			}
 
 			GUILayout.EndHorizontal();

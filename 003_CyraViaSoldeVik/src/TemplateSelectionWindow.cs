@@ -29,6 +29,9 @@ namespace CyraVia.SoldeVik
 
         public void OnGUI()
         {
+            // TargetLayout is not serialized, so after a script reload it is the edited layout again,
+            // the one the window was opened for.
+            if (TargetLayout == null) TargetLayout = XGUIEditor.ActiveProject;
             GUI.skin = ControlWindow.ActiveEditorSkin;
             GUILayout.Label("Please Select the template you would like to export to", EditorStyles.wordWrappedLabel);
             TemplateScrollPos = GUILayout.BeginScrollView(TemplateScrollPos);
