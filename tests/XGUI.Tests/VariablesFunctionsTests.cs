@@ -89,7 +89,30 @@ namespace XGUI.Tests
             ClickButtonInPreview();
 
             Assert.Equal(3, logged.Count(m => m == "tick"));
+
+            // NE from 0 by 3 never lands on 4: the safety count ends the loop.
+            Click("XGUI - Hierarchy", "Label", "ForLoop_2");
+            Click("XGUI - Element Inspector", "EnumPopup", "");
+            EditorHost.Choose("NE");
+            ClickAndType("XGUI - Element Inspector", "IntField", 1, "4");
+            ClickAndType("XGUI - Element Inspector", "IntField", 2, "3");
+            Click("MyWin", "Button", "");
+
+            Assert.Equal(3 + 1000, logged.Count(m => m == "tick"));
             Assert.Empty(s.Errors);
+        }
+
+        [Fact]
+        public void AFunctionBlockTakesTheValuesOfTheVariablesPassedToIt()
+        {
+            var layout = XProject.CreateProject(new XProjectSettings(typeof(MonoBehaviourProject)) { Name = "Args" });
+            var function = (FunctionBlock)layout.AddUIElementAsChild(typeof(FunctionBlock), null);
+            function.Parameters.Add(new ControlVariable(function, CyraVia.SoldeVik.XGUI.FieldAccessorType.Protected, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "int", "n"));
+            var count = new ControlVariable(layout, CyraVia.SoldeVik.XGUI.FieldAccessorType.Protected, CyraVia.SoldeVik.XGUI.FieldInstanceType.Instance, "int", "count");
+            count.Value = 5;
+            function.Execute(new[] { count });
+
+            Assert.Equal(5, function.Parameters[0].Value);
         }
 
         [Fact]

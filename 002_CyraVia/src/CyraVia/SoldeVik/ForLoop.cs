@@ -110,39 +110,39 @@ namespace CyraVia.SoldeVik
             switch(EqualityCheck)
             {
                 case XGUI.EqualityOperators.EQ:
-                    for(cValue = iValue;cValue == MaxValue.Value;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue == MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.GT:
-                    for(cValue = iValue;cValue > MaxValue.Value;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue > MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.GTEQ:
-                    for(cValue = iValue;cValue >= MaxValue.Value;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue >= MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.LT:
-                    for(cValue = iValue;cValue < MaxValue.Value;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue < MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.LTEQ:
-                    for(cValue = iValue;cValue <= MaxValue.Value;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue <= MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
                     break;
                 // NE ends only if stepping lands exactly on MaxValue; from 0 with step 2 toward 5
-                // it never does.
+                // it never does, and the safety count ends it.
                 case XGUI.EqualityOperators.NE:
-                    for(cValue = iValue;cValue != MaxValue.Value;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue != MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
@@ -169,7 +169,7 @@ namespace CyraVia.SoldeVik
             }
 
             safteyCount++;
-            // Logs once, at the thousandth iteration only; the loop itself keeps running.
+            // Logs once, at the thousandth iteration, which also ends the loop.
             if (safteyCount == 1000)
             {
                 Debug.Log("XGUI: ForLoop element: Your foor loop seems to be out of control. It has be pre-maturely ended for you. Please fix this as performance will be degraded until you do so.");

@@ -78,12 +78,12 @@ namespace CyraVia.SoldeVik
             {
                 // A mismatched argument is logged and skipped, leaving that parameter's earlier
                 // value while the rest are still set and the body still runs. The type check is
-                // made against the ControlVariable object passed in, not its value.
-                if (Parameters[i].Type != parameters[i].GetType() && !Parameters[i].Type.IsAssignableFrom(parameters[i].GetType()))
+                // made against the declared type of the ControlVariable passed in.
+                if (Parameters[i].Type != parameters[i].Type && !Parameters[i].Type.IsAssignableFrom(parameters[i].Type))
                 {
                     Debug.Log("Function Block: " + Name + " : passed parameter type does not match required parameter type and is can not be assigned to parameter type.");
                 }else{
-                    Parameters[i].Value = parameters[i];
+                    Parameters[i].Value = parameters[i].Value;
                 }
             }
             Layout.DisplayElementChildrent(this, editMode);
