@@ -61,6 +61,18 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void TemplatesAreFoundBesideAnEmptyTemplateFileAndOneOfAnUnknownType()
+        {
+            var session = new EditorSession();
+            File.WriteAllText(session.Asset("Assets/Empty.xtemplate"), "");
+            File.WriteAllText(session.Asset("Assets/Unknown.xtemplate"), "/*XGUI_TEMPLATE_INFO*/\nTYPE:Unknown\nAUTHOR:me\nDESCRIPTION:none\n/*XGUI_END_TEMPLATE_INFO*/\n");
+
+            var templates = (TemplateManager)Activator.CreateInstance(typeof(TemplateManager), true);
+
+            Assert.Equal(new[] { "EditorWindow", "Inspector", "MonoBehaviour" }, templates.TemplateList.Select(t => t.Name).OrderBy(n => n));
+        }
+
+        [Fact]
         public void TheSourceGeneratedForALayoutOfEveryElementCompiles()
         {
             var session = new EditorSession();

@@ -59,11 +59,10 @@ namespace CyraVia.SoldeVik
 			
 			for (int findex = 0; findex < templateFiles.Length; findex++)
 			{
-				// An empty file makes fileContents[0] throw, which stops the whole constructor.
 				fileContents = new List<string>(File.ReadAllLines(templateFiles[findex]));
 				
 				// The First Line should be the identifier for a '.xtemplate' file
-				if (!fileContents[0].StartsWith("/*XGUI_TEMPLATE_INFO*/"))
+				if (fileContents.Count == 0 || !fileContents[0].StartsWith("/*XGUI_TEMPLATE_INFO*/"))
 				{
 					Debug.Log("Not a template: " + templateFiles[findex]);
 					continue;
@@ -102,9 +101,12 @@ namespace CyraVia.SoldeVik
 					continue;
 				}
 				
-				// Throws if TYPE is not a LayoutType member name, and this is not caught like the
-				// other header checks.
-				XGUI.LayoutType templateType = (XGUI.LayoutType)Enum.Parse(typeof(XGUI.LayoutType), type);
+				XGUI.LayoutType templateType;
+				if (!Enum.TryParse(type, out templateType))
+				{
+					Debug.Log("Invalid template: unknown type: " + templateFiles[findex]);
+					continue;
+				}
 				TemplateData template = new TemplateData(templateName, templateType, author, description, templateFiles[findex]);
 				
 				_TemplateList.Add(template);
