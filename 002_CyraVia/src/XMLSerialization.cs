@@ -198,9 +198,9 @@ public static class XMLUtilities
             {
                 try
                 {
-                    // When type lookup or conversion fails the error is only logged, then falls
-                    // through to the general conversion below.
-                    return (T)Convert.ChangeType(XGUI.FindType(data), typeof(T));
+                    // A type name that is not found gives null; any other failure is only logged,
+                    // then falls through to the general conversion below.
+                    return (T)(object)XGUI.FindType(data);
                 }
                 catch
                 {

@@ -32,5 +32,26 @@ namespace XGUI.Tests
             Assert.Equal("a < b \"quoted\"", loadedLabel.ContentText);
             Assert.Same(loaded.Children[1], loadedLabel.Parent);
         }
+
+        [Fact]
+        public void ALayoutWithoutTypeDataOrAHandlersMethodCallIsWrittenAndTypeAttributesAreRead()
+        {
+            new EditorSession();
+            var document = new System.Xml.XmlDocument();
+            document.LoadXml("<eventHandler type=\"MouseDown\" elementType=\"CyraVia.SoldeVik.GUIButton\" />");
+            Assert.Equal(typeof(GUIButton), XMLUtilities.ReadAttribute<System.Type>(document.DocumentElement, "elementType", null));
+
+            IProject layout = XProject.CreateProject(new XProjectSettings(typeof(MonoBehaviourProject)) { Name = "Handlers" });
+            var button = layout.AddUIElementAsChild(typeof(GUIButton), null);
+            button.EventHandlers.Add(XEventHandler.FromXML(layout, button, document.DocumentElement));
+            IProject loaded = XProject.CreateProject(new XProjectSettings(typeof(MonoBehaviourProject)));
+            loaded.LoadFromXML(layout.ToXML());
+            Assert.Equal(UnityEngine.EventType.MouseDown, ((XGUIElement)loaded.Children.Single()).EventHandlers.Single().Type);
+
+            var unsaved = new MonoBehaviourProject();
+            unsaved.OnBeforeSerialize();
+            unsaved.OnAfterDeserialize();
+            Assert.NotNull(unsaved.Settings.TypeData);
+        }
     }
 }

@@ -42,13 +42,12 @@ namespace CyraVia.SoldeVik
 
 			XmlNode methodCallDataNode = node.SelectSingleNode("methodCallData");
 			MethodCallData methodCallData = null;
-			// With no methodCallData node the handler is built with a null methodData, not the
-			// default instance.
+			// With no methodCallData node the handler is built with the default instance.
 			if (methodCallDataNode != null)
 			{
 				methodCallData = MethodCallData.FromXML(layout, owner, methodCallDataNode);
             }else{
-				methodCallData = null;
+				methodCallData = new MethodCallData();
             }
 
 			return new XEventHandler

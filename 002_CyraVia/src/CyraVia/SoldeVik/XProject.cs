@@ -1009,7 +1009,7 @@ namespace CyraVia.SoldeVik
         {
             XMLElementOutput element = new XMLElementOutput("settings", "");
             element.addAttribute(eNames[0], _Name);
-            element.addAttribute(eNames[1], _ProjectTypeData.Name);
+            if (_ProjectTypeData != null) element.addAttribute(eNames[1], _ProjectTypeData.Name);
             element.addAttribute(eNames[2], _ParentFolder);
             element.addAttribute(eNames[3], _SaveFile);
             element.addAttribute(eNames[4], _BaseSkinName);
