@@ -53,6 +53,33 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void ADragElementMovesItsTargetOnlyOnADragAndAMoveElementPlacesItsTarget()
+        {
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "Dragging");
+            var button = XGUIEditor.ActiveProject.AddUIElement(typeof(GUIButton));
+            button.PositionType = CyraVia.SoldeVik.XGUI.ElementPositionType.Specify;
+            button.Position = new Vector2(100, 100);
+            button.Size = new Vector2(100, 30);
+            var drag = (DragElement)XGUIEditor.ActiveProject.AddUIElement(typeof(DragElement));
+            drag.TargetElement = button.Name;
+
+            EditorSession.Focus<EditorWindowPreview>();
+            EditorHost.Scroll(EditorHost.Show().First(r => r.Text == "Button_1").Index, 3);
+            Assert.Equal(new Vector2(100, 100), button.Position);
+
+            drag.Enabled = false;
+            var move = (MoveElement)XGUIEditor.ActiveProject.AddUIElement(typeof(MoveElement));
+            move.TargetElement = button.Name;
+            move.XValue.Value = 20;
+            move.YValue.Value = 40;
+            EditorHost.Show();
+            EditorHost.Show();
+            Assert.Equal(new Vector2(20, 40), button.Position);
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
         public void ATextureDroppedOnThePreviewIsAddedAsAButton()
         {
             var session = new EditorSession();

@@ -64,6 +64,9 @@ namespace CyraVia.SoldeVik
 			if (String.IsNullOrEmpty(TargetElement) || TargetElement == "<none>")
 				return;
 
+			if (Event.current.type != EventType.MouseDrag)
+				return;
+
 			for (int i = 0; i < Layout.AllChildren.Count; i++)
 			{
 				if (Layout.AllChildren[i].Name == TargetElement)

@@ -6,8 +6,8 @@ using UnityEngine;
 namespace CyraVia.SoldeVik
 {
 	/// <summary>
-	/// Moves the first layout element whose name matches TargetElement by (XValue, YValue) each
-	/// time this element is displayed.
+	/// Moves the first layout element whose name matches TargetElement by (XValue, YValue), or to
+	/// it when RelativePosition is off, each time this element is displayed.
 	/// </summary>
 	[Serializable]
 	[ElementInformation(typeof(MoveElement), "MoveElement", "Harborline Labs", ElementGroups.GroupTypes.CODE)]
@@ -103,10 +103,13 @@ namespace CyraVia.SoldeVik
 				// auto-positioned element is skipped without any notice.
 				if (Layout.AllChildren[i].Name == TargetElement && Layout.AllChildren[i].PositionType == XGUI.ElementPositionType.Specify)
 				{
-					// The offset is added on every Display call, so the shift builds up frame by
-					// frame, for example (2, 0) moves the target 120 units in 60 frames.
-					// RelativePosition is not read here.
-					Layout.AllChildren[i].Position += new Vector2(XValue.Value, YValue.Value);
+					// A relative offset is added on every Display call, so the shift builds up frame
+					// by frame, for example (2, 0) moves the target 120 units in 60 frames; otherwise
+					// the target is placed at (XValue, YValue).
+					if (RelativePosition.Value)
+						Layout.AllChildren[i].Position += new Vector2(XValue.Value, YValue.Value);
+					else
+						Layout.AllChildren[i].Position = new Vector2(XValue.Value, YValue.Value);
 					// Only the first match is moved, even when several elements share the name.
 					return;
 				}
