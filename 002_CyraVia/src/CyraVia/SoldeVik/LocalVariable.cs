@@ -15,7 +15,7 @@ namespace CyraVia.SoldeVik
         /// This text is what the element reports as its name and may appear in the designer, so
         /// changing it changes what users see.
         /// </summary>
-        protected static string _elementName = "Locall Variable";
+        protected static string _elementName = "Local Variable";
         public override string ElementName
         {
             get

@@ -349,7 +349,7 @@ namespace CyraVia.SoldeVik {
                 if (myStyle != null)
                     return myStyle;
                 else
-                    return new GUIStyle(myStyle);
+                    return new GUIStyle();
             }
         }
 

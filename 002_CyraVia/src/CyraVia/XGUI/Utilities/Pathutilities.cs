@@ -102,14 +102,14 @@ namespace CyraVia.XGUI.Utilities
 
         public static string UnityToAbsolutePath(string path)
         {
-            // Removes every "Assets/" occurrence, not only the prefix, and produces
-            // backslash-separated paths.
-            path = path.Replace("Assets/", "").Replace("/", "\\");
+            // Removes only the leading "Assets/".
+            if (IsPathUnityPath(path))
+                path = path.Substring("Assets/".Length);
 
-            string fullPath = UnityEngine.Application.dataPath.Replace("/", "\\");
+            string fullPath = NormalizeSlashes(UnityEngine.Application.dataPath);
 
-            if (!fullPath.EndsWith("\\"))
-                fullPath += "\\";
+            if (!fullPath.EndsWith("/"))
+                fullPath += "/";
 
             return (fullPath + path);
         }
