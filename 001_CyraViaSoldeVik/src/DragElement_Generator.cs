@@ -2,7 +2,7 @@ namespace CyraVia.SoldeVik
 {
     /// <summary>
     /// Emits a statement that moves a target's rect by the mouse drag delta scaled by a
-    /// sensitivity.
+    /// sensitivity, on a mouse drag only.
     /// </summary>
     public class DragElement_Generator : ElementCodeGenerator, IElementCodeGenerator
     {
@@ -18,7 +18,7 @@ namespace CyraVia.SoldeVik
             if (string.IsNullOrEmpty(myElement.TargetElement) || myElement.TargetElement == "<none>") return "";
             // The target's rect variable is its code name with "_Rect" appended, e.g.
             // "my panel" becomes my_panel_Rect.
-            return string.Format("{0}_Rect.position += (Event.current.delta * {1});\r\n", myElement.TargetElement.Replace(" ", "_").Replace("(", "").Replace(")", ""), myElement.MouseSensativity.GetCodeValue());
+            return string.Format("if (Event.current.type == EventType.MouseDrag) {0}_Rect.position += (Event.current.delta * {1});\r\n", myElement.TargetElement.Replace(" ", "_").Replace("(", "").Replace(")", ""), myElement.MouseSensativity.GetCodeValue());
         }
     }
 }

@@ -125,7 +125,8 @@ namespace XGUI.Tests
             layout.AllChildren.OfType<GUIDrawTexture>().Single()._ContentImage.ExtraDataField = "Assets/XGUI/Layouts/AllWin/Resources/Images/gear-icon.png";
 
             string source = GenerateCode(session, "AllWin");
-            foreach (string part in new[] { "namespace AllTools", "class AllWin", "[MenuItem(\"Tools/All Win\")]", "Single speed", "DoWork(", "Setup_", moved.Replace(" ", "_") + "_Rect.position +=" })
+            foreach (string part in new[] { "namespace AllTools", "class AllWin", "[MenuItem(\"Tools/All Win\")]", "Single speed", "DoWork(", "Setup_", moved.Replace(" ", "_") + "_Rect.position +=",
+                "if (Event.current.type == EventType.MouseDrag) " + moved.Replace(" ", "_") + "_Rect.position +=", "if (false) " + moved.Replace(" ", "_") + "_Rect.position +=" })
                 Assert.True(source.Contains(part), part + "\n" + source);
 
             var references = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
