@@ -21,6 +21,12 @@ namespace XGUI.Tests
             Assert.IsType<GUIVerticalLayout>(root[0]);
             Assert.IsType<GUIButton>(Assert.Single(root[0].Children));
             Assert.Contains(session.Show("XGUI - Hierarchy"), r => r.Text == root[0].Children[0].Name);
+
+            // Deleting the layout deletes each of its children.
+            XGUIEditor.ActiveProject.AddUIElementAsChild(typeof(GUILabel), root[0]);
+            EditorHost.Click(session.Show("XGUI - Hierarchy").First(r => r.Text == root[0].Name).Index, 1);
+            Assert.True(EditorHost.Choose("Delete"));
+            Assert.Empty(XGUIEditor.ActiveProject.AllChildren);
             Assert.Empty(session.Errors);
         }
 
