@@ -7,7 +7,7 @@ namespace CyraVia.SoldeVik
 {
 	/// <summary>
 	/// Moves the first layout element whose name matches TargetElement by (XValue, YValue), or to
-	/// it when RelativePosition is off, each time this element is displayed.
+	/// (XValue, YValue) when RelativePosition is off, each time this element is displayed.
 	/// </summary>
 	[Serializable]
 	[ElementInformation(typeof(MoveElement), "MoveElement", "Harborline Labs", ElementGroups.GroupTypes.CODE)]
