@@ -66,6 +66,18 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void TemplatesAreFoundBesideAnEmptyTemplateFileAndOneOfAnUnknownType()
+        {
+            var session = new EditorSession();
+            File.WriteAllText(session.Asset("Assets/Empty.xtemplate"), "");
+            File.WriteAllText(session.Asset("Assets/Unknown.xtemplate"), "/*XGUI_TEMPLATE_INFO*/\nTYPE:Unknown\nAUTHOR:me\nDESCRIPTION:none\n/*XGUI_END_TEMPLATE_INFO*/\n");
+
+            var templates = (TemplateManager)Activator.CreateInstance(typeof(TemplateManager), true);
+
+            Assert.Equal(new[] { "EditorWindow", "Inspector", "MonoBehaviour" }, templates.TemplateList.Select(t => t.Name).OrderBy(n => n));
+        }
+
+        [Fact]
         public void TheSourceGeneratedForALayoutOfEveryElementCompiles()
         {
             var session = new EditorSession();
@@ -127,6 +139,7 @@ namespace XGUI.Tests
 
             string source = GenerateCode(session, "AllWin");
             foreach (string part in new[] { "namespace AllTools", "class AllWin", "[MenuItem(\"Tools/All Win\")]", "Single speed", "Dictionary<System.String,System.Int32> lookup", "DoWork(", "Setup_", moved.Replace(" ", "_") + "_Rect.position +=",
+                "if (Event.current.type == EventType.MouseDrag) " + moved.Replace(" ", "_") + "_Rect.position +=", "if (false) " + moved.Replace(" ", "_") + "_Rect.position +=",
                 "GUILayout.Button(new GUIContent (" + button._ContentText.GetCodeValue() + ",icon,", "EditorGUI.RectField(" + rectField.CodeName + "_Rect," })
                 Assert.True(source.Contains(part), part + "\n" + source);
 
