@@ -80,6 +80,26 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void ASetSourceOffersNoReadOnlyPropertyOfARemoteType()
+        {
+            CreateLayout("EditorWindow", "MyWin");
+            Click("XGUI: Toolbar", "Label", "GUITextField");
+            Click("XGUI - Hierarchy", "Label", "Text Field_1");
+            Click("XGUI - Element Inspector", "Button", "Data Source");
+            Click("XGUI - Element Inspector", "Button", "Remote", 1);
+            EnlargeWindows();
+            ClickAndType("Data Source Selection", "TextField", 0, "System.Environment");
+            Click("Data Source Selection", "Button", "Find Type");
+            Click("Data Source Selection", "Button", "Add Type");
+            Click("Data Source Selection", "Button", "Environment");
+
+            var shown = s.Show("Data Source Selection");
+            Assert.NotEqual("Select", shown[shown.FindIndex(r => r.Text == "MachineName") + 1].Text);
+            Assert.Equal("Select", shown[shown.FindIndex(r => r.Text == "CurrentDirectory") + 1].Text);
+            Assert.Empty(s.Errors);
+        }
+
+        [Fact]
         public void APathPassesEachMethodItsOwnArgumentsAndEndsWithNullAtANullOrMissingMember()
         {
             CreateLayoutWithButtonAndLabel();
