@@ -66,6 +66,20 @@ namespace XGUI.Tests
         }
 
         [Fact]
+        public void ViewCodeShowsTheCodeOfTheElementSelectedInTheHierarchy()
+        {
+            var session = new EditorSession();
+            EditorSession.CreateLayout("EditorWindow", "Viewed");
+            EditorSession.Click("XGUI: Toolbar", "Label", "GUIButton");
+            EditorSession.Click("XGUI - Controls", "Button", "View Code");
+            session.Show("Code Preview");
+            EditorSession.Click("XGUI - Hierarchy", "Label", "Button_1");
+
+            Assert.Contains(session.Show("Code Preview"), r => r.Kind == "TextArea" && ((string)r.Value).Contains("GUILayout.Button("));
+            Assert.Empty(session.Errors);
+        }
+
+        [Fact]
         public void TemplatesAreFoundBesideAnEmptyTemplateFileAndOneOfAnUnknownType()
         {
             var session = new EditorSession();
