@@ -40,6 +40,15 @@ namespace XGUI.Tests
             Assert.Contains("menuLink=\"Tools/Set Me\"", xml);
             Assert.Contains("namespace=\"My.Tools\"", xml);
             Assert.Contains("<defaulttype name=\"CyraVia.SoldeVik.LayoutSettingPanel\"", xml);
+
+            // Its X takes it out of the list and the registry, so the same type is found again.
+            session.Show("Data Panel");
+            Assert.True(EditorHost.Click("X"));
+            Assert.DoesNotContain(EditorHost.Show(), r => r.Text == "X");
+            TypeInto("Type Name: ", "LayoutSettingPanel");
+            EditorHost.Show();
+            EditorHost.Click("Find Type");
+            Assert.Contains(EditorHost.Show(), r => r.Kind == "Label" && r.Text == "LayoutSettingPanel");
             Assert.Empty(session.Errors);
         }
     }
