@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using CyraVia.SoldeVik;
 using UnityEditor.StandIn;
 using Xunit;
@@ -38,6 +39,21 @@ namespace XGUI.Tests
             Assert.Equal(typeof(RuntimeController), CyraVia.SoldeVik.XGUI.GetRegisteredType("RuntimeController"));
             Assert.Contains("Added", XGUIEditor.Settings.GUISkinNames);
             Assert.Empty(session.Errors);
+        }
+
+        [Fact]
+        public void ASavedSkinThatIsNoLongerThereShowsTheFirstSkin()
+        {
+            var session = new EditorSession();
+            var path = session.Asset("Assets/XGUI/xgui.settings");
+            File.WriteAllText(path, File.ReadAllText(path).Replace("\"_ActiveSkinName\":\"XGUISkin\"", "\"_ActiveSkinName\":\"Renamed\""));
+            XGUIEditor.LoadSettings();
+
+            EditorHost.RunMenu("Window/XGUI/Settings");
+            var skin = EditorHost.Show().Find(r => r.Kind == "Popup" && r.Options != null && r.Options.Contains("XGUISkin"));
+
+            Assert.Empty(session.Errors);
+            Assert.Equal(XGUIEditor.Settings.GUISkinNames[0], skin.Options[(int)skin.Value]);
         }
     }
 }
