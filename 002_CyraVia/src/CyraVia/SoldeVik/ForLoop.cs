@@ -79,6 +79,7 @@ namespace CyraVia.SoldeVik
         /// A count of iterations used to warn when the loop gets out of control.
         /// </summary>
         private int safteyCount = 0;
+        private const int safteyLimit = 1000;
 
         public ForLoop()
 			: base()
@@ -110,31 +111,31 @@ namespace CyraVia.SoldeVik
             switch(EqualityCheck)
             {
                 case XGUI.EqualityOperators.EQ:
-                    for(cValue = iValue;cValue == MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue == MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.GT:
-                    for(cValue = iValue;cValue > MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue > MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.GTEQ:
-                    for(cValue = iValue;cValue >= MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue >= MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.LT:
-                    for(cValue = iValue;cValue < MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue < MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.LTEQ:
-                    for(cValue = iValue;cValue <= MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue <= MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
@@ -142,7 +143,7 @@ namespace CyraVia.SoldeVik
                 // NE ends only if stepping lands exactly on MaxValue; from 0 with step 2 toward 5
                 // it never does, and the safety count ends it.
                 case XGUI.EqualityOperators.NE:
-                    for(cValue = iValue;cValue != MaxValue.Value && safteyCount < 1000;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue != MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
                     {
                         ForLoopInernal(showDraggable);
                     }
@@ -170,7 +171,7 @@ namespace CyraVia.SoldeVik
 
             safteyCount++;
             // Logs once, at the thousandth iteration, which also ends the loop.
-            if (safteyCount == 1000)
+            if (safteyCount == safteyLimit)
             {
                 Debug.Log("XGUI: ForLoop element: Your foor loop seems to be out of control. It has be pre-maturely ended for you. Please fix this as performance will be degraded until you do so.");
             }
