@@ -10,6 +10,18 @@ namespace XGUI.Tests
 {
     public class PreviewTests
     {
+        // An Editor Window layout of this name holding one button placed by its rect at
+        // (100, 100), 100 by 30.
+        static XGUIElement CreateLayoutWithPlacedButton(string name)
+        {
+            EditorSession.CreateLayout("EditorWindow", name);
+            var button = XGUIEditor.ActiveProject.AddUIElement(typeof(GUIButton));
+            button.PositionType = CyraVia.SoldeVik.XGUI.ElementPositionType.Specify;
+            button.Position = new Vector2(100, 100);
+            button.Size = new Vector2(100, 30);
+            return button;
+        }
+
         [Fact]
         public void EveryElementTypeOfTheToolbarDrawsInThePreview()
         {
@@ -34,11 +46,7 @@ namespace XGUI.Tests
         public void MovingAnElementWithItsHandleInEditModeChangesItsPosition()
         {
             var session = new EditorSession();
-            EditorSession.CreateLayout("EditorWindow", "Moving");
-            var button = XGUIEditor.ActiveProject.AddUIElement(typeof(GUIButton));
-            button.PositionType = CyraVia.SoldeVik.XGUI.ElementPositionType.Specify;
-            button.Position = new Vector2(100, 100);
-            button.Size = new Vector2(100, 30);
+            var button = CreateLayoutWithPlacedButton("Moving");
 
             EditorSession.Focus<EditorWindowPreview>();
             var shown = EditorHost.Show();
@@ -57,11 +65,7 @@ namespace XGUI.Tests
         public void ADragElementMovesItsTargetOnlyOnADragAndAMoveElementPlacesItsTarget()
         {
             var session = new EditorSession();
-            EditorSession.CreateLayout("EditorWindow", "Dragging");
-            var button = XGUIEditor.ActiveProject.AddUIElement(typeof(GUIButton));
-            button.PositionType = CyraVia.SoldeVik.XGUI.ElementPositionType.Specify;
-            button.Position = new Vector2(100, 100);
-            button.Size = new Vector2(100, 30);
+            var button = CreateLayoutWithPlacedButton("Dragging");
             var drag = (DragElement)XGUIEditor.ActiveProject.AddUIElement(typeof(DragElement));
             drag.TargetElement = button.Name;
 
@@ -100,11 +104,7 @@ namespace XGUI.Tests
         public void DraggingTheCornerHandlePastTheTopLeftKeepsTheElementsMinimumSize()
         {
             var session = new EditorSession();
-            EditorSession.CreateLayout("EditorWindow", "Corner");
-            var button = XGUIEditor.ActiveProject.AddUIElement(typeof(GUIButton));
-            button.PositionType = CyraVia.SoldeVik.XGUI.ElementPositionType.Specify;
-            button.Position = new Vector2(100, 100);
-            button.Size = new Vector2(100, 30);
+            var button = CreateLayoutWithPlacedButton("Corner");
 
             EditorSession.Focus<EditorWindowPreview>();
             EditorHost.Click(EditorHost.Show().First(r => r.Text == "Button_1").Index);
