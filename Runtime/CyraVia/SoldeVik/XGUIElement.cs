@@ -1,379 +1,732 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
-using UnityEngine.Events;
-using CyraVia.UI;
-using UnityEngine.UI;
+using System.Reflection;
 using System.Text;
-namespace CyraVia.SoldeVik
-{
-    /// <summary>
-    /// A UnityEvent carrying the element that was clicked.
-    /// </summary>
-    [Serializable]
-    public class GUIElementClickEvent : UnityEvent<XGUIElement>
-    {
-    }
+using System.Xml;
+using System.Collections.Generic;
 
-    /// <summary>
-    /// The base for layout elements: it holds the name, enabled state, variables, children and
-    /// transform fields. Only the name and enabled state go through Unity serialization; the rest
-    /// is rebuilt at runtime or from XML.
-    /// </summary>
-    [Serializable]
-    public class Element : IElement
-    {
-        [SerializeField] protected string _name;
-        [SerializeField] protected bool _enabled = true;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
 
-        [NonSerialized] protected List<ControlVariable> _variables = new List<ControlVariable>();
+namespace CyraVia.SoldeVik {
+    [System.Serializable()]
+    public class XGUIElement : Element, IElement {
+        public DataField<bool> _ExpandWidth;
+        public DataField<bool> _ExpandHeight;
+        [SerializeField()]
+        public Vector2 scrollPosition;
 
+        [SerializeField()]
+        public bool DisplayChildrenInEditor = false;
 
-        [NonSerialized] protected List<XGUIElement> _children = new List<XGUIElement>();
+        public DataField<Color32> _BackgroundColor;
+        public DataField<Color32> _ContentColor;
+        public DataField<string> _ContentText;
+        public DataField<Texture2D> _ContentImage;
+        public DataField<string> _ContentTooltip;
 
+        private Rect _LastDisplayRect;
+        private Vector2 _LastDisplayOffset;
+        private Rect _LastRealDisplayRect;
 
-        [NonSerialized] public DataField<Vector2> _Position;
-        [NonSerialized] public DataField<Vector2> _Size;
+        [SerializeField()]
+        public DataField<string> _MyStyleName;
 
-        [NonSerialized] protected AnchorPosition _AnchorPosition;
-        [NonSerialized] protected AnchorPosition _RotationAnchor;
-        [NonSerialized] protected DataField<float> _RotationAmount;
-        [NonSerialized] protected IProject _Layout;
+        [SerializeField()]
+        public GUIElementClickEvent OnClickedEvent;
 
-        [NonSerialized]
-        protected IElement _parent;
+        public List<XEventHandler> EventHandlers = new List<XEventHandler>();
 
-        public virtual IProject Layout
-        {
-            get { return _Layout; }
-            set { _Layout = value; }
-        }
-        public virtual string Name
-        {
-            get { return _name; }
-            // Every assignment is sanitized, so the name read back may differ from the value
-            // assigned.
-            set { _name = XGUIUtilities.SanitizeName(value); }
+        private UnityEngine.GUIStyle myStyle;
 
-            // we only want Unity-friendly names for our elements
+        // FULLY get only versions of the basic items
+        public virtual string ElementName {
+            get { return _elementName; }
         }
 
-        public virtual bool Enabled
-        {
-            get { return _enabled; }
-            set
-            {
-                _enabled = value;
-            }
+        public virtual ElementGroups.GroupTypes ElementGroup {
+            get { return _elementGroup; }
         }
 
-        public virtual IElement Parent
-        {
-            get { return _parent; }
-            set { _parent = value; }
+        public virtual bool AllowChildren {
+            get { return _AllowChildren; }
         }
 
-        public virtual ControlVariable[] variablesArray
-        {
-            get { return _variables.ToArray(); }
+        public virtual bool AllowVariables {
+            get { return _AllowVariables; }
         }
 
-        public virtual List<XGUIElement> Children
-        {
-            get { return _children; }
-            set { _children = value; }
+        public virtual bool UsesGUIContent {
+            get { return _UsesGUIContent; }
         }
 
-
-        /// <summary>
-        /// Position, Size and RotationAmount pass through their DataFields, which must be assigned
-        /// before these properties are used.
-        /// </summary>
-        public virtual Vector2 Position
-        {
-            get { return _Position.Value; }
-            set { _Position.Value = value; }
+        public virtual bool UsesStyle {
+            get { return _UsesStyle; }
         }
 
-        public virtual Vector2 Size
-        {
-            get { return _Size.Value; }
-            set { _Size.Value = value; }
+        public virtual bool UsesGUIColors {
+            get { return _UsesGUIColors; }
         }
 
-        public virtual void Reset()
-        {
-            // things that need to be reset when it's time to do so.
-
-            Enabled = true;
-            // New lists are created here, not cleared, so lists handed out earlier by GetVariables
-            // or Children are left as they were.
-            _variables = new List<ControlVariable>();
-            _children = new List<XGUIElement>();
+        public virtual bool UsesCustomSettings {
+            get { return _UsesCustomSettings; }
         }
 
-        public T ParentAs<T>() where T : Element
-        {
-            return Parent as T;
+        public virtual bool UsesLayoutOptions {
+            get { return _UsesLayoutOptions; }
         }
 
-        public int GetChildIndex(XGUIElement child)
-        {
-            for (int i = 0; i < _children.Count; i++)
-            {
-                // The match is by reference, so an equal but different instance gives -1.
-                if (_children[i] == child) return i;
-            }
-            return -1;
+        public virtual bool UseEventHandlers {
+            get { return true; }
         }
 
-        public virtual string CodeName
-        {
-            // Drops spaces and parentheses to build an identifier, for example "Button (1)"
-            // becomes "Button_1".
-            get { return Name.Replace(" ", "_").Replace("(", "").Replace(")", ""); }
-        }
-        public virtual AnchorPosition AnchorPosition
-        {
-            get { return _AnchorPosition; }
-            set { _AnchorPosition = value; }
+        public virtual bool canUseAbsolutePosition {
+            get { return _canUseAbsolutePosition; }
         }
 
-        public virtual AnchorPosition RotationAnchor
-        {
-            get { return _RotationAnchor; }
-            set { _RotationAnchor = value; }
-        }
-        public virtual DataField<float> RotationAmountDataField
-        {
-            get { return _RotationAmount; }
-            set { _RotationAmount = value; }
+        public virtual bool RequiresAbsolutePosition {
+            get { return _RequiresAbsolutePosition; }
         }
 
-        public virtual float RotationAmount
-        {
-            get { return _RotationAmount.Value; }
-            set { _RotationAmount.Value = value; }
+        public virtual bool RequiresAutoPosition {
+            get { return _RequiresAutoPosition; }
         }
 
-        public virtual void AddVariable(ControlVariable variable)
-        {
-            // A variable already present is ignored, so adding the same instance twice keeps one
-            // entry.
-            if (!_variables.Contains(variable)) _variables.Add(variable);
+        public virtual bool IsClipRegion {
+            get { return _IsClipRegion; }
         }
 
-        public virtual int VariableCount()
-        {
-            return _variables.Count;
+        [SerializeField()]
+        public XGUI.ElementPositionType PositionType = XGUI.ElementPositionType.Automatic;
+
+        [SerializeField()]
+        public GUIContent content = new GUIContent();
+
+        [SerializeField()]
+        public bool IsContentImageBuiltIn = false;
+
+        protected bool _IsLastRectSet = false;
+        protected bool _UseBGColor = false;
+        protected bool _UseContentColor = false;
+
+        public bool ExpandWidth {
+            get { return _ExpandWidth.Value; }
+            set { _ExpandWidth.Value = value; }
         }
 
-        public virtual void ClearVariables()
-        {
-            _variables.Clear();
+        public bool ExpandHeight {
+            get { return _ExpandHeight.Value; }
+            set { _ExpandHeight.Value = value; }
+        }
+
+        public bool UseBGColor {
+            get { return _UseBGColor; }
+            set { _UseBGColor = value; }
+        }
+
+        public Color32 BackgroundColor {
+            get { return _BackgroundColor.Value; }
+            set { _BackgroundColor.Value = value; }
+        }
+
+        public bool UseContentColor {
+            get { return _UseContentColor; }
+            set { _UseContentColor = value; }
+        }
+
+        public Color32 ContentColor {
+            get { return _ContentColor.Value; }
+            set { _ContentColor.Value = value; }
+        }
+
+        public string ContentText {
+            get { return _ContentText.Value; }
+            set { _ContentText.Value = value; }
+        }
+
+        public Texture2D ContentImage {
+            get { return _ContentImage.Value; }
+            set { _ContentImage.Value = value; }
+        }
+
+        public string ContentTooltip {
+            get { return _ContentTooltip.Value; }
+            set { _ContentTooltip.Value = value; }
+        }
+
+        public string MyStyleName {
+            get { return _MyStyleName.Value; }
+            set { _MyStyleName.Value = value; }
+        }
+
+        public Rect LastDisplayRect {
+            get { return _LastDisplayRect; }
+        }
+
+        public Rect LastRealDisplayRect {
+            get { return _LastRealDisplayRect; }
         }
 
         /// <summary>
-        /// Returns an empty string when there are no variables, so no empty &lt;variables&gt; node
-        /// is written.
+        /// These statics are shared by every subclass, and the virtual getters above read them. A
+        /// subclass that changes a flag changes it for all element types unless it overrides the
+        /// matching getter.
         /// </summary>
-        public virtual string GetVariablesXML()
-        {
-            StringBuilder varibleXML = new StringBuilder();
-            if (_variables != null)
-            {
-                if (_variables.Count > 0)
-                {
-                    varibleXML.AppendLine("<variables>");
-                    for (int idx = 0; idx < _variables.Count; idx++)
-                    {
-                        varibleXML.AppendLine(_variables[idx].ToXML());
+        [SerializeField()]
+        protected static string _elementName = "NewItem";
+        protected static ElementGroups.GroupTypes _elementGroup = ElementGroups.GroupTypes.GUI;
+
+        protected static bool _AllowChildren = false;
+        protected static bool _AllowVariables = false;
+        protected static bool _UsesPosition = false;
+        protected static bool _UsesGUIContent = false;
+        protected static bool _UsesStyle = false;
+        protected static bool _UsesGUIColors = false;
+        protected static bool _UsesCustomSettings = false;
+        protected static bool _UsesLayoutOptions = false;
+        protected static bool _canUseAbsolutePosition = false;
+        protected static bool _RequiresAbsolutePosition = false;
+        protected static bool _RequiresAutoPosition = false;
+        protected static bool _IsClipRegion = false;
+
+        /// <summary>
+        /// Reset builds the data fields, so every one is non-null once construction finishes.
+        /// </summary>
+        public XGUIElement() : base() {
+            this.Reset();
+        }
+
+        /// <summary>
+        /// The name given to each field must match its C# field name exactly. FromXML finds fields
+        /// by the saved "fieldname" through reflection, so renaming a field breaks loading of older
+        /// saves.
+        /// </summary>
+        public virtual void InitalizeBaseDataFields() {
+            _ExpandWidth = new DataField<bool>(this, "_ExpandWidth", false, false, SourceType.None);
+            _ExpandHeight = new DataField<bool>(this, "_ExpandHeight", false, false, SourceType.None);
+            _BackgroundColor = new DataField<Color32>(this, "_BackgroundColor", Color.white, false, SourceType.None);
+            _ContentColor = new DataField<Color32>(this, "_ContentColor", Color.white, false, SourceType.None);
+            _MyStyleName = new DataField<string>(this, "_MyStyleName", "", false, SourceType.None);
+            _ContentText = new DataField<string>(this, "_ContentText", "", false, SourceType.None);
+            _Position = new DataField<Vector2>(this, "_Position", Vector2.zero, false, SourceType.None);
+            _Size = new DataField<Vector2>(this, "_Size", Vector2.zero, false, SourceType.None);
+            _ContentImage = new DataField<Texture2D>(this, "_ContentImage", null, false, SourceType.None);
+            _ContentTooltip = new DataField<string>(this, "_ContentTooltip", "", false, SourceType.None);
+            _RotationAmount = new DataField<float>(this, "_RotationAmount", 0f);
+        }
+
+        public Rect rect() {
+            return new Rect(this.Position, this.Size);
+        }
+
+        /// <summary>
+        /// An element counts as dynamic when any of its text, image or tooltip is bound to a data
+        /// source. Null fields are skipped.
+        /// </summary>
+        public virtual bool IsContentDyanmic() {
+            if (_ContentText != null && _ContentText.Source == SourceType.DataSource)
+                return true;
+            else if (_ContentImage != null && _ContentImage.Source == SourceType.DataSource)
+                return true;
+            else if (_ContentTooltip != null && _ContentTooltip.Source == SourceType.DataSource)
+                return true;
+            else
+                return false;
+        }
+
+        /// <summary>
+        /// Children and the data fields are replaced, not cleared. Any outside reference to the old
+        /// lists or fields stops tracking this element.
+        /// </summary>
+        public override void Reset() {
+            base.Reset();
+
+            Children = new List<XGUIElement>();
+            content = new GUIContent();
+            PositionType = XGUI.ElementPositionType.Automatic;
+            InitalizeBaseDataFields();
+        }
+
+        /// <summary>
+        /// Expanding overrides a fixed size. A size of 0 on an axis adds no option for it, so
+        /// layout picks that dimension. For example, Size (120, 0) with no expand gives only
+        /// Width(120).
+        /// </summary>
+        public UnityEngine.GUILayoutOption[] getLayoutOptions() {
+            var res = new List<GUILayoutOption>();
+
+            if (ExpandWidth) {
+                res.Add(UnityEngine.GUILayout.ExpandWidth(true));
+            }
+            else {
+                if (this.Size.x != 0)
+                    res.Add(UnityEngine.GUILayout.Width(this.Size.x));
+            }
+
+            if (ExpandHeight) {
+                res.Add(UnityEngine.GUILayout.ExpandHeight(true));
+            }
+            else {
+                if (this.Size.y != 0)
+                    res.Add(UnityEngine.GUILayout.Height(this.Size.y));
+            }
+
+            return res.ToArray();
+        }
+
+        public virtual void Display(bool showDraggable = false) {
+        }
+
+        /// <summary>
+        /// Outlines the last drawn rect of this element and its children. Children are drawn inside
+        /// a group on this rect, so their local rects line up. Code elements have no rect and only
+        /// pass the call through.
+        /// </summary>
+        public virtual void DrawDisplayRect() {
+            if (!Enabled) return;
+
+            if (_IsLastRectSet) {
+                GUI.DrawTexture(_LastDisplayRect, XGUI.WhiteTexture, ScaleMode.StretchToFill, false, 1, Color.green, 1, 0);
+                GUI.BeginGroup(_LastDisplayRect, Name);
+                for (int i = 0; i < Children.Count; i++)
+                    Children[i].DrawDisplayRect();
+                GUI.EndGroup();
+            }
+            else if (ElementGroup == ElementGroups.GroupTypes.CODE) {
+                for (int i = 0; i < Children.Count; i++)
+                    Children[i].DrawDisplayRect();
+            }
+        }
+
+        /// <summary>
+        /// For handlers limited to the element's rect, the pointer test uses the stored Position
+        /// and Size when the element is placed by hand. Otherwise it uses
+        /// GUILayoutUtility.GetLastRect, so this must be called right after the element's own
+        /// layout call.
+        /// </summary>
+        public void checkEvents() {
+            var curevent = UnityEngine.Event.current;
+
+            for (int i = 0; i < EventHandlers.Count; i++) {
+                if (EventHandlers[i].InsideElementRect) {
+                    if (this.PositionType == XGUI.ElementPositionType.Specify) {
+                        if (!this.rect().Contains(UnityEngine.Event.current.mousePosition))
+                            continue;
                     }
-                    varibleXML.AppendLine("</variables>");
-                }
-            }
-            return varibleXML.ToString();
-
-        }
-        public virtual string GetDataFieldsXML()
-        {
-            // reflectionWork
-            Type type = GetType();
-            // Reflection collects every public field whose declared type implements IDataField. A
-            // field declared as the IDataField interface itself is not picked up, because an
-            // interface type's GetInterfaces does not include the interface itself.
-            var typeFields = type.GetFields().Where(f => f.FieldType.GetInterfaces().Contains(typeof(IDataField))).ToArray();
-
-            if (typeFields.Count() > 0)
-            {
-                XMLElementOutput myNode = new XMLElementOutput("datafields", "");
-                StringBuilder value = new StringBuilder();
-                for (int i = 0; i < typeFields.Count(); i++)
-                {
-                    IDataField fieldValue = (IDataField)typeFields[i].GetValue(this);
-                    // A field that is still null, such as a DataField whose type has not been set
-                    // yet, is skipped so that saving can go on.
-                    if (fieldValue == null)
-                    {
-                        Debug.Log("Null field value in XGUIElement toXML: " + typeFields[i].Name);
-                        continue;
+                    else {
+                        if (!UnityEngine.GUILayoutUtility.GetLastRect().Contains(UnityEngine.Event.current.mousePosition))
+                            continue;
                     }
-                    value.AppendLine(fieldValue.ToXML(typeFields[i].Name));
                 }
-                myNode.InnerText += value.ToString();
-                return myNode.ToString();
-            }
 
-            return "";
-        }
-
-
-        public void LoadVariablesFromXMLNode(IProject project, System.Xml.XmlNode variablesNode)
-        {
-            if (variablesNode == null) return;
-            System.Xml.XmlNodeList variablesList = variablesNode.SelectNodes("variable");
-            foreach (System.Xml.XmlNode varNode in variablesList)
-            {
-                ControlVariable element = ControlVariable.CreateFromXMLNode(project, this, varNode);
-                if (element != null)
-                {
-                    // Loaded variables are appended without the duplicate check in AddVariable, so
-                    // loading twice without a Reset doubles them.
-                    _variables.Add(element);
+                if (UnityEngine.Event.current.type == EventHandlers[i].Type) {
+                    EventHandlers[i].methodData.ExecuteFromLayout(this.Layout);
                 }
             }
         }
 
         /// <summary>
-        /// The check is case-insensitive and covers this element's variables, their generated
-        /// property names, and every descendant.
+        /// The cached style is kept while its name still matches MyStyleName. An empty name gives a
+        /// plain default style.
         /// </summary>
-        public bool IsValidVariableName(string name)
-        {
-            string lowerName = name.ToLower();
-            for (int i = 0; i < _variables.Count; i++)
-            {
-                string lowerVariableName = _variables[i].Name.ToLower();
-                if (lowerVariableName == lowerName) return false;
-                if (_variables[i].CreateProperty)
-                {
-                    string lowerPropertyName = _variables[i].PropertyName.ToLower();
-                    if (lowerPropertyName == lowerName) return false;
-                }
+        public UnityEngine.GUIStyle getStyle() {
+            // if we have a style already stored, and the style name has not change, lets just return that..
+            if (myStyle != null) {
+                if (myStyle.name == MyStyleName)
+                    return myStyle;
+                else
+                    myStyle = null;
             }
-            for (int i = 0; i < _children.Count; i++)
-            {
-                if (!_children[i].IsValidVariableName(name)) return false;
+
+            if (string.IsNullOrEmpty(MyStyleName)) {
+                myStyle = new GUIStyle();
+                return myStyle;
             }
-            return true;
+            else {
+                GUISkin skin = this.Layout.Skin;
+                myStyle = skin.FindStyle(MyStyleName);
+
+                if (myStyle != null)
+                    return myStyle;
+                else
+                    return new GUIStyle();
+            }
         }
 
+        /// <summary>
+        /// Text is read without a null check, while the image and tooltip fields are checked first.
+        /// </summary>
+        public UnityEngine.GUIContent getContent() {
+            content.text = _ContentText.Value;
+
+            if (_ContentImage != null)
+                content.image = _ContentImage.Value;
+
+            if (_ContentTooltip != null)
+                content.tooltip = _ContentTooltip.Value;
+
+            return content;
+        }
+        
+        public virtual string ToXML() {
+            return ToXML("");
+        }
 
         /// <summary>
-        /// Unlike IsValidVariableName, this match is case-sensitive and ignores property names.
+        /// The custom XML from a subclass goes before the data fields. Children and event handlers
+        /// are written as nested nodes, and variables come last.
         /// </summary>
-        public bool IsVariableFieldName(string name)
-        {
-            for (int i = 0; i < _variables.Count; i++)
-            {
-                if (_variables[i].Name == name) return true;
+        protected virtual string ToXML(string customXML) {
+            XMLElementOutput res = new XMLElementOutput();
+            res.Name = "element";
+            // setup attributes
+            res.addAttribute("name", this.Name);
+            res.addAttribute("type", this.GetType().FullName);
+            res.addAttribute("groupType", this.ElementGroup);
+            res.addAttribute("enabled", this.Enabled);
+            res.addAttribute("positiontype", this.PositionType.ToString());
+
+            res.addAttribute("useBGColor", this._UseBGColor);
+            res.addAttribute("useContentColor", this._UseContentColor);
+
+            if (!string.IsNullOrEmpty(customXML)) {
+                res.InnerText += customXML;
             }
-            for (int i = 0; i < _children.Count; i++)
-            {
-                if (_children[i].IsVariableFieldName(name)) return true;
+
+            res.InnerText += GetDataFieldsXML();
+
+            if (Children.Count > 0) {
+                // this element has children, push them as well
+                StringBuilder childData = new StringBuilder();
+                for (int i = 0; i < this.Children.Count; i++) {
+                    childData.Append(Children[i].ToXML());
+                }
+
+                res.CreateChild("children", childData.ToString());
+            }
+
+            if (EventHandlers != null && EventHandlers.Count > 0) {
+                StringBuilder childData = new StringBuilder();
+                for (int i = 0; i < this.EventHandlers.Count; i++) {
+                    childData.AppendLine(EventHandlers[i].ToXML());
+                }
+
+                res.CreateChild("eventHandlers", childData.ToString());
+            }
+
+            res.InnerText += GetVariablesXML();
+
+            return res.ToString();
+        }
+        
+        /// <summary>
+        /// Layout must be set before this call, because it is used for the name check and for
+        /// loading fields and handlers. A duplicate name gets "_" plus the next element id added,
+        /// for example "Button" becomes "Button_7".
+        /// </summary>
+        public virtual void FromXML(XmlNode node) {
+            if (node == null) return;
+
+            // This throws if the node has no "name" attribute.
+            var name = node.Attributes["name"].Value;
+
+            if (Layout.IsElementNameUnique(name, this)) {
+                _name = name;
+            }
+            else {
+                _name = name + "_" + Layout.GetNextElementID();
+            }
+
+            _enabled = XMLUtilities.ReadAttribute<bool>(node, "enabled", false);
+            PositionType = XMLUtilities.ReadAttribute<XGUI.ElementPositionType>(node, "positiontype", XGUI.ElementPositionType.Automatic);
+
+            _UseBGColor = XMLUtilities.ReadAttribute<bool>(node, "useBGColor", false);
+            _UseContentColor = XMLUtilities.ReadAttribute<bool>(node, "useContentColor", false);
+
+            XmlNode eventHandlerNodes = node.SelectSingleNode("eventHandlers");
+
+            if (eventHandlerNodes != null) {
+                for (int i = 0; i < eventHandlerNodes.ChildNodes.Count; i++) {
+                    var childNode = eventHandlerNodes.ChildNodes[i];
+                    XEventHandler newEventHandler = XEventHandler.FromXML(this.Layout, this, childNode);
+
+                    if (newEventHandler != null)
+                        EventHandlers.Add(newEventHandler);
+                }
+            }
+
+            XmlNode dataFieldNodes = node.SelectSingleNode("datafields");
+
+            if (dataFieldNodes != null) {
+                for (int i = 0; i < dataFieldNodes.ChildNodes.Count; i++) {
+                    var childNode = dataFieldNodes.ChildNodes[i];
+                    // Nodes without a "fieldname" attribute, such as comments or text, are
+                    // skipped. Unknown names are logged and skipped, so a save that holds extra
+                    // fields still loads.
+                    if (childNode.Attributes != null && childNode.Attributes["fieldname"] != null) {
+                        var dataFieldName = childNode.Attributes["fieldname"].Value;
+                        var dataFieldInfo = this.GetType().GetField(dataFieldName);
+
+                        if (dataFieldInfo != null) {
+                            IDataField dataField = (IDataField)dataFieldInfo.GetValue(this);
+
+                            if (dataField != null) {
+                                dataField.FromXMLNode(this.Layout, childNode);
+                            }
+                            else {
+                                Debug.Log("iDataField null");
+                            }
+                        }
+                        else {
+                            Debug.Log("Unable to find DataFieldType");
+                        }
+                    }
+                }
+            }
+            else {
+            }
+
+            XmlNode variableNodes = node.SelectSingleNode("variables");
+
+            if (variableNodes != null) {
+                LoadVariablesFromXMLNode(this.Layout, variableNodes);
+            }
+        }
+
+        /// <summary>
+        /// Calls Reboot on every public field whose type implements IDataField, found through
+        /// reflection.
+        /// </summary>
+        public void Reboot() {
+            var allDataFields = from f in this.GetType().GetFields()
+                                where typeof(IDataField).IsAssignableFrom(f.FieldType) select f;
+
+            foreach (var df in allDataFields.ToArray()) {
+                IDataField dfObj = df.GetValue(this) as IDataField;
+                if (dfObj != null)
+                    dfObj.Reboot();
+            }
+        }
+
+        public virtual void OnInspector() {
+        }
+
+        protected string GetDataSourceXML(string name, DataSource dataSource) {
+            if (dataSource == null) return "";
+
+            StringBuilder output = new StringBuilder();
+
+            Debug.Log("GetDataSourceXML");
+
+            output.AppendFormat("<{0}>\r\n", name);
+            output.AppendLine(dataSource.ToXML());
+            output.AppendFormat("</{0}>\r\n", name);
+
+            return output.ToString();
+        }
+
+        public virtual bool HasErrors() {
+            return !IsStyleNameValid();
+        }
+
+        /// <summary>
+        /// Walks the whole subtree and returns true at the first element with errors.
+        /// </summary>
+        public virtual bool ChildHasErrors() {
+            for (int i = 0; i < this.Children.Count; i++) {
+                if (this.Children[i].HasErrors() || this.Children[i].ChildHasErrors()) {
+                    return true;
+                }
             }
 
             return false;
         }
 
-        /// <summary>
-        /// Lookup order is own variables, then the parent chain, then the layout, so the closest
-        /// scope wins when names repeat.
-        /// </summary>
-        public virtual ControlVariable GetVariableByName(string name)
-        {
-            if (String.IsNullOrEmpty(name)) return null;
+        public virtual string GetErrorMessage() {
+            if (!IsStyleNameValid()) {
+                return "Invalid Style Name";
+            }
 
-            for (int i = 0; i < _variables.Count; i++)
-            {
-                if (_variables[i].Name == name)
-                {
-                    return _variables[i];
+            return "";
+        }
+
+        public virtual bool IsStyleNameValid() {
+            return true;
+        }
+
+        public virtual void Clear() {
+            _variables.Clear();
+            _children.Clear();
+        }
+
+        /// <summary>
+        /// Only runs on Repaint, since layout rects are only valid then. Code elements never get a
+        /// rect.
+        /// </summary>
+        public virtual void captureLastRect() {
+            if (ElementGroup == ElementGroups.GroupTypes.CODE) return;
+
+            if (UnityEngine.Event.current.type == UnityEngine.EventType.Repaint) {
+                if (this.PositionType == XGUI.ElementPositionType.Automatic) {
+                    _LastDisplayRect = GUILayoutUtility.GetLastRect();
+                    _IsLastRectSet = true;
+                }
+                else {
+                    _LastDisplayRect = new Rect(this.Position, this.Size);
+                    _IsLastRectSet = true;
+                }
+
+                // calc content
+                if (_parent != null) {
+                    XGUIElement parent = (XGUIElement)_parent;
+
+                    _LastRealDisplayRect = _LastDisplayRect;
+                    _LastRealDisplayRect.position += parent._LastDisplayOffset;
+
+                    // An element with IsClipRegion set must implement IClipElement, or this cast
+                    // throws.
+                    if (this.IsClipRegion) {
+                        var clipElement = (IClipElement)this;
+
+                        _LastDisplayOffset = parent._LastDisplayOffset +
+                                             _LastDisplayRect.position -
+                                             clipElement.InnerOffset;
+                    }
+                    else {
+                        _LastDisplayOffset = parent._LastDisplayOffset;
+                    }
+                }
+                else {
+                    _LastRealDisplayRect = _LastDisplayRect;
+
+                    if (this.IsClipRegion) {
+                        var clipElement = (IClipElement)this;
+
+                        _LastDisplayOffset = _LastDisplayRect.position- clipElement.InnerOffset;
+                    }
+                    else {
+                        _LastDisplayOffset = Vector2.zero;
+                    }
                 }
             }
-            ControlVariable var = null;
-            if (Parent != null) var = Parent.GetVariableByName(name);
-
-            if (Layout != null)
-                if (var == null) var = Layout.GetVariableByName(name);
-
-            return var;
         }
-        public virtual List<ControlVariable> GetAllVariableInScope()
-        {
-            List<ControlVariable> variables = new List<ControlVariable>();
 
-            IElement e = this;
-            while (e != null)
-            {
-                variables.AddRange(e.GetVariables());
-                e = e.Parent;
+        public bool ContainsPosition(Vector2 targetPosition) {
+            if (!_IsLastRectSet) return false;
+            return _LastDisplayRect.Contains(targetPosition);
+        }
+
+        public bool ContainsRealPosition(Vector2 targetPosition) {
+            if (!_IsLastRectSet) return false;
+            return _LastRealDisplayRect.Contains(targetPosition);
+        }
+
+        /// <summary>
+        /// Children are searched last to first, so the one drawn on top wins. Code elements pass
+        /// the search down but are never returned themselves.
+        /// </summary>
+        public virtual XGUIElement FindTopPositionContainer(Vector2 position) {
+            if (!Enabled) return null;
+
+            XGUIElement container = null;
+
+            if (ContainsRealPosition(position) || ElementGroup == ElementGroups.GroupTypes.CODE) {
+                for (int i = this.Children.Count - 1; i >=0 ; i--) {
+                    container = this.Children[i].FindTopPositionContainer(position);
+                    if (container != null) return container;
+                }
+
+                if (this.ElementGroup != ElementGroups.GroupTypes.CODE)
+                    return this;
             }
-            // Layout must be set here, since the layout's variables are always appended after the
-            // parent chain.
-            variables.AddRange(Layout.variablesArray);
 
-            return variables;
+            return container;
         }
 
-
-        public virtual void RemoveVariable(ControlVariable variable)
-        {
-            if (_variables.Contains(variable)) _variables.Remove(variable);
+        public virtual void createCanvasElement(Vector2 offset, GameObject parent) {
         }
 
-        public virtual void SortVariablesByName()
-        {
-            // OrderBy is a stable sort, so variables with the same name keep their relative order.
-            _variables = _variables.OrderBy(v => v.Name).ToList();
+        /// <summary>
+        /// Anchor and pivot are set to the top-left corner. The GUI y axis points down while the
+        /// canvas y axis points up, so y is negated. The offset is the parent's position,
+        /// subtracted to get a local position. The return value is this element's position before
+        /// that subtraction, so it serves as the offset for its children.
+        /// </summary>
+        public virtual Vector2 setBaseCanvasData(Vector2 offset, UnityEngine.GameObject target) {
+            target.name = this.Name;
+
+            var rt = target.GetComponent<RectTransform>();
+            rt.anchorMin = new Vector2(0, 1);
+            rt.anchorMax = new Vector2(0, 1);
+            rt.pivot = new Vector2(0, 1);
+            rt.sizeDelta = new Vector2(_LastDisplayRect.size.x, _LastDisplayRect.size.y);
+            rt.anchoredPosition = new Vector2(_LastDisplayRect.position.x, -_LastDisplayRect.position.y) - offset;
+
+            return rt.anchoredPosition + offset;
         }
 
-        public virtual List<ControlVariable> GetVariables()
-        {
-            return _variables;
-        }
+        public virtual void SetCanvasText(GameObject go, string text) {
+            UnityEngine.UI.Text txtComp = go.GetComponentInChildren<UnityEngine.UI.Text>();
 
-        public Element GetTopParent()
-        {
-            IElement topParent = this;
-            while (topParent.Parent != null)
-            {
-                topParent = topParent.Parent;
+            if (txtComp == null) return;
+
+            txtComp.text = text;
+
+            var targetSytleName = MyStyleName;
+
+            if (!string.IsNullOrEmpty(targetSytleName)) {
+                var targetStyle = this.Layout.Skin.GetStyle(targetSytleName);
+
+                if (targetStyle != null) {
+                    txtComp.color = targetStyle.normal.textColor;
+                    txtComp.alignment = targetStyle.alignment;
+                    if (targetStyle.font != null)
+                        txtComp.font = targetStyle.font;
+
+                    txtComp.fontSize = targetStyle.fontSize;
+                    txtComp.fontStyle = targetStyle.fontStyle;
+                    txtComp.lineSpacing = targetStyle.lineHeight;
+                    txtComp.horizontalOverflow = targetStyle.wordWrap ? HorizontalWrapMode.Wrap : HorizontalWrapMode.Overflow;
+                    txtComp.verticalOverflow = targetStyle.wordWrap ? VerticalWrapMode.Overflow : VerticalWrapMode.Truncate;
+
+                    // The style's padding moves the text inside the element. Right and bottom
+                    // padding shrink its size.
+                    txtComp.rectTransform.anchoredPosition += new Vector2(targetStyle.padding.left, -targetStyle.padding.top);
+                    txtComp.rectTransform.sizeDelta = go.GetComponent<RectTransform>().sizeDelta - new Vector2(targetStyle.padding.right, targetStyle.padding.bottom);
+                }
             }
-            // The cast assumes the root is an Element; any other IElement root throws.
-            return (Element)topParent;
         }
 
-        public virtual void AddChild(XGUIElement element)
-        {
-            // Layout and Parent are set before the child is added, so the child can resolve scoped
-            // variables from then on.
-            element.Layout = Layout;
-            element.Parent = this;
-            Children.Add(element);
-        }
+        public virtual void SetCanvasImageFromStyle(GameObject go) {
+            UnityEngine.UI.Image imgComp = go.GetComponent<UnityEngine.UI.Image>();
 
+            if (imgComp == null) return;
 
-        public virtual void SetDefaultGetSource(DataSource dataSource)
-        {
+            var targetSytleName = MyStyleName;
 
-        }
+            if (!string.IsNullOrEmpty(targetSytleName)) {
+                var targetStyle = this.Layout.Skin.GetStyle(targetSytleName);
 
-        public virtual void SetDefaultSetSource(DataSource dataSource)
-        {
+                if (targetStyle != null) {
+                    if (targetStyle.normal.background != null) {
+                        var background = targetStyle.normal.background;
 
+                        if (background != null) {
+                            // The style's border is passed as left, bottom, right, top, which is
+                            // the order Sprite.Create expects. This makes the image scale as a
+                            // 9-slice.
+                            Sprite spr = Sprite.Create(background, new Rect(0, 0, background.width, background.height), new Vector2(0.5f, 0.5f), 10f, 1, SpriteMeshType.FullRect, new Vector4(targetStyle.border.left, targetStyle.border.bottom, targetStyle.border.right, targetStyle.border.top));
+    
+                            Debug.Log(spr.border.x);
+
+                            imgComp.type = UnityEngine.UI.Image.Type.Sliced;
+                            imgComp.sprite = spr;
+                            if (imgComp.hasBorder)
+                                Debug.Log(imgComp.sprite.border.x);
+                        }
+                    }
+                }
+            }
         }
     }
-
 }
