@@ -52,9 +52,7 @@ namespace CyraVia.SoldeVik
         {
             if (Enabled == false) return;
 
-            // The cast to object makes this a plain reference check, so any overloaded == on
-            // DataField is not used.
-            if ((object)TextureToDraw != null)
+            if (TextureToDraw != null)
             {
                 UnityEngine.Texture texture = TextureToDraw.Value;
 
@@ -75,14 +73,14 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public override bool HasErrors()
         {
-            if ((object)TextureToDraw == null || TextureToDraw.Value == null) return true;
+            if (TextureToDraw == null || TextureToDraw.Value == null) return true;
 
             return false;
         }
 
         public override string GetErrorMessage()
         {
-            if ((object)TextureToDraw == null || TextureToDraw.Value == null) return "You must select a texture.";
+            if (TextureToDraw == null || TextureToDraw.Value == null) return "You must select a texture.";
 
             return "";
         }

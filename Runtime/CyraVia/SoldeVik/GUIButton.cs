@@ -49,7 +49,7 @@ namespace CyraVia.SoldeVik {
             {
     			// The prefab must be under a Resources folder at this path. If it is not found,
     			// Resources.Load returns null and Instantiate fails.
-    			GameObject canvasElement = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_button"));
+    			GameObject canvasElement = GameObject.Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_button"));
     			canvasElement.transform.SetParent(parent.transform);
     			
     			// setBaseCanvasData returns the offset to use from here on. Nothing after this
@@ -82,7 +82,7 @@ namespace CyraVia.SoldeVik {
                     {
                         if (GUI.Button(rect(), getContent()))
                         {
-                            if ((object)OnClick != null)
+                            if (OnClick != null)
                             {
                                 // A click is handled only by reading OnClick.Value. The result is
                                 // not otherwise used here.
@@ -94,7 +94,7 @@ namespace CyraVia.SoldeVik {
                     {
                         if (GUI.Button(rect(), getContent(), getStyle()))
                         {
-                            if ((object)OnClick != null)
+                            if (OnClick != null)
                             {
                                 object obj = OnClick.Value;
                             }
@@ -108,7 +108,7 @@ namespace CyraVia.SoldeVik {
                 {
                     if (GUILayout.Button(getContent(), getLayoutOptions()))
                     {
-                        if ((object)OnClick != null)
+                        if (OnClick != null)
                         {
                             object obj = OnClick.Value;
                         }
@@ -118,7 +118,7 @@ namespace CyraVia.SoldeVik {
                 {
                     if (GUILayout.Button(getContent(), getStyle(), getLayoutOptions()))
                     {
-                        if ((object)OnClick != null)
+                        if (OnClick != null)
                         {
                             object obj = OnClick.Value;
                         }

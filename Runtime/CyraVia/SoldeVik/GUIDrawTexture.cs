@@ -51,7 +51,7 @@ namespace CyraVia.SoldeVik
         {
             if (Enabled == false) return;
 
-            if ((object)_ContentImage != null) {
+            if (_ContentImage != null) {
                 UnityEngine.Texture texture = _ContentImage.Value;
 
                 if (texture != null)
@@ -66,14 +66,14 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public override bool HasErrors()
         {
-            if ((object)_ContentImage == null || _ContentImage.Value == null) return true;
+            if (_ContentImage == null || _ContentImage.Value == null) return true;
 
             return false;
         }
 
         public override string GetErrorMessage()
         {
-            if ((object)_ContentImage == null || _ContentImage.Value == null) return "You must select a content image.";
+            if (_ContentImage == null || _ContentImage.Value == null) return "You must select a content image.";
             
             return "";
         }

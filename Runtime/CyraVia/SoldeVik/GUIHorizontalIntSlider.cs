@@ -62,17 +62,17 @@ namespace CyraVia.SoldeVik
                     // The float slider result is cast to int, which truncates toward zero. For
                     // example, dragging to 3.7 stores 3, and only reaching 10.0 stores 10.
                     if (String.IsNullOrEmpty(MyStyleName))
-                        Value.Value = (int)GUI.HorizontalSlider(rect(), (float)Value.Value, (float)MinValue.Value, (float)MaxValue.Value);
+                        Value.Value = (int)GUI.HorizontalSlider(rect(), Value.Value, MinValue.Value, MaxValue.Value);
                     else
-                        Value.Value = (int)GUI.HorizontalSlider(rect(), (float)Value.Value, (float)MinValue.Value, (float)MaxValue.Value, getStyle(), getStyle());
+                        Value.Value = (int)GUI.HorizontalSlider(rect(), Value.Value, MinValue.Value, MaxValue.Value, getStyle(), getStyle());
                 }
             }
             else
             {
                 if (String.IsNullOrEmpty(MyStyleName))
-                    Value.Value = (int)GUILayout.HorizontalSlider((float)Value.Value, (float)MinValue.Value, (float)MaxValue.Value, getLayoutOptions());
+                    Value.Value = (int)GUILayout.HorizontalSlider(Value.Value, MinValue.Value, MaxValue.Value, getLayoutOptions());
                 else
-                    Value.Value = (int)GUILayout.HorizontalSlider((float)Value.Value, (float)MinValue.Value, (float)MaxValue.Value, getStyle(), getStyle(), getLayoutOptions());
+                    Value.Value = (int)GUILayout.HorizontalSlider(Value.Value, MinValue.Value, MaxValue.Value, getStyle(), getStyle(), getLayoutOptions());
             }
 
             checkEvents();

@@ -57,7 +57,7 @@ namespace CyraVia.SoldeVik {
 
         public override void createCanvasElement(Vector2 offset, GameObject parent)
         {
-			GameObject canvasElement = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_label"));
+			GameObject canvasElement = GameObject.Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_label"));
 			canvasElement.transform.SetParent(parent.transform);
 			
 			offset = setBaseCanvasData(offset, canvasElement);
