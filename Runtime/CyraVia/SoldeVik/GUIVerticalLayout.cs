@@ -122,14 +122,14 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public override void createCanvasElement(Vector2 offset, GameObject parent)
         {
-            GameObject yay = (GameObject)(GameObject.Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_vertical_layout_group")));
-            yay.transform.SetParent(parent.transform);
+            GameObject canvasElement = GameObject.Instantiate(Resources.Load<GameObject>("canvas-prefabs/xgui_canvas_vertical_layout_group"));
+            canvasElement.transform.SetParent(parent.transform);
             // The offset returned here is the one passed on to every child.
-            offset = setBaseCanvasData(offset,yay);
-            SetCanvasImageFromStyle(yay);
+            offset = setBaseCanvasData(offset,canvasElement);
+            SetCanvasImageFromStyle(canvasElement);
             for (int i = 0; i < _children.Count; i++)
             {
-                _children[i].createCanvasElement(offset,yay);
+                _children[i].createCanvasElement(offset,canvasElement);
             }
         }
     }
