@@ -4,7 +4,7 @@ using UnityEditor;
 namespace CyraVia.SoldeVik
 {
     /// <summary>
-    /// Registers the type with the element catalogue under the EditorOnly group, so it appears only
+    /// Registers the type with the element catalogue under the EDITOR_GUI group, so it appears only
     /// among editor-side elements.
     /// </summary>
     [ElementInformation(typeof(GUIBoundsField), "Bounds Field", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
@@ -154,7 +154,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Binds the value's read side to the given source and marks the binding as instance-based.
+        /// Binds the value's read side to the given source and sets its Source to DataSource.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
         {

@@ -163,7 +163,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Binds the read side to the source and switches the value to instance sourcing.
+        /// Binds the read side to the source and sets the value's Source to DataSource.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
         {
@@ -174,7 +174,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Binds the write side to the source; calling both setters leaves Source as instance
+        /// Binds the write side to the source; calling both setters leaves Source as DataSource
         /// either way.
         /// </summary>
         public override void SetDefaultSetSource(DataSource dataSource)

@@ -162,7 +162,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Sets the read binding and marks the value as instance-sourced.
+        /// Sets the read binding and switches the value's Source to DataSource.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
         {
@@ -173,7 +173,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Sets the write binding and marks the value as instance-sourced.
+        /// Sets the write binding and switches the value's Source to DataSource.
         /// </summary>
         public override void SetDefaultSetSource(DataSource dataSource)
         {

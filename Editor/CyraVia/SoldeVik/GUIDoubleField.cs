@@ -165,7 +165,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Binds the read side and marks the value as instance-sourced.
+        /// Binds the read side and sets the value's Source to DataSource.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
         {
@@ -176,7 +176,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Binds the write side and marks the value as instance-sourced.
+        /// Binds the write side and sets the value's Source to DataSource.
         /// </summary>
         public override void SetDefaultSetSource(DataSource dataSource)
         {

@@ -5,7 +5,7 @@ using System;
 namespace CyraVia.SoldeVik
 {
 	/// <summary>
-	/// Registered in the EditorOnly group; this type carries no Serializable attribute.
+	/// Registered in the EDITOR_GUI group; this type carries no Serializable attribute.
 	/// </summary>
 	[ElementInformation(typeof(GUIEnumPopup), "GUIEnumPopup", "valleMex", ElementGroups.GroupTypes.EDITOR_GUI)]
     public class GUIEnumPopup : XGUIElement,IGUIItem
@@ -164,7 +164,7 @@ namespace CyraVia.SoldeVik
 		}
 
         /// <summary>
-        /// Binds the read side and marks the value as instance-sourced.
+        /// Binds the read side and sets the value's Source to DataSource.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
         {
@@ -175,7 +175,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Binds the write side and marks the value as instance-sourced.
+        /// Binds the write side and sets the value's Source to DataSource.
         /// </summary>
         public override void SetDefaultSetSource(DataSource dataSource)
         {

@@ -13,7 +13,7 @@ namespace CyraVia.SoldeVik
     public class GUISlider : XGUIElement, IGUIItem
     {
         /// <summary>
-        /// This is the only field the default data-store sources bind. MinValue and MaxValue keep
+        /// This is the only field the default data sources bind. MinValue and MaxValue keep
         /// whatever source they were given separately.
         /// </summary>
         public DataField<float> Value;
@@ -157,7 +157,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Binds only Value for reading from the data store. Source is set to DataStore, which
+        /// Binds only Value for reading from the data source. Source is set to DataSource, which
         /// replaces any earlier source type.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
@@ -169,7 +169,7 @@ namespace CyraVia.SoldeVik
 
         /// <summary>
         /// This mirrors the get binding for writing. Calling both methods gives a two-way binding
-        /// to the store.
+        /// to the source.
         /// </summary>
         public override void SetDefaultSetSource(DataSource dataSource)
         {

@@ -135,8 +135,8 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Binds Value for reading from the given data store and marks the field's source as
-        /// DataStore.
+        /// Binds Value for reading from the given data source and marks the field's source as
+        /// DataSource.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
         {
@@ -146,7 +146,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Binds Value for writing to the given data store. Together with the get binding, this
+        /// Binds Value for writing to the given data source. Together with the get binding, this
         /// makes the picker two-way.
         /// </summary>
         public override void SetDefaultSetSource(DataSource dataSource)

@@ -153,7 +153,7 @@ namespace CyraVia.SoldeVik
 
 
         /// <summary>
-        /// Read binding: Value pulls from the data store. Source is set to DataStore.
+        /// Read binding: Value pulls from the data source. Source is set to DataSource.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
         {
@@ -163,7 +163,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Write binding: edits to Value are pushed to the data store.
+        /// Write binding: edits to Value are pushed to the data source.
         /// </summary>
         public override void SetDefaultSetSource(DataSource dataSource)
         {

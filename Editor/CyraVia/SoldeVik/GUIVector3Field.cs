@@ -146,7 +146,7 @@ namespace CyraVia.SoldeVik
 
 
         /// <summary>
-        /// Read binding to the data store. It affects Value only.
+        /// Read binding to the data source. It affects Value only.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
         {
@@ -156,7 +156,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Write binding to the data store. With the read binding, it gives a two-way link.
+        /// Write binding to the data source. With the read binding, it gives a two-way link.
         /// </summary>
         public override void SetDefaultSetSource(DataSource dataSource)
         {

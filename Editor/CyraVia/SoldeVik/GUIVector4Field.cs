@@ -139,7 +139,7 @@ namespace CyraVia.SoldeVik
 
 
         /// <summary>
-        /// Read binding: Value comes from the data store, and Source is set to DataStore.
+        /// Read binding: Value comes from the data source, and Source is set to DataSource.
         /// </summary>
         public override void SetDefaultGetSource(DataSource dataSource)
         {
@@ -149,7 +149,7 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// Write binding: changes to Value go to the data store.
+        /// Write binding: changes to Value go to the data source.
         /// </summary>
         public override void SetDefaultSetSource(DataSource dataSource)
         {
