@@ -19,7 +19,6 @@ namespace CyraVia.SoldeVik {
             if (!element.Enabled) return "";
             var item = (GUIButton)element;
             var sb = new System.Text.StringBuilder();
-            var varName = element.CodeName;
             sb.AppendLine(GetPreDisplayCode(element));
             sb.Append(XGUIEditor.LayoutGenerator.GetCodeDepthPadding());
 

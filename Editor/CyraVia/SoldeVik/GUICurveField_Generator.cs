@@ -17,7 +17,6 @@ namespace CyraVia.SoldeVik
             if (!element.Enabled) return "";
             GUICurveField temp = (GUICurveField) element;
             StringBuilder output = new StringBuilder();
-            string varname = element.CodeName;
             output.AppendLine(GetPreDisplayCode(element));
             // Rect placement uses EditorGUI with the rect variable, and otherwise EditorGUILayout
             // is used with layout options.

@@ -18,7 +18,6 @@ namespace CyraVia.SoldeVik
             if (!element.Enabled) return "";
             GUIDoubleField temp = (GUIDoubleField)element;
             StringBuilder output = new StringBuilder();
-            string varname = element.CodeName;
             output.AppendLine(GetPreDisplayCode(element));
             if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {

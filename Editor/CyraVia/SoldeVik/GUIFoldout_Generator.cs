@@ -17,7 +17,6 @@ namespace CyraVia.SoldeVik
             if (!element.Enabled) return "";
             GUIFoldout temp = (GUIFoldout) element;
             StringBuilder output = new StringBuilder();
-            string varname = element.CodeName;
             output.AppendLine(GetPreDisplayCode(element));
             if (temp.PositionType == XGUI.ElementPositionType.Specify)
             {

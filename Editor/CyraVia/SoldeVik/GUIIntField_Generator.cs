@@ -18,7 +18,6 @@ namespace CyraVia.SoldeVik
             if (!element.Enabled) return "";
             GUIIntField temp = (GUIIntField) element;
             StringBuilder output = new StringBuilder();
-            string varname = element.CodeName;
             output.AppendLine(GetPreDisplayCode(element));
             // When UseSet is on but the set source is null or not ready, the assignment is left
             // out and the call's result is discarded.

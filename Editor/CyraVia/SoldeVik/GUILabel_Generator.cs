@@ -18,7 +18,6 @@ namespace CyraVia.SoldeVik {
             if (!element.Enabled) return "";
             var item = (GUILabel)element;
             var sb = new System.Text.StringBuilder();
-            var varName = element.CodeName;
             sb.AppendLine(GetPreDisplayCode(element));
             sb.Append(XGUIEditor.LayoutGenerator.GetCodeDepthPadding());
             //content, guistyle, layoutoptions

@@ -26,7 +26,6 @@ namespace CyraVia.SoldeVik
 
             StringBuilder builder = new StringBuilder();
 
-            var name = element.CodeName;
             builder.AppendLine(GetPreDisplayCode(element));
 
             // Four variants come from manual versus layout placement and whether a style name is
