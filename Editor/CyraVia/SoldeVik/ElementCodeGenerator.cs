@@ -123,7 +123,7 @@ namespace CyraVia.SoldeVik
             var xelement = (XGUIElement)element;
             StringBuilder beginbuilder = new StringBuilder();
 
-            // Colour32 components are bytes, so each channel is emitted as an integer from 0 to
+            // Color32 components are bytes, so each channel is emitted as an integer from 0 to
             // 255, for example new Color32(255, 128, 0, 255).
             if (xelement.UseBGColor)
             {

@@ -43,8 +43,7 @@ namespace CyraVia.SoldeVik {
       // it must be restored before the End call.
       LayoutGenerator.CurrentCodeDepth++;
       for (int ix = 0; ix < element.Children.Count; ix++) {
-        // A child that is not an XGUIElement becomes null here before it is passed on.
-        XGUIElement child = element.Children[ix] as XGUIElement;
+        XGUIElement child = element.Children[ix];
         sb.Append(LayoutGenerator.GetElementDisplayCode(child));
       }
       LayoutGenerator.CurrentCodeDepth--;

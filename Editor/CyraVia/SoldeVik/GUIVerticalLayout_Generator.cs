@@ -36,7 +36,7 @@ namespace CyraVia.SoldeVik {
       // this depth.
       LayoutGenerator.CurrentCodeDepth++;
       for (int ix = 0; ix < element.Children.Count; ix++) {
-        XGUIElement child = element.Children[ix] as XGUIElement;
+        XGUIElement child = element.Children[ix];
         sb.Append(LayoutGenerator.GetElementDisplayCode(child));
       }
       LayoutGenerator.CurrentCodeDepth--;
