@@ -2,7 +2,7 @@ using System;
 
 namespace CyraVia.SoldeVik {
 
-    public class DrawTileTexture_Generator : ElementCodeGenerator, IElementCodeGenerator {
+    public class DrawTiledTexture_Generator : ElementCodeGenerator, IElementCodeGenerator {
 
         public override Type ElementType {
             get {
