@@ -299,9 +299,7 @@ namespace CyraVia.SoldeVik {
         static string[] GetNonDynamicStyles(IProject layout) {
             
             
-            var items = (from p in layout.AllChildren let v = p._MyStyleName where v != null && v.Source == SourceType.Value && !string.IsNullOrEmpty(p.MyStyleName) select p.MyStyleName).ToArray();
-
-            return items;
+            return (from p in layout.AllChildren let v = p._MyStyleName where v != null && v.Source == SourceType.Value && !string.IsNullOrEmpty(p.MyStyleName) select p.MyStyleName).ToArray();
         }
 
         /// <summary>
