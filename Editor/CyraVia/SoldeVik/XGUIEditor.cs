@@ -258,7 +258,7 @@ namespace CyraVia.SoldeVik
         public static void LoadLayoutFromFile(string layoutPath)
         {
             var p = XProject.LoadProject(layoutPath);
-            p.Settings.TypeData.ControllerType.LoadProjectInEditor(p);
+            p.Settings.TypeData.Controller.LoadProjectInEditor(p);
         }
 
         /// <summary>

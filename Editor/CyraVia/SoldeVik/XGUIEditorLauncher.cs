@@ -601,7 +601,7 @@ namespace CyraVia.SoldeVik
 
             // The selected type's controller draws its own settings UI into the shared project
             // object. Any edits it makes are what the validation and Create steps below use.
-            _SelectedType.ControllerType.DisplayProjectCreation(_NewProject);
+            _SelectedType.Controller.DisplayProjectCreation(_NewProject);
 
             GUILayout.EndVertical();
             GUILayout.Space(6);
@@ -612,7 +612,7 @@ namespace CyraVia.SoldeVik
             }
             // Validation runs on every pass, not only when Create is clicked, so the controller's
             // status display and the Create result stay in sync.
-            bool validSettings = _SelectedType.ControllerType.ValidateProjectSettings(_NewProject.Settings);
+            bool validSettings = _SelectedType.Controller.ValidateProjectSettings(_NewProject.Settings);
             if (GUILayout.Button(new GUIContent(("Create"),((Texture2D)(null)),("")),"ButtonYellow", GUILayout.ExpandWidth(true), GUILayout.Height(30)))
             {
 
@@ -624,7 +624,7 @@ namespace CyraVia.SoldeVik
                     XGUIEditorUtilities.CreateLayoutFiles(_NewProject.Settings);
                     _NewProject.Save();
                     XGUI.RegisterLoadedProject(_NewProject);
-                    _SelectedType.ControllerType.LoadProjectInEditor(_NewProject);
+                    _SelectedType.Controller.LoadProjectInEditor(_NewProject);
                     _SelectedType = null;
                     viewState = 0;
                     _NewProject = null;
@@ -649,7 +649,7 @@ namespace CyraVia.SoldeVik
                     // Clicking another type replaces any unfinished project. The old one is
                     // destroyed so it does not leak.
                     if (_NewProject != null) _NewProject.Destroy();
-                    _NewProject = TypeList[i].ControllerType.CreateProject();
+                    _NewProject = TypeList[i].Controller.CreateProject();
                     _NewProject.Settings.ParentFolder = XGUIEditor.Settings.DefaultLayoutFolder;
                     _SelectedType = TypeList[i];
                     viewState = 4;

@@ -28,20 +28,20 @@ namespace CyraVia.SoldeVik
 			public readonly string IconPath;
 			public readonly Type ProjectType;
 			public readonly Type PreviewType;
-			public readonly IProjectController ControllerType;
+			public readonly IProjectController Controller;
 			
 			public ProjectTypeData()
 			{
 			}
 			
-			public ProjectTypeData(string name, bool editorOnly, string iconPath, Type projectType, Type previewWindowType, IProjectController controllerType)
+			public ProjectTypeData(string name, bool editorOnly, string iconPath, Type projectType, Type previewWindowType, IProjectController controller)
 			{
 				Name = name;
 				EditorOnly = editorOnly;
 				IconPath = iconPath;
 				PreviewType = previewWindowType;
 				ProjectType = projectType;
-				ControllerType = controllerType;
+				Controller = controller;
 			}
 		}
 		
@@ -152,14 +152,14 @@ namespace CyraVia.SoldeVik
 		/// If the name is already taken, the existing entry is returned and the new arguments are
 		/// dropped, so a second type with the same Name never replaces the first.
 		/// </summary>
-		internal static ProjectTypeData RegisterLayoutType(string name, bool editorOnly, string iconPath, Type projectType, Type previewWindowType, IProjectController creationControllerType)
+		internal static ProjectTypeData RegisterLayoutType(string name, bool editorOnly, string iconPath, Type projectType, Type previewWindowType, IProjectController controller)
 		{
 			/// If a project is already in dictionary return existing
 			ProjectTypeData currentData = GetTypeData(name);
 			if (currentData != null)
 				return (currentData);
 			
-			currentData = new ProjectTypeData(name, editorOnly, iconPath, projectType, previewWindowType, creationControllerType);
+			currentData = new ProjectTypeData(name, editorOnly, iconPath, projectType, previewWindowType, controller);
 			_TypeDataList.Add(currentData);
 			
 			// Kept in the same order as _TypeDataList, so an index into TypeNames matches
@@ -193,10 +193,10 @@ namespace CyraVia.SoldeVik
 			return (tempData != null) ? tempData.PreviewType : null;
 		}
 		
-		public static IProjectController GetControllerType(string name)
+		public static IProjectController GetController(string name)
 		{
 			ProjectTypeData tempData =  _TypeDataList.FirstOrDefault(p => p.Name == name);
-			return (tempData != null) ? tempData.ControllerType : null;
+			return (tempData != null) ? tempData.Controller : null;
 		}
 	}
 }

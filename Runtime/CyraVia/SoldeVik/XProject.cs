@@ -892,7 +892,7 @@ namespace CyraVia.SoldeVik
         public static IProject CreateProject(XProjectSettings settings)
         {
           
-            return settings.TypeData.ControllerType.CreateProject( settings);
+            return settings.TypeData.Controller.CreateProject( settings);
         }
     }
 
