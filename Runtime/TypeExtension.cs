@@ -15,11 +15,11 @@ public static class TypeExtension
     {
         //make a list of types
         List<Type> ListType = new List<Type>();
-        foreach (Assembly _Ass in AppDomain.CurrentDomain.GetAssemblies())
+        foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
         {
             // GetTypes can throw ReflectionTypeLoadException when an assembly has types that fail
             // to load.
-            ListType.AddRange(_Ass.GetTypes());
+            ListType.AddRange(assembly.GetTypes());
         }
         //query it, this line is LINQ
         var query = from type in ListType
@@ -34,9 +34,9 @@ public static class TypeExtension
 
     public static MethodInfo GetExtensionMethod(this Type t, string MethodeName)
     {
-        var _EMs = t.GetExtensionMethods();
+        var extensionMethods = t.GetExtensionMethods();
 
-        var query = _EMs.Where((methode) => { return methode.Name == MethodeName; });
+        var query = extensionMethods.Where((methode) => { return methode.Name == MethodeName; });
 
         // Returns null when no extension method has that name; with overloads the first found
         // wins.

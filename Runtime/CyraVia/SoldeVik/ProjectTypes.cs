@@ -61,16 +61,16 @@ namespace CyraVia.SoldeVik
 		public static void FindAndRegisterAllTypes()
 		{
 			Assembly[] projAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-			foreach (Assembly t1 in projAssemblies) 
+			foreach (Assembly assembly in projAssemblies) 
 			{
 				// Dynamic assemblies built with Reflection.Emit are skipped, because GetTypes on
 				// them can throw.
-				if (t1.ManifestModule is ModuleBuilder)
+				if (assembly.ManifestModule is ModuleBuilder)
 				{
 					continue;
 				}
 				
-				System.Type[] currentAssemblyTypes = t1.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectType))).ToArray();
+				System.Type[] currentAssemblyTypes = assembly.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectType))).ToArray();
 
 				for(int i=0;i< currentAssemblyTypes.Length; i++)
 				{
@@ -105,13 +105,13 @@ namespace CyraVia.SoldeVik
 		internal static Type findControllerForType(Type targetType)
 		{
 			Assembly[] projAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-			foreach (Assembly t1 in projAssemblies) 
+			foreach (Assembly assembly in projAssemblies) 
 			{
-				if (t1.ManifestModule is ModuleBuilder)
+				if (assembly.ManifestModule is ModuleBuilder)
 				{
 					continue;
 				}
-				System.Type[] currentAssemblyTypes = t1.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectController))).ToArray();
+				System.Type[] currentAssemblyTypes = assembly.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectController))).ToArray();
 				for (int tindex = 0; tindex < currentAssemblyTypes.Length; tindex++)
 				{
 					RegisterProjectController layoutController = (RegisterProjectController) Attribute.GetCustomAttribute(currentAssemblyTypes[tindex], typeof(RegisterProjectController));
@@ -130,13 +130,13 @@ namespace CyraVia.SoldeVik
 		internal static Type findPreviewForType(Type targetType)
 		{
 			Assembly[] projAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-			foreach (Assembly t1 in projAssemblies) 
+			foreach (Assembly assembly in projAssemblies) 
 			{
-				if (t1.ManifestModule is ModuleBuilder)
+				if (assembly.ManifestModule is ModuleBuilder)
 				{
 					continue;
 				}
-				System.Type[] currentAssemblyTypes = t1.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectPreview))).ToArray();
+				System.Type[] currentAssemblyTypes = assembly.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectPreview))).ToArray();
 				for (int tindex = 0; tindex < currentAssemblyTypes.Length; tindex++)
 				{
 					RegisterProjectPreview layoutPreview = (RegisterProjectPreview) Attribute.GetCustomAttribute(currentAssemblyTypes[tindex], typeof(RegisterProjectPreview));

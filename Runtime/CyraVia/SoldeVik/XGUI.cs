@@ -262,14 +262,14 @@ namespace CyraVia.SoldeVik
 			}
 			
 			Assembly[] projAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-			foreach (Assembly t1 in projAssemblies) 
+			foreach (Assembly assembly in projAssemblies) 
 			{
-				if (t1.ManifestModule is System.Reflection.Emit.ModuleBuilder)
+				if (assembly.ManifestModule is System.Reflection.Emit.ModuleBuilder)
 				{
 					continue;
 				}
 				
-				returnType = t1.GetTypes().Where(t => IsTypeNameMatching(t, name)).FirstOrDefault();
+				returnType = assembly.GetTypes().Where(t => IsTypeNameMatching(t, name)).FirstOrDefault();
 				if (returnType != null)
 				{
 					return (returnType);
@@ -315,15 +315,15 @@ namespace CyraVia.SoldeVik
 			List<Type> matchedTypes = new List<Type>();
 			
 			Assembly[] projAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-			foreach (Assembly t1 in projAssemblies) 
+			foreach (Assembly assembly in projAssemblies) 
 			{
-				if (t1.ManifestModule is System.Reflection.Emit.ModuleBuilder)
+				if (assembly.ManifestModule is System.Reflection.Emit.ModuleBuilder)
 				{
 					continue;
 				}
 				
 				matchedTypes.AddRange(
-					t1.GetTypes().Where(
+					assembly.GetTypes().Where(
 						t=> 
 						(t.Name==name) 
 						|| (t.FullName==name) 
@@ -345,15 +345,15 @@ namespace CyraVia.SoldeVik
 			List<Type> targetTypes = new List<Type>();
 			
 			Assembly[] projAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-			foreach (Assembly t1 in projAssemblies) 
+			foreach (Assembly assembly in projAssemblies) 
 			{
-				if (t1.ManifestModule is System.Reflection.Emit.ModuleBuilder)
+				if (assembly.ManifestModule is System.Reflection.Emit.ModuleBuilder)
 				{
 					continue;
 				}
 				
 				// Includes abstract classes, and MonoBehaviour and ScriptableObject themselves.
-				targetTypes.AddRange(t1.GetTypes().Where(mytype => (typeof(MonoBehaviour).IsAssignableFrom( mytype ) || typeof(ScriptableObject).IsAssignableFrom( mytype ))  && mytype.IsClass ));
+				targetTypes.AddRange(assembly.GetTypes().Where(mytype => (typeof(MonoBehaviour).IsAssignableFrom( mytype ) || typeof(ScriptableObject).IsAssignableFrom( mytype ))  && mytype.IsClass ));
 			}
 			
 			return (targetTypes);
