@@ -87,11 +87,11 @@ namespace CyraVia.SoldeVik
                         // type, so a value field and a data-source field use different
                         // constructors.
                         baseDataField = (IDataField)Activator.CreateInstance(newType, new object[] { owner, name, chosenValue });
-                        ((IDataField)baseDataField).RequiredSourceType = reqSt;
+                        baseDataField.RequiredSourceType = reqSt;
                         return baseDataField;
                     case SourceType.DataSource:
                         baseDataField = (IDataField)Activator.CreateInstance(newType, new object[] { owner, name, getData, setData });
-                        ((IDataField)baseDataField).RequiredSourceType = reqSt;
+                        baseDataField.RequiredSourceType = reqSt;
                         return baseDataField;
                     default:
                         break;

@@ -198,7 +198,6 @@ namespace CyraVia.SoldeVik
         }
         public virtual string GetDataFieldsXML()
         {
-            // reflectionWork
             Type type = GetType();
             // Reflection collects every public field whose declared type implements IDataField. A
             // field declared as the IDataField interface itself is not picked up, because an

@@ -145,8 +145,6 @@ namespace CyraVia.SoldeVik
         public virtual void Display(bool editMode = false )
         {
             GUI.skin = Skin;
-            var _originalBGColor = GUI.backgroundColor;
-            var _originalContentColor = GUI.contentColor;
 
             for ( int i = 0; i < Children.Count; i++)
             {
@@ -486,7 +484,7 @@ namespace CyraVia.SoldeVik
             StringBuilder sb = new StringBuilder();
 
             // Version is written as 0.9.
-            sb.AppendFormat("<project versionMajor=\"{0}\" versionMinor=\"{1}\" >\r\n", 0, 9);
+            sb.AppendFormat("<project versionMajor=\"{0}\" versionMinor=\"{1}\" >\r\n", XGUI.VERSION_MAJOR, XGUI.VERSION_MINOR);
             sb.AppendLine(_Settings.ToXML());
             sb.AppendLine(GetVariablesXML());
             sb.AppendLine("<elements>");
@@ -831,14 +829,14 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public ControlVariable FindVariableInScope( Element fromElement, string variableName)
         {
-            IElement obj = fromElement as IElement;
+            IElement obj = fromElement;
             ControlVariable result = null;
             while( obj != null && result == null)
             {
                 result = fromElement.GetVariableByName(variableName);
                 if (result != null) return result;
 
-                obj = obj.Parent as IElement;
+                obj = obj.Parent;
             }
 
             result = GetVariableByName(variableName);
