@@ -352,7 +352,7 @@ public static class XMLUtilities
     #region vector
 
     /// <summary>
-    /// Format is colon-separated, such as "1.5:2" giving (1.5, 2), matching SeralizeVector2 output.
+    /// Format is colon-separated, such as "1.5:2" giving (1.5, 2), matching SerializeVector2 output.
     /// </summary>
     public static object DeserializeVector2(string data)
     {
@@ -429,7 +429,7 @@ public static class XMLUtilities
         throw new Exception("DeserializeVector2: invalid data values");
     }
 
-    public static string SeralizeVector2(object value)
+    public static string SerializeVector2(object value)
     {
         Vector2 vec = (Vector2)value;
         // Uses current culture formatting, so the output round-trips only under the same culture
@@ -438,13 +438,13 @@ public static class XMLUtilities
 
     }
 
-    public static string SeralizeVector3(object value)
+    public static string SerializeVector3(object value)
     {
         Vector3 vec = (Vector3)value;
         return System.String.Format("{0}:{1}:{2}", vec.x, vec.y, vec.z);
     }
 
-    public static string SeralizeVector4(object value)
+    public static string SerializeVector4(object value)
     {
         Vector4 vec = (Vector4)value;
         return System.String.Format("{0}:{1}:{2}:{3}", vec.x, vec.y, vec.z, vec.w);

@@ -161,7 +161,7 @@ namespace CyraVia.SoldeVik
 				DefaultEditors.ShowDefaultEditor(variable.Type, ref newValue);
 				variable.Value = newValue;
 
-				if (variable.UseInitializer) XGUIEditor.DisplayDataFieldEditor(element,variable.Intializer, project);
+				if (variable.UseInitializer) XGUIEditor.DisplayDataFieldEditor(element,variable.Initializer, project);
 				GUILayout.EndVertical();
 				GUILayout.EndHorizontal();
 			}

@@ -114,7 +114,7 @@ namespace CyraVia.SoldeVik
         [InitializeOnLoadMethod]
         public static void EditorInitializ_XGUI()
         {
-            XGUI.Initializ_XGUI();
+            XGUI.InitializeXGUI();
             _XGUI_FOLDER = PathUtilities.GetXGUIPath();
             _TemplateManager = TemplateManager.Instance;
 

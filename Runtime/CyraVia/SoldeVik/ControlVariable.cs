@@ -42,7 +42,7 @@ namespace CyraVia.SoldeVik
         private object _Value;
 
         private bool _UseInitializer;
-        private IDataField _Intializer;
+        private IDataField _Initializer;
 
         public bool ShowDetails = false;
 
@@ -101,7 +101,7 @@ namespace CyraVia.SoldeVik
         public Type FirstGenericType { get { return _FirstGenericType; } }
         public Type SecondGenericType { get { return _SecondGenericType; } }
         public bool UseInitializer { get { return _UseInitializer; } }
-        public IDataField Intializer { get { return _Intializer; } }
+        public IDataField Initializer { get { return _Initializer; } }
         
         #endregion
 
@@ -133,7 +133,7 @@ namespace CyraVia.SoldeVik
             _PropertyHasGet = true;
             _PropertyHasSet = true;
             _UseInitializer = false;
-            _Intializer = null;
+            _Initializer = null;
             _Value = null;
         }
 
@@ -398,8 +398,8 @@ namespace CyraVia.SoldeVik
                 
                 _UseInitializer = true;
                 // The initializer data field takes over initialization, so _Value is left null.
-                _Intializer = DataField.Create("Initializer", parent, _Type);
-                _Intializer.UseSet = false;
+                _Initializer = DataField.Create("Initializer", parent, _Type);
+                _Initializer.UseSet = false;
             }
             else
             {
@@ -465,9 +465,9 @@ namespace CyraVia.SoldeVik
 
             // The initializer is written as a child element named "initializer", which
             // CreateFromXMLNode looks up again on load.
-            if (_Intializer != null)
+            if (_Initializer != null)
             {
-                outXml.InnerText += _Intializer.ToXML("initializer");
+                outXml.InnerText += _Initializer.ToXML("initializer");
             }
 
             return outXml.ToString();
@@ -604,7 +604,7 @@ namespace CyraVia.SoldeVik
                 // Whenever the element is present, UseInitializer is set to true, even if
                 // FromXMLNode returns null.
                 var newDataField = DataField.FromXMLNode(project, owner, initNode);
-                newVariable._Intializer = newDataField;
+                newVariable._Initializer = newDataField;
                 newVariable._UseInitializer = true;
             }
 

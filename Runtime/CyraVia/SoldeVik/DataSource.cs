@@ -203,7 +203,7 @@ namespace CyraVia.SoldeVik
                 }
 
                 // The parameter list is taken from the constructor child itself, the last link.
-                buildPatameterString(codeGen, _Children[ChildCount - 1]);
+                buildParameterString(codeGen, _Children[ChildCount - 1]);
                 return codeGen.ToString();
             }
 
@@ -218,7 +218,7 @@ namespace CyraVia.SoldeVik
             codeGen.Append(GetChildName(ChildCount - 1));
             if (endLinkType == DataSourceLinkType.Method)
             {
-                buildPatameterString(codeGen, _Children[ChildCount - 1]);
+                buildParameterString(codeGen, _Children[ChildCount - 1]);
             }
 
             return codeGen.ToString();
@@ -230,7 +230,7 @@ namespace CyraVia.SoldeVik
         /// the comma depends on the index rather than on what was written before, so a skipped
         /// first value still leaves a leading ", " on the next one.
         /// </summary>
-        private void buildPatameterString(StringBuilder sb, DataSourceChild child)
+        private void buildParameterString(StringBuilder sb, DataSourceChild child)
         {
             sb.Append("(");
             for (int i = 0; i < child.MethodParameterTypes.Count; i++)

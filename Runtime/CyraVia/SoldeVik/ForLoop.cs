@@ -78,8 +78,8 @@ namespace CyraVia.SoldeVik
         /// <summary>
         /// A count of iterations used to warn when the loop gets out of control.
         /// </summary>
-        private int safteyCount = 0;
-        private const int safteyLimit = 1000;
+        private int safetyCount = 0;
+        private const int safetyLimit = 1000;
 
         public ForLoop()
 			: base()
@@ -103,7 +103,7 @@ namespace CyraVia.SoldeVik
             // The counter is reset on each Display so the warning below counts per pass, not
             // across passes.
             iValue = IntialValue.Value;
-            safteyCount = 0;
+            safetyCount = 0;
 
             // The comparison is checked before each iteration, so with EQ the loop runs only while
             // cValue equals MaxValue; with InitialValue 0, MaxValue 5 and step 1, EQ runs zero
@@ -111,41 +111,41 @@ namespace CyraVia.SoldeVik
             switch(EqualityCheck)
             {
                 case XGUI.EqualityOperators.EQ:
-                    for(cValue = iValue;cValue == MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue == MaxValue.Value && safetyCount < safetyLimit;cValue+= StepValue.Value)
                     {
-                        ForLoopInernal(showDraggable);
+                        ForLoopInternal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.GT:
-                    for(cValue = iValue;cValue > MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue > MaxValue.Value && safetyCount < safetyLimit;cValue+= StepValue.Value)
                     {
-                        ForLoopInernal(showDraggable);
+                        ForLoopInternal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.GTEQ:
-                    for(cValue = iValue;cValue >= MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue >= MaxValue.Value && safetyCount < safetyLimit;cValue+= StepValue.Value)
                     {
-                        ForLoopInernal(showDraggable);
+                        ForLoopInternal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.LT:
-                    for(cValue = iValue;cValue < MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue < MaxValue.Value && safetyCount < safetyLimit;cValue+= StepValue.Value)
                     {
-                        ForLoopInernal(showDraggable);
+                        ForLoopInternal(showDraggable);
                     }
                     break;
                 case XGUI.EqualityOperators.LTEQ:
-                    for(cValue = iValue;cValue <= MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue <= MaxValue.Value && safetyCount < safetyLimit;cValue+= StepValue.Value)
                     {
-                        ForLoopInernal(showDraggable);
+                        ForLoopInternal(showDraggable);
                     }
                     break;
                 // NE ends only if stepping lands exactly on MaxValue; from 0 with step 2 toward 5
                 // it never does, and the safety count ends it.
                 case XGUI.EqualityOperators.NE:
-                    for(cValue = iValue;cValue != MaxValue.Value && safteyCount < safteyLimit;cValue+= StepValue.Value)
+                    for(cValue = iValue;cValue != MaxValue.Value && safetyCount < safetyLimit;cValue+= StepValue.Value)
                     {
-                        ForLoopInernal(showDraggable);
+                        ForLoopInternal(showDraggable);
                     }
                     break;
             }
@@ -155,7 +155,7 @@ namespace CyraVia.SoldeVik
         /// Publishes the current value to the control variable before the children run so they can
         /// read it.
         /// </summary>
-        protected void ForLoopInernal(bool showDraggable)
+        protected void ForLoopInternal(bool showDraggable)
         {
             controlValue.Value = cValue;
 
@@ -169,9 +169,9 @@ namespace CyraVia.SoldeVik
                 child.Display(showDraggable);
             }
 
-            safteyCount++;
+            safetyCount++;
             // Logs once, at the thousandth iteration, which also ends the loop.
-            if (safteyCount == safteyLimit)
+            if (safetyCount == safetyLimit)
             {
                 Debug.Log("XGUI: ForLoop element: Your foor loop seems to be out of control. It has be pre-maturely ended for you. Please fix this as performance will be degraded until you do so.");
             }

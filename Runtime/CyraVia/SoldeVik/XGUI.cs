@@ -129,11 +129,11 @@ namespace CyraVia.SoldeVik
 		public static void RegisterDataSerializers()
 		{
 			if (!XMLUtilities.TypeSerializers.ContainsKey(typeof(Vector2)))
-				XMLUtilities.TypeSerializers.Add(typeof(Vector2), XMLUtilities.SeralizeVector2);
+				XMLUtilities.TypeSerializers.Add(typeof(Vector2), XMLUtilities.SerializeVector2);
 			if (!XMLUtilities.TypeSerializers.ContainsKey(typeof(Vector3)))
-				XMLUtilities.TypeSerializers.Add(typeof(Vector3), XMLUtilities.SeralizeVector3);
+				XMLUtilities.TypeSerializers.Add(typeof(Vector3), XMLUtilities.SerializeVector3);
 			if (!XMLUtilities.TypeSerializers.ContainsKey(typeof(Vector4)))
-				XMLUtilities.TypeSerializers.Add(typeof(Vector4), XMLUtilities.SeralizeVector4);
+				XMLUtilities.TypeSerializers.Add(typeof(Vector4), XMLUtilities.SerializeVector4);
 		}
 		
 		public static void RegisterDataDeserializers()
@@ -377,7 +377,7 @@ namespace CyraVia.SoldeVik
 		/// Project types are registered before elements and basic types.
 		/// </summary>
 		[RuntimeInitializeOnLoadMethod]
-		public static void Initializ_XGUI()
+		public static void InitializeXGUI()
 		{
 			if (HasInitialized)
 				return;

@@ -201,7 +201,7 @@ namespace CyraVia.SoldeVik {
         /// by the saved "fieldname" through reflection, so renaming a field breaks loading of older
         /// saves.
         /// </summary>
-        public virtual void InitalizeBaseDataFields() {
+        public virtual void InitializeBaseDataFields() {
             _ExpandWidth = new DataField<bool>(this, "_ExpandWidth", false, false, SourceType.None);
             _ExpandHeight = new DataField<bool>(this, "_ExpandHeight", false, false, SourceType.None);
             _BackgroundColor = new DataField<Color32>(this, "_BackgroundColor", Color.white, false, SourceType.None);
@@ -223,7 +223,7 @@ namespace CyraVia.SoldeVik {
         /// An element counts as dynamic when any of its text, image or tooltip is bound to a data
         /// source. Null fields are skipped.
         /// </summary>
-        public virtual bool IsContentDyanmic() {
+        public virtual bool IsContentDynamic() {
             if (_ContentText != null && _ContentText.Source == SourceType.DataSource)
                 return true;
             else if (_ContentImage != null && _ContentImage.Source == SourceType.DataSource)
@@ -244,7 +244,7 @@ namespace CyraVia.SoldeVik {
             Children = new List<XGUIElement>();
             content = new GUIContent();
             PositionType = XGUI.ElementPositionType.Automatic;
-            InitalizeBaseDataFields();
+            InitializeBaseDataFields();
         }
 
         /// <summary>
