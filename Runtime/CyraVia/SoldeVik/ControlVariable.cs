@@ -276,8 +276,8 @@ namespace CyraVia.SoldeVik
                 // get that type.
                 if (baseType == typeof(Array))
                 {
-                    var intAry = Array.CreateInstance(_FirstGenericType, 0);                    
-                    _Type = intAry.GetType();
+                    var emptyArray = Array.CreateInstance(_FirstGenericType, 0);                    
+                    _Type = emptyArray.GetType();
                 }
                 else
                 {
@@ -573,8 +573,8 @@ namespace CyraVia.SoldeVik
                     if (baseType == typeof(Array))
                     {
                         newVariable._FirstGenericType = XGUI.FindType(newVariable._FirstGenericFieldStr);
-                        var intAry = Array.CreateInstance(newVariable._FirstGenericType, 0);
-                        newVariable._Type = intAry.GetType();
+                        var emptyArray = Array.CreateInstance(newVariable._FirstGenericType, 0);
+                        newVariable._Type = emptyArray.GetType();
                     }
                     else
                     {

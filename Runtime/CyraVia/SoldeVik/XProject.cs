@@ -576,14 +576,14 @@ namespace CyraVia.SoldeVik
         public XGUIElement createElementFromXMLNode(System.Xml.XmlNode node, IElement parent, bool rebootNow = false)
         {
             string type = node.Attributes["type"].Value;
-            ElementGroups.GroupTypes type2 = node.Attributes["groupType"] != null ?
+            ElementGroups.GroupTypes groupType = node.Attributes["groupType"] != null ?
                             (ElementGroups.GroupTypes)Enum.Parse(typeof( ElementGroups.GroupTypes), 
                                                                    node.Attributes["groupType"].Value) :
                                                                    ElementGroups.GroupTypes.GUI;
-            Type uiElementType = ElementTable.GetElementTypeByName( type, type2 );
+            Type uiElementType = ElementTable.GetElementTypeByName( type, groupType );
             if (uiElementType == null)
             {
-                Debug.Log("CreateElementFromXMLNode: invalid element type '"+type+"' : '" + type2 + "'");
+                Debug.Log("CreateElementFromXMLNode: invalid element type '"+type+"' : '" + groupType + "'");
                 return null;
             }
             
@@ -1001,17 +1001,17 @@ namespace CyraVia.SoldeVik
 
         #region Xml Serialization methods
         
-        static readonly string[] eNames = new string[] { "name", "type", "parentFolder",
+        static readonly string[] attributeNames = new string[] { "name", "type", "parentFolder",
                                                         "saveFile", "skin", "menuLink" };
         public string ToXML()
         {
             XMLElementOutput element = new XMLElementOutput("settings", "");
-            element.addAttribute(eNames[0], _Name);
-            if (_ProjectTypeData != null) element.addAttribute(eNames[1], _ProjectTypeData.Name);
-            element.addAttribute(eNames[2], _ParentFolder);
-            element.addAttribute(eNames[3], _SaveFile);
-            element.addAttribute(eNames[4], _BaseSkinName);
-            element.addAttribute(eNames[5], _MenuLink);
+            element.addAttribute(attributeNames[0], _Name);
+            if (_ProjectTypeData != null) element.addAttribute(attributeNames[1], _ProjectTypeData.Name);
+            element.addAttribute(attributeNames[2], _ParentFolder);
+            element.addAttribute(attributeNames[3], _SaveFile);
+            element.addAttribute(attributeNames[4], _BaseSkinName);
+            element.addAttribute(attributeNames[5], _MenuLink);
             element.addAttribute("namespace", _TargetNamespace);
 
             foreach ( var property in Properties)
@@ -1046,9 +1046,9 @@ namespace CyraVia.SoldeVik
                 throw new Exception("XProjectSettings: FromXMLNode: settings node has no attributes.");
             }
 
-            if (node.Attributes[eNames[0]]!=null)
+            if (node.Attributes[attributeNames[0]]!=null)
             {
-                _Name = node.Attributes[eNames[0]].Value;
+                _Name = node.Attributes[attributeNames[0]].Value;
             }
 
             // A missing type attribute falls back to "EditorWindow".
@@ -1060,20 +1060,20 @@ namespace CyraVia.SoldeVik
                 throw new Exception("Unable to locate layout type...");
             }
 
-            if (node.Attributes[eNames[2]]!=null)
-                _ParentFolder = node.Attributes[eNames[2]].Value;
+            if (node.Attributes[attributeNames[2]]!=null)
+                _ParentFolder = node.Attributes[attributeNames[2]].Value;
 
-            if (node.Attributes[eNames[3]]!=null)
-                _SaveFile = node.Attributes[eNames[3]].Value;
+            if (node.Attributes[attributeNames[3]]!=null)
+                _SaveFile = node.Attributes[attributeNames[3]].Value;
 
-            if (node.Attributes[eNames[4]] != null)
+            if (node.Attributes[attributeNames[4]] != null)
             {
-                _BaseSkinName = node.Attributes[eNames[4]].Value;
+                _BaseSkinName = node.Attributes[attributeNames[4]].Value;
             }
 
-            if (node.Attributes[eNames[5]] != null)
+            if (node.Attributes[attributeNames[5]] != null)
             {
-                _MenuLink = node.Attributes[eNames[5]].Value;
+                _MenuLink = node.Attributes[attributeNames[5]].Value;
             }
 
             _TargetNamespace = XMLUtilities.ReadAttribute<string>(node, "namespace", "");
