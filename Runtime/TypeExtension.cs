@@ -32,11 +32,11 @@ public static class TypeExtension
         return query.ToArray<MethodInfo>();
     }
 
-    public static MethodInfo GetExtensionMethod(this Type t, string MethodeName)
+    public static MethodInfo GetExtensionMethod(this Type t, string methodName)
     {
         var extensionMethods = t.GetExtensionMethods();
 
-        var query = extensionMethods.Where((methode) => { return methode.Name == MethodeName; });
+        var query = extensionMethods.Where((method) => { return method.Name == methodName; });
 
         // Returns null when no extension method has that name; with overloads the first found
         // wins.

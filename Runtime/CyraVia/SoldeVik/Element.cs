@@ -180,20 +180,20 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public virtual string GetVariablesXML()
         {
-            StringBuilder varibleXML = new StringBuilder();
+            StringBuilder variableXML = new StringBuilder();
             if (_variables != null)
             {
                 if (_variables.Count > 0)
                 {
-                    varibleXML.AppendLine("<variables>");
+                    variableXML.AppendLine("<variables>");
                     for (int idx = 0; idx < _variables.Count; idx++)
                     {
-                        varibleXML.AppendLine(_variables[idx].ToXML());
+                        variableXML.AppendLine(_variables[idx].ToXML());
                     }
-                    varibleXML.AppendLine("</variables>");
+                    variableXML.AppendLine("</variables>");
                 }
             }
-            return varibleXML.ToString();
+            return variableXML.ToString();
 
         }
         public virtual string GetDataFieldsXML()

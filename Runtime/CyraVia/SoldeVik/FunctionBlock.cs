@@ -62,7 +62,7 @@ namespace CyraVia.SoldeVik
         public object Execute(bool editMode = false)
         {
             // Runs the children with parameters left as they are; always returns null.
-            Layout.DisplayElementChildrent(this, editMode);
+            Layout.DisplayElementChildren(this, editMode);
             return null;
         }
 
@@ -86,7 +86,7 @@ namespace CyraVia.SoldeVik
                     Parameters[i].Value = parameters[i].Value;
                 }
             }
-            Layout.DisplayElementChildrent(this, editMode);
+            Layout.DisplayElementChildren(this, editMode);
             return null;
         }
 
@@ -114,7 +114,7 @@ namespace CyraVia.SoldeVik
 					Parameters[i].Value = parameterValues[i];
                 }
             }
-            Layout.DisplayElementChildrent(this, editMode);
+            Layout.DisplayElementChildren(this, editMode);
 			return null;
 		}
 

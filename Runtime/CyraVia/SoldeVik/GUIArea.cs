@@ -69,7 +69,7 @@ namespace CyraVia.SoldeVik
             // Children are drawn between BeginArea and EndArea, so they are positioned and clipped
             // inside this rectangle. Every BeginArea needs its EndArea, or the IMGUI layout stack
             // stays unbalanced.
-            Layout.DisplayElementChildrent(this, showDraggable);
+            Layout.DisplayElementChildren(this, showDraggable);
 
             GUILayout.EndArea();
 

@@ -53,7 +53,7 @@ namespace CyraVia.SoldeVik
 
             // Children must be drawn between BeginHorizontal and EndHorizontal to share the row.
             // Removing EndHorizontal would unbalance the layout stack.
-            Layout.DisplayElementChildrent(this, showDraggable);
+            Layout.DisplayElementChildren(this, showDraggable);
             
             GUILayout.EndHorizontal();
         }

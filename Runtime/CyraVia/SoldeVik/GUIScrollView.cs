@@ -119,7 +119,7 @@ namespace CyraVia.SoldeVik
             // BeginScrollView returns the new offset after user input, so it is written back each
             // pass; EndScrollView below must always pair with this call.
             ScrollPos.Value = GUILayout.BeginScrollView(ScrollPos.Value, AlwaysShowHorizontal.Value, AlwaysShowVertical.Value, getLayoutOptions());
-            Layout.DisplayElementChildrent(this,showDraggable);
+            Layout.DisplayElementChildren(this,showDraggable);
             GUILayout.EndScrollView();
         }
 

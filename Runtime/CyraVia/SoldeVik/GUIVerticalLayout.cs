@@ -107,7 +107,7 @@ namespace CyraVia.SoldeVik
 
             // Children must be drawn between BeginVertical and EndVertical to be stacked inside
             // this group.
-            Layout.DisplayElementChildrent(this,showDraggable);
+            Layout.DisplayElementChildren(this,showDraggable);
             GUI.backgroundColor = t;
 
             GUILayout.EndVertical();

@@ -51,7 +51,7 @@ namespace CyraVia.SoldeVik {
         XGUIElement FindTopPositionContainer(Vector2 position);
 
         void Display(bool editMode = false);
-        void DisplayElementChildrent(XGUIElement element, bool editMode);
+        void DisplayElementChildren(XGUIElement element, bool editMode);
 
         XGUIElement AddUIElement(Type type);
         XGUIElement AddUIElementAsChild(Type elementType, IElement parent);

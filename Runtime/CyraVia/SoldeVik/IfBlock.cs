@@ -227,7 +227,7 @@ namespace CyraVia.SoldeVik
 
             if (displayChildren)
             {
-                Layout.DisplayElementChildrent(this, showDraggable);
+                Layout.DisplayElementChildren(this, showDraggable);
             }
         }
         /// <summary>

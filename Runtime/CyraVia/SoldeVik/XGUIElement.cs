@@ -672,10 +672,10 @@ namespace CyraVia.SoldeVik {
 
             txtComp.text = text;
 
-            var targetSytleName = MyStyleName;
+            var targetStyleName = MyStyleName;
 
-            if (!string.IsNullOrEmpty(targetSytleName)) {
-                var targetStyle = this.Layout.Skin.GetStyle(targetSytleName);
+            if (!string.IsNullOrEmpty(targetStyleName)) {
+                var targetStyle = this.Layout.Skin.GetStyle(targetStyleName);
 
                 if (targetStyle != null) {
                     txtComp.color = targetStyle.normal.textColor;
@@ -702,10 +702,10 @@ namespace CyraVia.SoldeVik {
 
             if (imgComp == null) return;
 
-            var targetSytleName = MyStyleName;
+            var targetStyleName = MyStyleName;
 
-            if (!string.IsNullOrEmpty(targetSytleName)) {
-                var targetStyle = this.Layout.Skin.GetStyle(targetSytleName);
+            if (!string.IsNullOrEmpty(targetStyleName)) {
+                var targetStyle = this.Layout.Skin.GetStyle(targetStyleName);
 
                 if (targetStyle != null) {
                     if (targetStyle.normal.background != null) {

@@ -200,7 +200,7 @@ namespace CyraVia.SoldeVik
             #endregion
         }
 
-        public virtual void DisplayElementChildrent ( XGUIElement element, bool editMode = false )
+        public virtual void DisplayElementChildren ( XGUIElement element, bool editMode = false )
         {
             for (int i = 0; i < element.Children.Count; i++)
             {
