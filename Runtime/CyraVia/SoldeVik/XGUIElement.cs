@@ -305,8 +305,6 @@ namespace CyraVia.SoldeVik {
         /// layout call.
         /// </summary>
         public void checkEvents() {
-            var curevent = UnityEngine.Event.current;
-
             for (int i = 0; i < EventHandlers.Count; i++) {
                 if (EventHandlers[i].InsideElementRect) {
                     if (this.PositionType == XGUI.ElementPositionType.Specify) {

@@ -213,11 +213,11 @@ namespace CyraVia.SoldeVik
 		/// <summary>
 		/// Returns -1 when no custom style has that name.
 		/// </summary>
-		public static int FindStyleIndexByName(GUISkin style, string name)
+		public static int FindStyleIndexByName(GUISkin skin, string name)
 		{
-			for (int s = 0; s < style.customStyles.Length; s++)
+			for (int s = 0; s < skin.customStyles.Length; s++)
 			{
-				if (style.customStyles[s].name == name)
+				if (skin.customStyles[s].name == name)
 					return (s);
 			}
 			return (-1);
