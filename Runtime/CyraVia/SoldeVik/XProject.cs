@@ -224,12 +224,12 @@ namespace CyraVia.SoldeVik
         /// Adds an existing element under the given element rather than at the top level of the
         /// hierarchy.
         /// </summary>
-        public virtual void AddElementToChild(XGUIElement element, XGUIElement child)
+        public virtual void AddElementToChild(XGUIElement element, XGUIElement targetElement)
         {
             elementCount++;
             element.Layout = this;
             allChildren.Add(element);
-            child.AddChild(element);
+            targetElement.AddChild(element);
             _ActiveGUIElement = element;
             element.Name = element.ElementName + "_" + elementCount;
             if (OnAltered != null) OnAltered();
@@ -304,9 +304,9 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// The child parameter is reassigned locally only, so the active element is left unchanged.
+        /// The targetElement parameter is reassigned locally only, so the active element is left unchanged.
         /// </summary>
-        public virtual XGUIElement AddElementToChild(Type type, XGUIElement child)
+        public virtual XGUIElement AddElementToChild(Type type, XGUIElement targetElement)
         {
             elementCount++;
             XGUIElement uiElement = Activator.CreateInstance(type) as XGUIElement;
@@ -314,10 +314,10 @@ namespace CyraVia.SoldeVik
             uiElement.Name = uiElement.ElementName + "_" + elementCount;
             allChildren.Add(uiElement);
 
-            uiElement.Parent = child;
-            child.Children.Add(uiElement);
-            child.DisplayChildrenInEditor = true;
-            child = uiElement;
+            uiElement.Parent = targetElement;
+            targetElement.Children.Add(uiElement);
+            targetElement.DisplayChildrenInEditor = true;
+            targetElement = uiElement;
 
             if (OnAltered != null) OnAltered();
             if (OnElementAdded != null) OnElementAdded(uiElement);
