@@ -114,7 +114,7 @@ namespace CyraVia.SoldeVik
         [InitializeOnLoadMethod]
         public static void EditorInitializ_XGUI()
         {
-            XGUI.Initializ_XGUI();
+            XGUI.InitializeXGUI();
             _XGUI_FOLDER = PathUtilities.GetXGUIPath();
             _TemplateManager = TemplateManager.Instance;
 
@@ -258,7 +258,7 @@ namespace CyraVia.SoldeVik
         public static void LoadLayoutFromFile(string layoutPath)
         {
             var p = XProject.LoadProject(layoutPath);
-            p.Settings.TypeData.ControllerType.LoadProjectInEditor(p);
+            p.Settings.TypeData.Controller.LoadProjectInEditor(p);
         }
 
         /// <summary>

@@ -28,20 +28,20 @@ namespace CyraVia.SoldeVik
 			public readonly string IconPath;
 			public readonly Type ProjectType;
 			public readonly Type PreviewType;
-			public readonly IProjectController ControllerType;
+			public readonly IProjectController Controller;
 			
 			public ProjectTypeData()
 			{
 			}
 			
-			public ProjectTypeData(string name, bool editorOnly, string iconPath, Type projectType, Type previewWindowType, IProjectController controllerType)
+			public ProjectTypeData(string name, bool editorOnly, string iconPath, Type projectType, Type previewWindowType, IProjectController controller)
 			{
 				Name = name;
 				EditorOnly = editorOnly;
 				IconPath = iconPath;
 				PreviewType = previewWindowType;
 				ProjectType = projectType;
-				ControllerType = controllerType;
+				Controller = controller;
 			}
 		}
 		
@@ -61,16 +61,16 @@ namespace CyraVia.SoldeVik
 		public static void FindAndRegisterAllTypes()
 		{
 			Assembly[] projAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-			foreach (Assembly t1 in projAssemblies) 
+			foreach (Assembly assembly in projAssemblies) 
 			{
 				// Dynamic assemblies built with Reflection.Emit are skipped, because GetTypes on
 				// them can throw.
-				if (t1.ManifestModule is ModuleBuilder)
+				if (assembly.ManifestModule is ModuleBuilder)
 				{
 					continue;
 				}
 				
-				System.Type[] currentAssemblyTypes = t1.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectType))).ToArray();
+				System.Type[] currentAssemblyTypes = assembly.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectType))).ToArray();
 
 				for(int i=0;i< currentAssemblyTypes.Length; i++)
 				{
@@ -105,13 +105,13 @@ namespace CyraVia.SoldeVik
 		internal static Type findControllerForType(Type targetType)
 		{
 			Assembly[] projAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-			foreach (Assembly t1 in projAssemblies) 
+			foreach (Assembly assembly in projAssemblies) 
 			{
-				if (t1.ManifestModule is ModuleBuilder)
+				if (assembly.ManifestModule is ModuleBuilder)
 				{
 					continue;
 				}
-				System.Type[] currentAssemblyTypes = t1.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectController))).ToArray();
+				System.Type[] currentAssemblyTypes = assembly.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectController))).ToArray();
 				for (int tindex = 0; tindex < currentAssemblyTypes.Length; tindex++)
 				{
 					RegisterProjectController layoutController = (RegisterProjectController) Attribute.GetCustomAttribute(currentAssemblyTypes[tindex], typeof(RegisterProjectController));
@@ -130,13 +130,13 @@ namespace CyraVia.SoldeVik
 		internal static Type findPreviewForType(Type targetType)
 		{
 			Assembly[] projAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-			foreach (Assembly t1 in projAssemblies) 
+			foreach (Assembly assembly in projAssemblies) 
 			{
-				if (t1.ManifestModule is ModuleBuilder)
+				if (assembly.ManifestModule is ModuleBuilder)
 				{
 					continue;
 				}
-				System.Type[] currentAssemblyTypes = t1.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectPreview))).ToArray();
+				System.Type[] currentAssemblyTypes = assembly.GetTypes().Where((Type t) => Attribute.IsDefined(t, typeof(RegisterProjectPreview))).ToArray();
 				for (int tindex = 0; tindex < currentAssemblyTypes.Length; tindex++)
 				{
 					RegisterProjectPreview layoutPreview = (RegisterProjectPreview) Attribute.GetCustomAttribute(currentAssemblyTypes[tindex], typeof(RegisterProjectPreview));
@@ -152,14 +152,14 @@ namespace CyraVia.SoldeVik
 		/// If the name is already taken, the existing entry is returned and the new arguments are
 		/// dropped, so a second type with the same Name never replaces the first.
 		/// </summary>
-		internal static ProjectTypeData RegisterLayoutType(string name, bool editorOnly, string iconPath, Type projectType, Type previewWindowType, IProjectController creationControllerType)
+		internal static ProjectTypeData RegisterLayoutType(string name, bool editorOnly, string iconPath, Type projectType, Type previewWindowType, IProjectController controller)
 		{
 			/// If a project is already in dictionary return existing
 			ProjectTypeData currentData = GetTypeData(name);
 			if (currentData != null)
 				return (currentData);
 			
-			currentData = new ProjectTypeData(name, editorOnly, iconPath, projectType, previewWindowType, creationControllerType);
+			currentData = new ProjectTypeData(name, editorOnly, iconPath, projectType, previewWindowType, controller);
 			_TypeDataList.Add(currentData);
 			
 			// Kept in the same order as _TypeDataList, so an index into TypeNames matches
@@ -193,10 +193,10 @@ namespace CyraVia.SoldeVik
 			return (tempData != null) ? tempData.PreviewType : null;
 		}
 		
-		public static IProjectController GetControllerType(string name)
+		public static IProjectController GetController(string name)
 		{
 			ProjectTypeData tempData =  _TypeDataList.FirstOrDefault(p => p.Name == name);
-			return (tempData != null) ? tempData.ControllerType : null;
+			return (tempData != null) ? tempData.Controller : null;
 		}
 	}
 }

@@ -201,7 +201,7 @@ namespace CyraVia.SoldeVik {
         /// by the saved "fieldname" through reflection, so renaming a field breaks loading of older
         /// saves.
         /// </summary>
-        public virtual void InitalizeBaseDataFields() {
+        public virtual void InitializeBaseDataFields() {
             _ExpandWidth = new DataField<bool>(this, "_ExpandWidth", false, false, SourceType.None);
             _ExpandHeight = new DataField<bool>(this, "_ExpandHeight", false, false, SourceType.None);
             _BackgroundColor = new DataField<Color32>(this, "_BackgroundColor", Color.white, false, SourceType.None);
@@ -223,7 +223,7 @@ namespace CyraVia.SoldeVik {
         /// An element counts as dynamic when any of its text, image or tooltip is bound to a data
         /// source. Null fields are skipped.
         /// </summary>
-        public virtual bool IsContentDyanmic() {
+        public virtual bool IsContentDynamic() {
             if (_ContentText != null && _ContentText.Source == SourceType.DataSource)
                 return true;
             else if (_ContentImage != null && _ContentImage.Source == SourceType.DataSource)
@@ -244,7 +244,7 @@ namespace CyraVia.SoldeVik {
             Children = new List<XGUIElement>();
             content = new GUIContent();
             PositionType = XGUI.ElementPositionType.Automatic;
-            InitalizeBaseDataFields();
+            InitializeBaseDataFields();
         }
 
         /// <summary>
@@ -305,8 +305,6 @@ namespace CyraVia.SoldeVik {
         /// layout call.
         /// </summary>
         public void checkEvents() {
-            var curevent = UnityEngine.Event.current;
-
             for (int i = 0; i < EventHandlers.Count; i++) {
                 if (EventHandlers[i].InsideElementRect) {
                     if (this.PositionType == XGUI.ElementPositionType.Specify) {
@@ -672,10 +670,10 @@ namespace CyraVia.SoldeVik {
 
             txtComp.text = text;
 
-            var targetSytleName = MyStyleName;
+            var targetStyleName = MyStyleName;
 
-            if (!string.IsNullOrEmpty(targetSytleName)) {
-                var targetStyle = this.Layout.Skin.GetStyle(targetSytleName);
+            if (!string.IsNullOrEmpty(targetStyleName)) {
+                var targetStyle = this.Layout.Skin.GetStyle(targetStyleName);
 
                 if (targetStyle != null) {
                     txtComp.color = targetStyle.normal.textColor;
@@ -702,10 +700,10 @@ namespace CyraVia.SoldeVik {
 
             if (imgComp == null) return;
 
-            var targetSytleName = MyStyleName;
+            var targetStyleName = MyStyleName;
 
-            if (!string.IsNullOrEmpty(targetSytleName)) {
-                var targetStyle = this.Layout.Skin.GetStyle(targetSytleName);
+            if (!string.IsNullOrEmpty(targetStyleName)) {
+                var targetStyle = this.Layout.Skin.GetStyle(targetStyleName);
 
                 if (targetStyle != null) {
                     if (targetStyle.normal.background != null) {

@@ -145,8 +145,6 @@ namespace CyraVia.SoldeVik
         public virtual void Display(bool editMode = false )
         {
             GUI.skin = Skin;
-            var _originalBGColor = GUI.backgroundColor;
-            var _originalContentColor = GUI.contentColor;
 
             for ( int i = 0; i < Children.Count; i++)
             {
@@ -202,7 +200,7 @@ namespace CyraVia.SoldeVik
             #endregion
         }
 
-        public virtual void DisplayElementChildrent ( XGUIElement element, bool editMode = false )
+        public virtual void DisplayElementChildren ( XGUIElement element, bool editMode = false )
         {
             for (int i = 0; i < element.Children.Count; i++)
             {
@@ -226,12 +224,12 @@ namespace CyraVia.SoldeVik
         /// Adds an existing element under the given element rather than at the top level of the
         /// hierarchy.
         /// </summary>
-        public virtual void AddElementToChild(XGUIElement element, XGUIElement child)
+        public virtual void AddElementToChild(XGUIElement element, XGUIElement targetElement)
         {
             elementCount++;
             element.Layout = this;
             allChildren.Add(element);
-            child.AddChild(element);
+            targetElement.AddChild(element);
             _ActiveGUIElement = element;
             element.Name = element.ElementName + "_" + elementCount;
             if (OnAltered != null) OnAltered();
@@ -306,9 +304,9 @@ namespace CyraVia.SoldeVik
         }
 
         /// <summary>
-        /// The child parameter is reassigned locally only, so the active element is left unchanged.
+        /// The targetElement parameter is reassigned locally only, so the active element is left unchanged.
         /// </summary>
-        public virtual XGUIElement AddElementToChild(Type type, XGUIElement child)
+        public virtual XGUIElement AddElementToChild(Type type, XGUIElement targetElement)
         {
             elementCount++;
             XGUIElement uiElement = Activator.CreateInstance(type) as XGUIElement;
@@ -316,10 +314,10 @@ namespace CyraVia.SoldeVik
             uiElement.Name = uiElement.ElementName + "_" + elementCount;
             allChildren.Add(uiElement);
 
-            uiElement.Parent = child;
-            child.Children.Add(uiElement);
-            child.DisplayChildrenInEditor = true;
-            child = uiElement;
+            uiElement.Parent = targetElement;
+            targetElement.Children.Add(uiElement);
+            targetElement.DisplayChildrenInEditor = true;
+            targetElement = uiElement;
 
             if (OnAltered != null) OnAltered();
             if (OnElementAdded != null) OnElementAdded(uiElement);
@@ -486,7 +484,7 @@ namespace CyraVia.SoldeVik
             StringBuilder sb = new StringBuilder();
 
             // Version is written as 0.9.
-            sb.AppendFormat("<project versionMajor=\"{0}\" versionMinor=\"{1}\" >\r\n", 0, 9);
+            sb.AppendFormat("<project versionMajor=\"{0}\" versionMinor=\"{1}\" >\r\n", XGUI.VERSION_MAJOR, XGUI.VERSION_MINOR);
             sb.AppendLine(_Settings.ToXML());
             sb.AppendLine(GetVariablesXML());
             sb.AppendLine("<elements>");
@@ -578,14 +576,14 @@ namespace CyraVia.SoldeVik
         public XGUIElement createElementFromXMLNode(System.Xml.XmlNode node, IElement parent, bool rebootNow = false)
         {
             string type = node.Attributes["type"].Value;
-            ElementGroups.GroupTypes type2 = node.Attributes["groupType"] != null ?
+            ElementGroups.GroupTypes groupType = node.Attributes["groupType"] != null ?
                             (ElementGroups.GroupTypes)Enum.Parse(typeof( ElementGroups.GroupTypes), 
                                                                    node.Attributes["groupType"].Value) :
                                                                    ElementGroups.GroupTypes.GUI;
-            Type uiElementType = ElementTable.GetElementTypeByName( type, type2 );
+            Type uiElementType = ElementTable.GetElementTypeByName( type, groupType );
             if (uiElementType == null)
             {
-                Debug.Log("CreateElementFromXMLNode: invalid element type '"+type+"' : '" + type2 + "'");
+                Debug.Log("CreateElementFromXMLNode: invalid element type '"+type+"' : '" + groupType + "'");
                 return null;
             }
             
@@ -831,14 +829,14 @@ namespace CyraVia.SoldeVik
         /// </summary>
         public ControlVariable FindVariableInScope( Element fromElement, string variableName)
         {
-            IElement obj = fromElement as IElement;
+            IElement obj = fromElement;
             ControlVariable result = null;
             while( obj != null && result == null)
             {
                 result = fromElement.GetVariableByName(variableName);
                 if (result != null) return result;
 
-                obj = obj.Parent as IElement;
+                obj = obj.Parent;
             }
 
             result = GetVariableByName(variableName);
@@ -892,7 +890,7 @@ namespace CyraVia.SoldeVik
         public static IProject CreateProject(XProjectSettings settings)
         {
           
-            return settings.TypeData.ControllerType.CreateProject( settings);
+            return settings.TypeData.Controller.CreateProject( settings);
         }
     }
 
@@ -1003,17 +1001,17 @@ namespace CyraVia.SoldeVik
 
         #region Xml Serialization methods
         
-        static readonly string[] eNames = new string[] { "name", "type", "parentFolder",
+        static readonly string[] attributeNames = new string[] { "name", "type", "parentFolder",
                                                         "saveFile", "skin", "menuLink" };
         public string ToXML()
         {
             XMLElementOutput element = new XMLElementOutput("settings", "");
-            element.addAttribute(eNames[0], _Name);
-            if (_ProjectTypeData != null) element.addAttribute(eNames[1], _ProjectTypeData.Name);
-            element.addAttribute(eNames[2], _ParentFolder);
-            element.addAttribute(eNames[3], _SaveFile);
-            element.addAttribute(eNames[4], _BaseSkinName);
-            element.addAttribute(eNames[5], _MenuLink);
+            element.addAttribute(attributeNames[0], _Name);
+            if (_ProjectTypeData != null) element.addAttribute(attributeNames[1], _ProjectTypeData.Name);
+            element.addAttribute(attributeNames[2], _ParentFolder);
+            element.addAttribute(attributeNames[3], _SaveFile);
+            element.addAttribute(attributeNames[4], _BaseSkinName);
+            element.addAttribute(attributeNames[5], _MenuLink);
             element.addAttribute("namespace", _TargetNamespace);
 
             foreach ( var property in Properties)
@@ -1048,9 +1046,9 @@ namespace CyraVia.SoldeVik
                 throw new Exception("XProjectSettings: FromXMLNode: settings node has no attributes.");
             }
 
-            if (node.Attributes[eNames[0]]!=null)
+            if (node.Attributes[attributeNames[0]]!=null)
             {
-                _Name = node.Attributes[eNames[0]].Value;
+                _Name = node.Attributes[attributeNames[0]].Value;
             }
 
             // A missing type attribute falls back to "EditorWindow".
@@ -1062,20 +1060,20 @@ namespace CyraVia.SoldeVik
                 throw new Exception("Unable to locate layout type...");
             }
 
-            if (node.Attributes[eNames[2]]!=null)
-                _ParentFolder = node.Attributes[eNames[2]].Value;
+            if (node.Attributes[attributeNames[2]]!=null)
+                _ParentFolder = node.Attributes[attributeNames[2]].Value;
 
-            if (node.Attributes[eNames[3]]!=null)
-                _SaveFile = node.Attributes[eNames[3]].Value;
+            if (node.Attributes[attributeNames[3]]!=null)
+                _SaveFile = node.Attributes[attributeNames[3]].Value;
 
-            if (node.Attributes[eNames[4]] != null)
+            if (node.Attributes[attributeNames[4]] != null)
             {
-                _BaseSkinName = node.Attributes[eNames[4]].Value;
+                _BaseSkinName = node.Attributes[attributeNames[4]].Value;
             }
 
-            if (node.Attributes[eNames[5]] != null)
+            if (node.Attributes[attributeNames[5]] != null)
             {
-                _MenuLink = node.Attributes[eNames[5]].Value;
+                _MenuLink = node.Attributes[attributeNames[5]].Value;
             }
 
             _TargetNamespace = XMLUtilities.ReadAttribute<string>(node, "namespace", "");
