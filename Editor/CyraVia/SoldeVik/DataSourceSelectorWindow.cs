@@ -461,11 +461,11 @@ namespace CyraVia.SoldeVik
         /// <summary>
         /// Returns true when no target type is set, when the target accepts the candidate type, or
         /// when the target is object. The last test reads the window's target type, not the
-        /// returnType argument.
+        /// targetType argument.
         /// </summary>
-        private bool IsTypeSelectable(Type returnType, Type targetType)
+        private bool IsTypeSelectable(Type targetType, Type candidateType)
         {
-            if (returnType == null || targetType == returnType || returnType.IsAssignableFrom(targetType) || returnType == typeof(object) || _TargetReturnType == typeof(UnityEngine.Object))
+            if (targetType == null || candidateType == targetType || targetType.IsAssignableFrom(candidateType) || targetType == typeof(object) || _TargetReturnType == typeof(UnityEngine.Object))
                 return true;
             return false; 
         }
@@ -493,12 +493,12 @@ namespace CyraVia.SoldeVik
                 GUILayout.Label(fields[i].Name, "HierarchyItem");
                 var fieldType = fields[i].FieldType;
                 // In Set mode a readonly or const field cannot be selected.
-                bool isGetAction = SelectionAction == SelectionActionType.Get || !(fields[i].IsInitOnly || fields[i].IsLiteral);
+                bool canSelect = SelectionAction == SelectionActionType.Get || !(fields[i].IsInitOnly || fields[i].IsLiteral);
                 if (!fields[i].FieldType.IsValueType && fieldType != typeof(string))
                 {
                     if (IsTypeSelectable(_TargetReturnType, fieldType))
                     {
-                        if (isGetAction && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
+                        if (canSelect && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             addChild(fields[i].Name, DataSource.DataSourceLinkType.Property, fields[i].FieldType);
                             ReturnSelection();
@@ -514,7 +514,7 @@ namespace CyraVia.SoldeVik
                 {
                     if (IsTypeSelectable(_TargetReturnType, fieldType))
                     {
-                        if (isGetAction && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
+                        if (canSelect && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             addChild(fields[i].Name, DataSource.DataSourceLinkType.Property, fields[i].FieldType);
                             ReturnSelection();
@@ -541,14 +541,14 @@ namespace CyraVia.SoldeVik
                 var propType = properties[i].PropertyType;
                 // In Set mode a property can be selected only if it has a public setter.
                 // Browsing into it with ">" stays available either way.
-                bool isGetAction = (SelectionAction == SelectionActionType.Get
+                bool canSelect = (SelectionAction == SelectionActionType.Get
                     || (SelectionAction == SelectionActionType.Set && properties[i].GetSetMethod() != null));
                 // This branch is chosen with IsPrimitive, unlike the field lists, which use
                 // IsValueType. Non-primitive structs such as Vector2 therefore get the browse
                 // button.
                 if (!properties[i].PropertyType.IsPrimitive && propType != typeof(string))
                 {
-                    if (isGetAction)
+                    if (canSelect)
                     {
                         if (IsTypeSelectable(_TargetReturnType, propType))
                         {
@@ -589,7 +589,7 @@ namespace CyraVia.SoldeVik
                 {
                     if (IsTypeSelectable(_TargetReturnType, propType))
                     {
-                        if (isGetAction && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
+                        if (canSelect && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             var parameters = properties[i].GetIndexParameters();
                             if (parameters.Length > 0)

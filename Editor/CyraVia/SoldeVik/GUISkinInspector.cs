@@ -580,14 +580,14 @@ namespace CyraVia.SoldeVik
             menu.AddSeparator("");
             // Every public static GUIStyle property of EditorStyles becomes an import entry.
             // Properties of any other type are skipped.
-            PropertyInfo[] fields = typeof(EditorStyles).GetProperties(BindingFlags.Static | BindingFlags.Public);
-            for (int i = 0; i < fields.Length; i++)
+            PropertyInfo[] properties = typeof(EditorStyles).GetProperties(BindingFlags.Static | BindingFlags.Public);
+            for (int i = 0; i < properties.Length; i++)
             {
                 // The index is copied per iteration so each menu entry's lambda refers to its own
                 // property, not to the final value of i.
                 int propertyIndex = i;
-                if (fields[i].PropertyType == typeof(GUIStyle))
-                    menu.AddItem(new GUIContent("Import/Editor Styles/" + fields[i].Name), false, () => importSkinFromProperty(fields[propertyIndex]));
+                if (properties[i].PropertyType == typeof(GUIStyle))
+                    menu.AddItem(new GUIContent("Import/Editor Styles/" + properties[i].Name), false, () => importStyleFromProperty(properties[propertyIndex]));
             }
 
             if (AllSkinList != null)
@@ -628,7 +628,7 @@ namespace CyraVia.SoldeVik
         /// Appends a copy of an EditorStyles style to the skin's custom styles. Returns without
         /// change when given null.
         /// </summary>
-        void importSkinFromProperty(PropertyInfo propertyInfo)
+        void importStyleFromProperty(PropertyInfo propertyInfo)
         {
             if (propertyInfo == null) return;
             GUIStyle importStyle = (GUIStyle)propertyInfo.GetValue(null, null);

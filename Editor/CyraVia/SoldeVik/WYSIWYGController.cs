@@ -211,18 +211,16 @@ namespace CyraVia.SoldeVik
       
       Rect overrect = targetElement.LastRealDisplayRect;
       float xright = overrect.xMin + overrect.width;
-      float xbottom = overrect.yMin + overrect.height;
-      // Despite the names, xmiddle is the vertical centre and ymiddle the horizontal centre; the
-      // handle rects below depend on that pairing.
-      float xmiddle = overrect.yMin + overrect.height / 2;
-      float ymiddle = overrect.xMin + overrect.width / 2;
+      float ybottom = overrect.yMin + overrect.height;
+      float ymiddle = overrect.yMin + overrect.height / 2;
+      float xmiddle = overrect.xMin + overrect.width / 2;
       
       //Side handles
       Rect moveRect = new Rect(overrect.x, overrect.y, 24, 24);
       // Handles are 10x10 and sit inside the right and bottom edges, so the element's own rect
       // still contains them.
-      Rect hResizeRect = new Rect(xright - 10 , xmiddle - 5, 10, 10);
-      Rect vResizeRect = new Rect(ymiddle - 5, xbottom - 10, 10, 10);
+      Rect hResizeRect = new Rect(xright - 10 , ymiddle - 5, 10, 10);
+      Rect vResizeRect = new Rect(xmiddle - 5, ybottom - 10, 10, 10);
       // The corner handle takes its x from the right handle and its y from the bottom handle.
       Rect cResizeRect = new Rect(hResizeRect.x, vResizeRect.y, 10, 10);
 
@@ -267,7 +265,7 @@ namespace CyraVia.SoldeVik
       Vector2 center = overrect.center;
                  
       //rotation button on edge
-      Vector2 rotateButtonPosition = new Vector2(xright + 5, xmiddle +   
+      Vector2 rotateButtonPosition = new Vector2(xright + 5, ymiddle +   
                  (targetElement.RotationAmount - 180));
       Rect rotateRect = new Rect(rotateButtonPosition, new Vector2(10, 10));
       doWysiwygDragButton(
@@ -297,7 +295,7 @@ namespace CyraVia.SoldeVik
       Rect duplicateRect = new Rect(overrect.x, topedge - 36, 36, 36);
       Rect setContentTextRect = new Rect(overrect.x + 36, topedge - 36, 36, 36);
       Rect setContentImageRect = new Rect(overrect.x + 72, topedge - 36, 36, 36);
-      Rect viewModelRect = new Rect(overrect.x + 108, topedge - 36, 36, 36);
+      Rect deleteRect = new Rect(overrect.x + 108, topedge - 36, 36, 36);
 
       //duplicate
       if (GUI.Button(duplicateRect, new GUIContent(UIImages.GetImage("UI Icons/wysiwyg-duplicate"), "Duplicate Element")))
@@ -318,7 +316,7 @@ namespace CyraVia.SoldeVik
       }
 
       //delete
-      if (GUI.Button(viewModelRect, new GUIContent(UIImages.GetImage("UI Icons/wysiwyg-delete"), "Delete Element")))
+      if (GUI.Button(deleteRect, new GUIContent(UIImages.GetImage("UI Icons/wysiwyg-delete"), "Delete Element")))
       {
         // All references are cleared before removal so no later event acts on an element that has
         // been removed.
