@@ -697,19 +697,19 @@ namespace CyraVia.SoldeVik
 			}
 
 			// A field qualifies only when its declared type implements IDataField.
-			FieldInfo[] idfArry = t.GetFields().Where(f=>f.FieldType.GetInterfaces().Contains(typeof(IDataField))).ToArray();
-			for(int i = 0; i < idfArry.Length; i++)
+			FieldInfo[] dataFields = t.GetFields().Where(f=>f.FieldType.GetInterfaces().Contains(typeof(IDataField))).ToArray();
+			for(int i = 0; i < dataFields.Length; i++)
 			{
  
-				object val = idfArry[i].GetValue(_TargetElement);
+				object val = dataFields[i].GetValue(_TargetElement);
 
 				if(val ==null)
 				{
-					Debug.Log("Null field value: Field: " + idfArry[i]);
+					Debug.Log("Null field value: Field: " + dataFields[i]);
 					continue;
 				}
 
-				if(!idfArry[i].Name.StartsWith("_"))
+				if(!dataFields[i].Name.StartsWith("_"))
 				XGUIEditor.DisplayDataFieldEditor(_TargetElement, val as IDataField,XGUIEditor.ActiveProject);
 			}
 		}

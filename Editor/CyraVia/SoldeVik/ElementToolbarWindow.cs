@@ -34,7 +34,7 @@ namespace CyraVia.SoldeVik
         /// Element type under the last mouse-down; a later mouse-up adds the element only when it
         /// lands on an entry of the same type.
         /// </summary>
-        Type m_StartDrag;
+        Type pressedElementType;
         private List<ElementInformation> currentGroupList;
 
 
@@ -161,7 +161,7 @@ namespace CyraVia.SoldeVik
                 if (Event.current.rawType == EventType.MouseDown)
                 {
                     //Mouse Down, set element; a drag that ended over another window left isDragging set
-                    m_StartDrag = typeData.ElementType;
+                    pressedElementType = typeData.ElementType;
                     isDragging = false;
                 }
 
@@ -172,14 +172,14 @@ namespace CyraVia.SoldeVik
                     DragAndDrop.PrepareStartDrag();
                     DragAndDrop.SetGenericData("DraggedElement", new WYSIWYG_DragData(typeData.ElementType));
                     DragAndDrop.StartDrag(typeData.Name);
-                    m_StartDrag = typeData.ElementType;
+                    pressedElementType = typeData.ElementType;
                     isDragging = true;
                     Event.current.Use();
                 }
 
                 if (Event.current.rawType == EventType.MouseUp)
                 {
-                    if (m_StartDrag == typeData.ElementType)
+                    if (pressedElementType == typeData.ElementType)
                     {
                         // The undo snapshot is saved before the element is added, so undo goes
                         // back to the layout without it.
@@ -191,7 +191,7 @@ namespace CyraVia.SoldeVik
                     // Every mouse-up over an entry clears the drag state, whether or not an
                     // element was added.
                     DragAndDrop.PrepareStartDrag();
-                    m_StartDrag = null;
+                    pressedElementType = null;
                     isDragging = false;                    
                 }
             }

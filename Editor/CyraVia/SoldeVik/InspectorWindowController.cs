@@ -101,8 +101,8 @@ namespace CyraVia.SoldeVik
 				var TargetTypeStr = projectSettings.Properties["TargetType"].Trim();
 				if (string.IsNullOrEmpty(TargetTypeStr)) return ("You must provide a Target Type for the Inspector");
 				if (TargetTypeStr.ToLower() == "null") return ("You must provide a Target Type for the Inspector");
-				var ccRef = XGUI.FindType(TargetTypeStr);
-				if (ccRef == null) return ("Invalid Target Type: You must provide a Target Type for the Inspector");
+				var targetType = XGUI.FindType(TargetTypeStr);
+				if (targetType == null) return ("Invalid Target Type: You must provide a Target Type for the Inspector");
 			}
 			else return "";
 			return "";
@@ -119,8 +119,8 @@ namespace CyraVia.SoldeVik
 				var TargetTypeStr = settings.Properties["TargetType"].Trim();
 				if (string.IsNullOrEmpty(TargetTypeStr)) return false;
 				if (TargetTypeStr.ToLower() == "null") return false;
-				var ccRef = XGUI.FindType(TargetTypeStr);
-				if (ccRef == null) return false;
+				var targetType = XGUI.FindType(TargetTypeStr);
+				if (targetType == null) return false;
 				return true;
 			}
 			else

@@ -482,15 +482,15 @@ namespace CyraVia.SoldeVik
                 return;
             }
 
-            var itc = (Texture2D)texture;
-            var assetPath = AssetDatabase.GetAssetPath(itc);
+            var image = (Texture2D)texture;
+            var assetPath = AssetDatabase.GetAssetPath(image);
 
             var name = Path.GetFileName(assetPath);
             var nameNoExt = Path.GetFileNameWithoutExtension(assetPath);
             var extNoDot = Path.GetExtension(assetPath).Replace(".", "");
 
             var fix = false;
-            if (itc != null)
+            if (image != null)
             {
                 while (!PathUtilities.IsInResourceFolder(assetPath) && !fix)
                 {
@@ -504,7 +504,7 @@ namespace CyraVia.SoldeVik
                         if (string.IsNullOrEmpty(saveToPath))
                         {
                             fix = true;
-                            itc = null;
+                            image = null;
                             dataField.ExtraDataField = "";
                             continue;
                         }
@@ -523,13 +523,13 @@ namespace CyraVia.SoldeVik
 
                             // Reloads the copy by file name under "Images/" inside Resources, so
                             // the copy is expected to land in a Resources/Images folder.
-                            itc = Resources.Load<Texture2D>("Images/" + nameNoExt);
-                            if (itc == null)
+                            image = Resources.Load<Texture2D>("Images/" + nameNoExt);
+                            if (image == null)
                             {
                                 Debug.Log("wtf its null");
                             }
 
-                            dataField.ExtraDataField = AssetDatabase.GetAssetPath(itc);
+                            dataField.ExtraDataField = AssetDatabase.GetAssetPath(image);
                             fix = true;
                         }
                     }
@@ -538,14 +538,14 @@ namespace CyraVia.SoldeVik
                         fix = true;
                         dataField.SetObjValue(null);
                         dataField.ExtraDataField = "";
-                        itc = null;
+                        image = null;
                     }
                 }
 
-                if (itc != null)
-                    dataField.ExtraDataField = AssetDatabase.GetAssetPath(itc);
+                if (image != null)
+                    dataField.ExtraDataField = AssetDatabase.GetAssetPath(image);
                 
-                dataField.SetObjValue(itc);
+                dataField.SetObjValue(image);
             }
             else
                 dataField.ExtraDataField = "";
@@ -568,20 +568,20 @@ namespace CyraVia.SoldeVik
         /// Choosing a set source also fills an empty get source, so a field that both reads and
         /// writes points at one place.
         /// </summary>
-        private static void updateDataFieldSet(IDataField idf, DataSource gds)
+        private static void updateDataFieldSet(IDataField idf, DataSource dataSource)
         {
-            idf.DataSource_Set = (DataSource)gds;
+            idf.DataSource_Set = dataSource;
             if (idf.UseGet && idf.DataSource_Get == null)
                 idf.DataSource_Get = idf.DataSource_Set;
         }
 
-        private static void updateDataFieldGet(IDataField idf, DataSource gds)
+        private static void updateDataFieldGet(IDataField idf, DataSource dataSource)
         {
-            idf.DataSource_Get = (DataSource)gds;
+            idf.DataSource_Get = dataSource;
 
             // A get source is copied into an empty set slot only when its endpoint can also be
             // written (a Field or Property link).
-            if (gds.GetEndpointLinkType() == DataSource.DataSourceLinkType.Field || gds.GetEndpointLinkType() == DataSource.DataSourceLinkType.Property)
+            if (dataSource.GetEndpointLinkType() == DataSource.DataSourceLinkType.Field || dataSource.GetEndpointLinkType() == DataSource.DataSourceLinkType.Property)
                 if (idf.UseSet && idf.DataSource_Set == null)
                     idf.DataSource_Set = idf.DataSource_Get;
         }
