@@ -339,9 +339,9 @@ namespace CyraVia.SoldeVik
             if (_CreateParameterCallback != null)
                 _CreateParameterCallback(fieldTypeInfo, _name);
             else if (createProperty)
-                ((IElement)_TargetLayout).AddVariable(new ControlVariable((IElement)_TargetLayout, _FieldAccessType, _FieldClassType, _name, fieldTypeInfo, _PropertyAccessType, _PropertyName, _PropertyHasGet, _PropertyHasSet));
+                _TargetLayout.AddVariable(new ControlVariable(_TargetLayout, _FieldAccessType, _FieldClassType, _name, fieldTypeInfo, _PropertyAccessType, _PropertyName, _PropertyHasGet, _PropertyHasSet));
             else
-                ((IElement)_TargetLayout).AddVariable(new ControlVariable((IElement)_TargetLayout, _FieldAccessType, _FieldClassType, _name, fieldTypeInfo));
+                _TargetLayout.AddVariable(new ControlVariable(_TargetLayout, _FieldAccessType, _FieldClassType, _name, fieldTypeInfo));
         }
 
         public enum NewFieldTypes

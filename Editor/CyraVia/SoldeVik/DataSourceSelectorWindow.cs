@@ -244,8 +244,8 @@ namespace CyraVia.SoldeVik
                         // The new variable is added to the layout itself, with the requested
                         // return type's name (System.Object when none was given). It is then
                         // selected at once as the origin of the path.
-                        var newVar = new ControlVariable((IElement)_Layout, XGUI.FieldAccessorType.Private, XGUI.FieldInstanceType.Instance, _TargetReturnType != null ? _TargetReturnType.Name : "System.Object", newFieldName);
-                        ((IElement)_Layout).AddVariable(newVar);
+                        var newVar = new ControlVariable(_Layout, XGUI.FieldAccessorType.Private, XGUI.FieldInstanceType.Instance, _TargetReturnType != null ? _TargetReturnType.Name : "System.Object", newFieldName);
+                        _Layout.AddVariable(newVar);
                         addChild(newVar.Name, DataSource.DataSourceLinkType.Field, newVar.Type);
                         ReturnSelection();
                     }

@@ -71,7 +71,7 @@ namespace CyraVia.SoldeVik
 
 			GUI.skin = ControlWindow.ActiveEditorSkin;
 
-			GUI.Box(new Rect(0, 0, position.size.x-0, position.size.y-0), "", "GreyBox");
+			GUI.Box(new Rect(0, 0, position.size.x, position.size.y), "", "GreyBox");
 			// The toolbar is only drawn once at least one panel is registered.
 			if(DisplayPanels.Count < 1 ) return;
 

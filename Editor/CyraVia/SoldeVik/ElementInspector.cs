@@ -751,7 +751,7 @@ namespace CyraVia.SoldeVik
 			}
 
 			//Add the special layout variables
-			((IElement)XGUIEditor.ActiveProject).GetVariables().ForEach(v=>{VariableNames.Add(v.Name);
+			XGUIEditor.ActiveProject.GetVariables().ForEach(v=>{VariableNames.Add(v.Name);
 				
 				VariableDisplayNames.Add("(Layout) " + v.Name);
 				

@@ -81,7 +81,7 @@ namespace CyraVia.SoldeVik
             _ElementGroupNames.Clear();
             // Dictionary keys are already unique, so the resulting order is just the dictionary's
             // enumeration order.
-            string[] distinctKeys = _VisibleElements.Keys.Distinct().ToArray() as string[];
+            string[] distinctKeys = _VisibleElements.Keys.Distinct().ToArray();
             if (distinctKeys != null)
                 _ElementGroupNames.AddRange(distinctKeys);
         }
@@ -152,7 +152,7 @@ namespace CyraVia.SoldeVik
 
             // The label style is the group name prefixed with "Element", so every group needs a
             // matching style in the active skin.
-            GUILayout.Label(typeData.Name, "Element" + groupName.ToString(), GUILayout.ExpandWidth(true));
+            GUILayout.Label(typeData.Name, "Element" + groupName, GUILayout.ExpandWidth(true));
 
             // rawType is checked rather than type, so mouse events still count here even when
             // another control has already taken them.

@@ -86,7 +86,7 @@ namespace CyraVia.SoldeVik
 
             GUI.skin = ControlWindow.ActiveEditorSkin;
 
-            GUI.Box(new Rect(0, 0, base.position.size.x, base.position.size.y), "", (GUIStyle)"GreyBox");
+            GUI.Box(new Rect(0, 0, base.position.size.x, base.position.size.y), "", "GreyBox");
 
             // A missing project, a null child list and an empty project each stop drawing early
             // with an explanation, so the code below can rely on there being at least one element.
@@ -862,7 +862,7 @@ namespace CyraVia.SoldeVik
             {
                 if ((dropTargetIdx + 1) >= dropTarget.Parent.Children.Count)
                 {
-                    dropTarget.Parent.Children.Add((XGUIElement)draggingItem);
+                    dropTarget.Parent.Children.Add(draggingItem);
                 }
                 else
                 {

@@ -10,7 +10,7 @@ namespace CyraVia.SoldeVik
 	{
 		/// <summary>
 		/// Draws a picker for the function a MethodCallData calls, plus its return target and
-		/// parameter editors. The element is cast to Element, so other IElement types fail here.
+		/// parameter editors.
 		/// </summary>
 		public static void ShowEditor(XGUIElement element, string label, MethodCallData methodCallData)
 		{
@@ -18,7 +18,7 @@ namespace CyraVia.SoldeVik
 
 			List<string> FunctionNames = new List<string>();
 			FunctionNames.Add("<none>");
-			FunctionNames.AddRange((element as Element).Layout.Functions.Select(f => f.Name));
+			FunctionNames.AddRange(element.Layout.Functions.Select(f => f.Name));
 			int methodIndex = FunctionNames.IndexOf(methodCallData.MethodName);
 			if (methodIndex < 0) methodIndex = 0;
 
@@ -29,7 +29,7 @@ namespace CyraVia.SoldeVik
 			{
 				methodIndex = newIndex;
 				methodCallData.MethodName = FunctionNames[methodIndex];
-				methodBlock = (element as Element).Layout.GetFunctionBlock(methodCallData.MethodName);
+				methodBlock = element.Layout.GetFunctionBlock(methodCallData.MethodName);
 				// Changing the function rebuilds the parameter list from scratch, one DataField<T>
 				// for each parameter type, so earlier arguments are discarded.
 				methodCallData.ParamVars.Clear();
@@ -48,7 +48,7 @@ namespace CyraVia.SoldeVik
 			else
 				methodCallData.MethodName = "<none>";
 
-			methodBlock = (element as Element).Layout.GetFunctionBlock(methodCallData.MethodName);
+			methodBlock = element.Layout.GetFunctionBlock(methodCallData.MethodName);
 			if (methodBlock == null) { }
 			else
 			{
@@ -56,7 +56,7 @@ namespace CyraVia.SoldeVik
 				{
 					// Only in-scope variables whose type exactly matches the return type are
 					// offered.
-					var targetVariables = (element as Element).GetAllVariableInScope().Where(v => v.Type == methodBlock.ReturnType).ToList();
+					var targetVariables = element.GetAllVariableInScope().Where(v => v.Type == methodBlock.ReturnType).ToList();
 					var targetVarNames = targetVariables.Select(v => v.Name).ToArray();
 
 					GUILayout.BeginHorizontal();
@@ -68,7 +68,7 @@ namespace CyraVia.SoldeVik
 
 				for (int i = 0; i < methodCallData.ParamVars.Count; i++)
 				{
-					XGUIEditor.DisplayDataFieldEditor(element, methodCallData.ParamVars[i], (element as Element).Layout);
+					XGUIEditor.DisplayDataFieldEditor(element, methodCallData.ParamVars[i], element.Layout);
 				}
 			}
 		}

@@ -70,7 +70,7 @@ namespace CyraVia.SoldeVik
             if (rc == null) return;
 
             TargetRuntimeController = rc;
-            titleContent = new GUIContent(((IElement)ActiveProject).Name);
+            titleContent = new GUIContent(ActiveProject.Name);
             wysiwyg = null;
             Repaint();
         }

@@ -97,7 +97,7 @@ namespace CyraVia.SoldeVik
 		{
 			if (ActiveProject != null)
 			{
-				titleContent = new GUIContent(((IElement)ActiveProject).Name);
+				titleContent = new GUIContent(ActiveProject.Name);
 
 				setupEditorVariables();
 				ActiveProject.RunFunction("Initialize");
@@ -113,12 +113,12 @@ namespace CyraVia.SoldeVik
 
         public void updateVariable(string name, Type varType, ControlVariable.GetValueDelegate getFun, ControlVariable.SetValueDelegate setFun)
         {
-		    var variable = ((IElement)ActiveProject).GetVariableByName(name);
+		    var variable = ActiveProject.GetVariableByName(name);
 
             if (variable == null)
             {
-                variable = new ControlVariable((IElement)ActiveProject, varType, name, getFun, setFun);
-				((IElement)ActiveProject).AddVariable(variable);
+                variable = new ControlVariable(ActiveProject, varType, name, getFun, setFun);
+				ActiveProject.AddVariable(variable);
             }
             else
             {
@@ -207,7 +207,7 @@ namespace CyraVia.SoldeVik
 
             // An empty project shows the welcome panel but still accepts drops so the first
             // element can be added.
-            if (((IElement)ActiveProject).Children.Count == 0)
+            if (ActiveProject.Children.Count == 0)
             {
 				GUILayout.BeginHorizontal();
 					GUILayout.FlexibleSpace ();				 

@@ -329,7 +329,7 @@ namespace CyraVia.SoldeVik
 
             for (int i = 0; i < XGUI._LoadedProjects.Count; i++)
             {
-                GUILayout.Button(new GUIContent(((IElement)XGUI._LoadedProjects[i]).Name), "PanelListItem");
+                GUILayout.Button(new GUIContent(XGUI._LoadedProjects[i].Name), "PanelListItem");
             }
         }
 

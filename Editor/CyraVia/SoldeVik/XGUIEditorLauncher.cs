@@ -245,7 +245,7 @@ namespace CyraVia.SoldeVik
             this.GUISetup();
             // The background is drawn first so the areas drawn after it appear on top. The 600 by
             // 600 rect matches the fixed window size.
-            GUI.DrawTexture(this.DrawBackground_Rect, (Texture)this.DrawBackground_Content_Image);
+            GUI.DrawTexture(this.DrawBackground_Rect, this.DrawBackground_Content_Image);
             GUILayout.BeginArea(this.mainContentPanel_Rect);
             GUI.SetNextControlName(("createLayoutScrollView_68"));
             CreateLayoutPos = GUILayout.BeginScrollView(CreateLayoutPos, false, false);

@@ -173,7 +173,7 @@ namespace CyraVia.SoldeVik
             _GUISkinNames =
                 Directory.GetFiles(XGUIEditor.XGUI_FOLDER + "/Skins/", "*.guiskin", SearchOption.TopDirectoryOnly).Select
                     (
-                        p => p = Path.GetFileNameWithoutExtension(p)).ToArray
+                        p => Path.GetFileNameWithoutExtension(p)).ToArray
                         ();
         }
 
