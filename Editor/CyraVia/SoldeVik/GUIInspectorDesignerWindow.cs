@@ -1,8 +1,8 @@
 using U = UnityEngine;
-using SW = UnityEngine.GUILayout;
+using GUILayout = UnityEngine.GUILayout;
 using UE = UnityEditor;
-using ES = UnityEditor.EditorStyles;
-using GL = UnityEngine.GUILayoutOption;
+using EditorStyles = UnityEditor.EditorStyles;
+using GUILayoutOption = UnityEngine.GUILayoutOption;
 using System;
 using System.Linq;
 using System.Reflection;
@@ -87,13 +87,13 @@ namespace CyraVia.SoldeVik
 			if (TargetLayout == null)
 				return;
 
-			SW.BeginHorizontal();
+			GUILayout.BeginHorizontal();
 
-				SW.BeginVertical(ES.helpBox, SW.Width(240));
+				GUILayout.BeginVertical(EditorStyles.helpBox, GUILayout.Width(240));
 
-					SW.Label("Available Fields & Properties",ES.helpBox);
+					GUILayout.Label("Available Fields & Properties",EditorStyles.helpBox);
 
-					selectorScrollPos = SW.BeginScrollView(selectorScrollPos);
+					selectorScrollPos = GUILayout.BeginScrollView(selectorScrollPos);
 
 					// The left column shows every member with a toggle; the right column repeats
 					// only ticked ones, so unticking on either side removes the row from the
@@ -105,14 +105,14 @@ namespace CyraVia.SoldeVik
 					displayPropertyEntry("Static Properties", staticProperties, ref selectedStaticProperties);
 					displayPropertyEntry("Instance Properties", instanceProperties, ref selectedInstanceProperties);
 
-					SW.EndScrollView();
+					GUILayout.EndScrollView();
 
-				SW.EndVertical();
+				GUILayout.EndVertical();
 
-				SW.BeginVertical(ES.helpBox);
+				GUILayout.BeginVertical(EditorStyles.helpBox);
 
-					SW.Label("Selected Fields & Properties",ES.helpBox);
-					selectedScrollPos = SW.BeginScrollView(selectedScrollPos);
+					GUILayout.Label("Selected Fields & Properties",EditorStyles.helpBox);
+					selectedScrollPos = GUILayout.BeginScrollView(selectedScrollPos);
 
 					displaySelectedFieldEntries("Static Fields", staticFields,ref selectedStaticFields, ref staticFieldControllers);
 					displaySelectedFieldEntries("Instance Fields", InstanceFields,ref selectedInstanceFields, ref InstanceFieldControllers);
@@ -121,15 +121,15 @@ namespace CyraVia.SoldeVik
 					displaySelectedPropertyEntry("Static Properties", staticProperties,ref selectedStaticProperties, ref staticPropertyControllers);
 					displaySelectedPropertyEntry("Instance Properties", instanceProperties, ref selectedInstanceProperties, ref instancePropertyControllers);
 
-					SW.EndScrollView();
-				SW.EndVertical();
-			SW.EndHorizontal();
+					GUILayout.EndScrollView();
+				GUILayout.EndVertical();
+			GUILayout.EndHorizontal();
 
-			SW.BeginHorizontal(ES.helpBox);
-				SW.FlexibleSpace();
-				if(SW.Button("Generate",new GL[0]))
+			GUILayout.BeginHorizontal(EditorStyles.helpBox);
+				GUILayout.FlexibleSpace();
+				if(GUILayout.Button("Generate",new GUILayoutOption[0]))
 					GenerateInspectorItems();
-			SW.EndHorizontal();
+			GUILayout.EndHorizontal();
 		}
 
 		void displayFieldEntries(string header, FieldInfo[] fields, ref bool[] selected)
@@ -138,19 +138,19 @@ namespace CyraVia.SoldeVik
 			if (fields.Length == 0)
 				return;
 				
-			SW.Label(header,ES.toolbarButton);
+			GUILayout.Label(header,EditorStyles.toolbarButton);
 
 			for (int i = 0; i < fields.Length; i++)
 			{
-				SW.BeginHorizontal();
+				GUILayout.BeginHorizontal();
 
 					// The flag array is written in place, so the ref is not needed for the change
 					// to stick.
-					selected[i] = UE.EditorGUILayout.Toggle(selected[i], SW.Width(20));
-					SW.Label(fields[i].FieldType.Name, SW.Width(75));
-					SW.Label(fields[i].Name, SW.Width(120));
+					selected[i] = UE.EditorGUILayout.Toggle(selected[i], GUILayout.Width(20));
+					GUILayout.Label(fields[i].FieldType.Name, GUILayout.Width(75));
+					GUILayout.Label(fields[i].Name, GUILayout.Width(120));
 
-				SW.EndHorizontal ();
+				GUILayout.EndHorizontal ();
 			}
 		}
 
@@ -159,15 +159,15 @@ namespace CyraVia.SoldeVik
 			if (properties.Length == 0)
 				return;
 			
-			SW.Label(header,ES.toolbarButton);
+			GUILayout.Label(header,EditorStyles.toolbarButton);
 			
 			for (int i = 0; i < properties.Length; i++)
 			{
-				SW.BeginHorizontal();
-				selected[i] = UE.EditorGUILayout.Toggle(selected[i], SW.Width(20));
-				SW.Label(properties[i].PropertyType.Name, SW.Width(75));
-				SW.Label(properties[i].Name, SW.Width(120));
-				SW.EndHorizontal ();
+				GUILayout.BeginHorizontal();
+				selected[i] = UE.EditorGUILayout.Toggle(selected[i], GUILayout.Width(20));
+				GUILayout.Label(properties[i].PropertyType.Name, GUILayout.Width(75));
+				GUILayout.Label(properties[i].Name, GUILayout.Width(120));
+				GUILayout.EndHorizontal ();
 			}
 		}
 
@@ -176,22 +176,22 @@ namespace CyraVia.SoldeVik
 			if (fields.Length == 0)
 				return;
 			
-			SW.Label(header,ES.toolbarButton);
+			GUILayout.Label(header,EditorStyles.toolbarButton);
 
 			for (int i = 0; i < fields.Length; i++)
 			{
 				if (selected[i])
 				{
-					SW.BeginHorizontal();
+					GUILayout.BeginHorizontal();
 
-						selected[i] = UE.EditorGUILayout.Toggle(selected[i], SW.Width(20));
-						SW.Label(fields[i].FieldType.Name, SW.Width(100));
-						SW.Label(fields[i].Name, SW.Width(150));
+						selected[i] = UE.EditorGUILayout.Toggle(selected[i], GUILayout.Width(20));
+						GUILayout.Label(fields[i].FieldType.Name, GUILayout.Width(100));
+						GUILayout.Label(fields[i].Name, GUILayout.Width(150));
 						// Popup returns the index into ElementNames; it stays valid only while
 						// that list keeps the order it had at Initalize.
 						controller[i] = UE.EditorGUILayout.Popup(controller[i], ElementNames);
 
-					SW.EndHorizontal ();
+					GUILayout.EndHorizontal ();
 				}
 			}
 		}
@@ -201,20 +201,20 @@ namespace CyraVia.SoldeVik
 			if (properties.Length == 0)
 				return;
 			
-			SW.Label(header,ES.toolbarButton);
+			GUILayout.Label(header,EditorStyles.toolbarButton);
 
 			for (int i = 0; i < properties.Length; i++)
 			{
 				if (selected[i])
 				{
-					SW.BeginHorizontal();
+					GUILayout.BeginHorizontal();
 
-						selected[i] = UE.EditorGUILayout.Toggle(selected[i], SW.Width(20));
-						SW.Label(properties[i].PropertyType.Name, SW.Width(100));
-						SW.Label(properties[i].Name, SW.Width(150));
+						selected[i] = UE.EditorGUILayout.Toggle(selected[i], GUILayout.Width(20));
+						GUILayout.Label(properties[i].PropertyType.Name, GUILayout.Width(100));
+						GUILayout.Label(properties[i].Name, GUILayout.Width(150));
 						controller[i] = UE.EditorGUILayout.Popup(controller[i], ElementNames);
 
-					SW.EndHorizontal ();
+					GUILayout.EndHorizontal ();
 				}
 			}
 		}
