@@ -32,21 +32,21 @@ namespace CyraVia.SoldeVik
         protected bool _IsLayoutSetup = false;
 
         // GUI Elements
-        #region GameObject lblFunctionName
+        #region lblFunctionName
         public Color32 lblFunctionName_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent lblFunctionName_Content;
         public string lblFunctionName_Content_text = "Function name";
         public GUILayoutOption[] lblFunctionName_LayoutOptions;
         #endregion
 
-        #region GameObject lblReturnType
+        #region lblReturnType
         public Color32 lblReturnType_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent lblReturnType_Content;
         public string lblReturnType_Content_text = "Return Type";
         public GUILayoutOption[] lblReturnType_LayoutOptions;
         #endregion
 
-        #region GameObject lblParameters
+        #region lblParameters
         public Color32 lblParameters_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent lblParameters_Content;
         public string lblParameters_Content_text = "Parameters";
@@ -55,26 +55,26 @@ namespace CyraVia.SoldeVik
 
         public GUILayoutOption[] lblParamType_LayoutOptions;
 
-        #region GameObject btnDeleteParam
+        #region btnDeleteParam
         public Color32 btnDeleteParam_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent btnDeleteParam_Content;
         public string btnDeleteParam_Content_text = "X";
         #endregion
 
-        #region GameObject lblAddParameter
+        #region lblAddParameter
         public Color32 lblAddParameter_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent lblAddParameter_Content;
         public string lblAddParameter_Content_text = "Create New Function Parameter";
         #endregion
 
-        #region GameObject lblNewParameterType
+        #region lblNewParameterType
         public Color32 lblNewParameterType_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent lblNewParameterType_Content;
         public string lblNewParameterType_Content_text = "Type";
         public GUILayoutOption[] lblNewParameterType_LayoutOptions;
         #endregion
 
-        #region GameObject lblnewParameterName
+        #region lblnewParameterName
         public Color32 lblnewParameterName_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent lblnewParameterName_Content;
         public string lblnewParameterName_Content_text = "Name";
@@ -84,26 +84,26 @@ namespace CyraVia.SoldeVik
 
         public GUILayoutOption[] lblfindTypeSpacer_LayoutOptions;
 
-        #region GameObject btnFindType
+        #region btnFindType
         public Color32 btnFindType_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent btnFindType_Content;
         public string btnFindType_Content_text = "Find Type";
         #endregion
 
-        #region GameObject btnAddParameter
+        #region btnAddParameter
         public Color32 btnAddParameter_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent btnAddParameter_Content;
         public string btnAddParameter_Content_text = "Add Parameter";
         public GUILayoutOption[] btnAddParameter_LayoutOptions;
         #endregion
 
-        #region GameObject btnCancel
+        #region btnCancel
         public Color32 btnCancel_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent btnCancel_Content;
         public string btnCancel_Content_text = "Cancel";
         #endregion
 
-        #region GameObject btnCreate
+        #region btnCreate
         public Color32 btnCreate_ContentColor = new Color32(255, 255, 255, 255);
         public GUIContent btnCreate_Content;
         public string btnCreate_Content_text = "Create Function";

@@ -13,21 +13,18 @@ namespace CyraVia.SoldeVik
 		public static IProject createProject()
 		{
 			var settings = new XProjectSettings(typeof(EditorWindowProject));
-			var project = new EditorWindowProject(settings);
-			return project;
+			return new EditorWindowProject(settings);
 		}
 
 		public override IProject CreateProject()
 		{
 			var settings = new XProjectSettings(typeof(EditorWindowProject));
-			var project = new EditorWindowProject(settings);
-			return project;
+			return new EditorWindowProject(settings);
 		}
 
 		public override IProject CreateProject(XProjectSettings settings)
 		{
-			var project = new EditorWindowProject(settings);
-			return project;
+			return new EditorWindowProject(settings);
 		}
 
 		/// <summary>
@@ -51,8 +48,7 @@ namespace CyraVia.SoldeVik
 
 		public override IProjectPreview LoadProjectInEditor(IProject project)
 		{
-			var win = PreviewWindow.CreateWithLayout(project, typeof(EditorWindowPreview));
-			return win;
+			return PreviewWindow.CreateWithLayout(project, typeof(EditorWindowPreview));
 		}
 
 		/// <summary>

@@ -13,7 +13,7 @@ namespace CyraVia.SoldeVik
 		{
 			// Saves the background tint so the dark tint set below can be undone at the end of the
 			// frame.
-			var COLOR = GUI.backgroundColor;
+			var prevBackgroundColor = GUI.backgroundColor;
 
 			SetupLayout();
 
@@ -38,7 +38,7 @@ namespace CyraVia.SoldeVik
 
 			// Restores the tint; without it the dark colour would carry into other editor GUI
 			// drawn afterwards.
-			GUI.backgroundColor = COLOR;
+			GUI.backgroundColor = prevBackgroundColor;
 		}
 	}
 }

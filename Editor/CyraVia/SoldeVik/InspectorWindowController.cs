@@ -20,14 +20,12 @@ namespace CyraVia.SoldeVik
 		public override IProject CreateProject()
 		{
 			var settings = new XProjectSettings(typeof(InspectorWindowProject));
-			var project = new InspectorWindowProject(settings);
-			return project;
+			return new InspectorWindowProject(settings);
 		}
 
 		public override IProject CreateProject(XProjectSettings settings)
 		{
-			var project = new InspectorWindowProject(settings);
-			return project;
+			return new InspectorWindowProject(settings);
 		}
 
         GenericMenu mnuInspectorTypes = null;
@@ -70,8 +68,7 @@ namespace CyraVia.SoldeVik
 
 		public override IProjectPreview LoadProjectInEditor(IProject project)
 		{
-			var win = PreviewWindow.CreateWithLayout(project, typeof(InspectorPreview));
-			return win;
+			return PreviewWindow.CreateWithLayout(project, typeof(InspectorPreview));
 		}
 
 		/// <summary>

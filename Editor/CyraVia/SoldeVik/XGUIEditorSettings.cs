@@ -65,9 +65,8 @@ namespace CyraVia.SoldeVik
             set
             {
                 // Clamped to 0.25–5; for example, 10 is stored as 5.
-                var mouseSensativity = Mathf.Clamp(value, 0.25f, 5f);
                 _IsDirty = true;
-                _MouseSensativity = mouseSensativity;
+                _MouseSensativity = Mathf.Clamp(value, 0.25f, 5f);
             }
         }
 
