@@ -86,7 +86,7 @@ namespace CyraVia
             private object instance;
             private System.Type type;
             private PropertyInfo windowProperty;
-            private FieldInfo originalDragProperty;
+            private FieldInfo originalDragSourceField;
             public _DockArea(object instance)
             {
                 this.instance = instance;
@@ -94,7 +94,7 @@ namespace CyraVia
                 this.windowProperty = type.GetProperty("window", BindingFlags.Instance | BindingFlags.Public);
                 // The field is static, so the setter passes null as the target and the value is
                 // shared by every dock area.
-                this.originalDragProperty = type.GetField("s_OriginalDragSource", BindingFlags.Static | BindingFlags.NonPublic);
+                this.originalDragSourceField = type.GetField("s_OriginalDragSource", BindingFlags.Static | BindingFlags.NonPublic);
             }
 
             public object window
@@ -109,7 +109,7 @@ namespace CyraVia
             {
                 set
                 {
-                    this.originalDragProperty.SetValue(null, value);
+                    this.originalDragSourceField.SetValue(null, value);
                 }
             }
         }
@@ -157,7 +157,7 @@ namespace CyraVia
             private object instance;
 
             private System.Type type;
-            private System.Type DropInfoType;
+            private System.Type dropTypeEnum;
             private FieldInfo dropAreaField;
             private FieldInfo userDataField;
             private FieldInfo rectField;
@@ -169,7 +169,7 @@ namespace CyraVia
                 this.type = instance.GetType();
                 // Keeps the field's own enum type so dropinfotype can convert the local DropType
                 // by name.
-                this.DropInfoType = this.type.GetField("type", BindingFlags.Instance | BindingFlags.Public).FieldType;
+                this.dropTypeEnum = this.type.GetField("type", BindingFlags.Instance | BindingFlags.Public).FieldType;
                 this.dropAreaField = type.GetField("dropArea", BindingFlags.Instance | BindingFlags.Public);
                 this.userDataField = type.GetField("userData", BindingFlags.Instance | BindingFlags.Public);
                 this.rectField = type.GetField("rect", BindingFlags.Instance | BindingFlags.Public);
@@ -216,7 +216,7 @@ namespace CyraVia
                 get { return (DropType)typeField.GetValue(this.instance); }
                 // Enum.Parse works by name. A name absent from the internal enum throws
                 // ArgumentException.
-                set { typeField.SetValue(this.instance, System.Enum.Parse(this.DropInfoType, value.ToString())); }
+                set { typeField.SetValue(this.instance, System.Enum.Parse(this.dropTypeEnum, value.ToString())); }
             }
         }
 

@@ -11,7 +11,7 @@ namespace CyraVia.SoldeVik
         protected IDataField TargetDatafield;
         protected XGUIElement TargetElement;
 
-        public static void ShowActions(string title, XGUIElement element, IDataField datafield)
+        public static void ShowEditor(string title, XGUIElement element, IDataField datafield)
         {
             PopupDataSourceEditor window = CreateInstance<PopupDataSourceEditor>();
             // The height is fixed at 100, so the Min to 390 has no effect; the window is then

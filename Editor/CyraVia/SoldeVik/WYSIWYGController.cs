@@ -306,13 +306,13 @@ namespace CyraVia.SoldeVik
       //set content text
       if (GUI.Button(setContentTextRect, new GUIContent(UIImages.GetImage("UI Icons/wysiwyg-set-text"), "Set Content Text")))
       {
-        PopupDataSourceEditor.ShowActions("Set " + targetElement.Name + " content text", targetElement, targetElement._ContentText);
+        PopupDataSourceEditor.ShowEditor("Set " + targetElement.Name + " content text", targetElement, targetElement._ContentText);
       }
 
       //set content image
       if (GUI.Button(setContentImageRect, new GUIContent(UIImages.GetImage("UI Icons/wysiwyg-set-image"), "Set Content Image")))
       {
-        PopupDataSourceEditor.ShowActions("Set " + targetElement.Name + " content image", targetElement, targetElement._ContentImage);
+        PopupDataSourceEditor.ShowEditor("Set " + targetElement.Name + " content image", targetElement, targetElement._ContentImage);
       }
 
       //delete
