@@ -112,7 +112,7 @@ namespace CyraVia.SoldeVik
 		/// <summary>
 		/// Holds null until the user types, which validateFunction treats as an empty name.
 		/// </summary>
-		protected string newFunction;
+		protected string newFunctionName;
 		protected string newParameterTypeName;
 		protected string newParameterName;
 		protected List<string> testStr;
@@ -378,7 +378,7 @@ namespace CyraVia.SoldeVik
 					// The control names set before each field allow these controls to be targeted
 					// for keyboard focus by name.
 					GUI.SetNextControlName("txtFunctionName");
-					newFunction = GUILayout.TextField(newFunction);
+					newFunctionName = GUILayout.TextField(newFunctionName);
 				}
 				GUILayout.EndHorizontal();
 
@@ -520,17 +520,17 @@ namespace CyraVia.SoldeVik
 		/// </summary>
 		private bool validateFunction()
 		{
-			if (string.IsNullOrEmpty(newFunction)) return false; // Validate Name is not empty
-			if (_TargetLayout.IsNameAvailable(newFunction))
+			if (string.IsNullOrEmpty(newFunctionName)) return false; // Validate Name is not empty
+			if (_TargetLayout.IsNameAvailable(newFunctionName))
 			{
 				// Build the new function
-				FunctionBlock newAction = _TargetLayout.AddFunction(newFunction);
+				FunctionBlock newFunctionBlock = _TargetLayout.AddFunction(newFunctionName);
 				// Adding parameters & return type
 				for (int i = 0; i < _ParameterNames.Count; i++)
 				{
-					newAction.Parameters.Add(new ControlVariable(newAction, XGUI.FieldAccessorType.Public, XGUI.FieldInstanceType.Instance, _ParametersTypes[i], _ParameterNames[i]));
+					newFunctionBlock.Parameters.Add(new ControlVariable(newFunctionBlock, XGUI.FieldAccessorType.Public, XGUI.FieldInstanceType.Instance, _ParametersTypes[i], _ParameterNames[i]));
 				}
-				if (!String.IsNullOrEmpty(ReturnType)) if (ReturnType != "<none>") newAction.ReturnType = XGUI.GetRegisteredType(ReturnType);
+				if (!String.IsNullOrEmpty(ReturnType)) if (ReturnType != "<none>") newFunctionBlock.ReturnType = XGUI.GetRegisteredType(ReturnType);
 				return true;
 			}
 			else return false;

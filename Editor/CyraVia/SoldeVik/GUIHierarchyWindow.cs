@@ -822,7 +822,7 @@ namespace CyraVia.SoldeVik
             Repaint();
         }
 
-        private void DropTargetBelow(XGUIElement draggingItem, XGUIElement dropTarget)
+        private void DropBelowTarget(XGUIElement draggingItem, XGUIElement dropTarget)
         {
             //move it first
             if (draggingItem.Parent == null)
@@ -908,7 +908,7 @@ namespace CyraVia.SoldeVik
             }
 
             if (dropTarget.GetType() != typeof(FunctionBlock))
-                popup.AddItem(new GUIContent("Below " + dropTarget.Name), false, () => DropTargetBelow(draggingItem, dropTarget));
+                popup.AddItem(new GUIContent("Below " + dropTarget.Name), false, () => DropBelowTarget(draggingItem, dropTarget));
 
             return popup;
         }

@@ -710,8 +710,8 @@ namespace CyraVia.SoldeVik
 
                 if (workingSkin.customStyles[i].active.background != null)
                 {
-                    Texture2D atex = workingSkin.customStyles[i].active.background;
-                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(atex));
+                    Texture2D texture = workingSkin.customStyles[i].active.background;
+                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(texture));
                     // A texture built into the editor reports this name as its file name, so it is
                     // left referenced as it is.
                     if (filename != "unity editor resources") // a builtin editor texture is not exported
@@ -741,8 +741,8 @@ namespace CyraVia.SoldeVik
                 }
                 if (workingSkin.customStyles[i].hover.background != null)
                 {
-                    Texture2D atex = workingSkin.customStyles[i].hover.background;
-                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(atex));
+                    Texture2D texture = workingSkin.customStyles[i].hover.background;
+                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(texture));
                     if (filename != "unity editor resources") // a builtin editor texture is not exported
                     {
                         assetPathName = texturepath + filename;
@@ -766,8 +766,8 @@ namespace CyraVia.SoldeVik
                 }
                 if (workingSkin.customStyles[i].normal.background != null)
                 {
-                    Texture2D atex = workingSkin.customStyles[i].normal.background;
-                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(atex));
+                    Texture2D texture = workingSkin.customStyles[i].normal.background;
+                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(texture));
                     if (filename != "unity editor resources") // a builtin editor texture is not exported
                     {
                         assetPathName = texturepath + filename;
@@ -788,8 +788,8 @@ namespace CyraVia.SoldeVik
                 if (workingSkin.customStyles[i].focused.background != null)
                 {
 
-                    Texture2D atex = workingSkin.customStyles[i].focused.background;
-                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(atex));
+                    Texture2D texture = workingSkin.customStyles[i].focused.background;
+                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(texture));
                     if (filename != "unity editor resources") // a builtin editor texture is not exported
                     {
                         assetPathName = texturepath + filename;
