@@ -38,7 +38,7 @@ namespace CyraVia.SoldeVik
         private PropertyInfo[] instanceProperties;
         private MethodInfo[] staticMethods;
         private MethodInfo[] instanceMethods;
-        private ConstructorInfo[] constuctorMethods;
+        private ConstructorInfo[] constructorMethods;
         private Vector2 selectorScrollPos;
         private Vector2 typeScrollPos;
 
@@ -113,9 +113,9 @@ namespace CyraVia.SoldeVik
                 // Constructors are offered only when the browsed type is exactly the requested
                 // return type, so building an instance yields a value of the expected type.
                 if (_CurrentType == _TargetReturnType)
-                    constuctorMethods = (from t in _CurrentType.GetConstructors(BindingFlags.Public | BindingFlags.Instance) orderby t.Name select t).ToArray();
+                    constructorMethods = (from t in _CurrentType.GetConstructors(BindingFlags.Public | BindingFlags.Instance) orderby t.Name select t).ToArray();
                 else
-                    constuctorMethods = new ConstructorInfo[0];
+                    constructorMethods = new ConstructorInfo[0];
             }
             else
             {
@@ -123,7 +123,7 @@ namespace CyraVia.SoldeVik
                 instanceProperties = (from t in _CurrentType.GetProperties(BindingFlags.Public | BindingFlags.Instance) orderby t.Name select t).ToArray();
                 staticMethods = new MethodInfo[0];
                 instanceMethods = new MethodInfo[0];
-                constuctorMethods = new ConstructorInfo[0];
+                constructorMethods = new ConstructorInfo[0];
             }
         }
 
@@ -334,7 +334,7 @@ namespace CyraVia.SoldeVik
             selectorScrollPos = GUILayout.BeginScrollView(selectorScrollPos, GUILayout.ExpandWidth(true));
             if (_DataSource != null && _DataSource.ChildCount > 0)
             {
-                DisplayConstructor("Constructors", constuctorMethods, ref _showConstructors);
+                DisplayConstructor("Constructors", constructorMethods, ref _showConstructors);
                 displayFieldEntries("Static Fields", staticFields, ref _showStaticFields);
                 displayPropertyEntry("Static Properties", staticProperties, ref _showStaticProperties);
                 DisplayMethodEntry("Statc Methods", staticMethods, ref _showStaticMethods);
@@ -344,7 +344,7 @@ namespace CyraVia.SoldeVik
             }
             else
             {
-                DisplayConstructor("Constructors", constuctorMethods, ref _showConstructors);
+                DisplayConstructor("Constructors", constructorMethods, ref _showConstructors);
                 displayFieldEntries("Static Fields", staticFields, ref _showStaticFields);
                 displayPropertyEntry("Static Properties", staticProperties, ref _showStaticProperties);
                 DisplayMethodEntry("Statc Methods", staticMethods, ref _showStaticMethods);
@@ -442,8 +442,8 @@ namespace CyraVia.SoldeVik
                             if (GUILayout.Button("Select"))
                             {
                                 var parameterTypes = fBlock.Parameters.Select(p => p.Type).ToList();
-                                var paramterNames = fBlock.Parameters.Select(p => p.Name).ToList();
-                                addChild(fBlock.Name, DataSource.DataSourceLinkType.Method, typeof(void), parameterTypes, paramterNames);
+                                var parameterNames = fBlock.Parameters.Select(p => p.Name).ToList();
+                                addChild(fBlock.Name, DataSource.DataSourceLinkType.Method, typeof(void), parameterTypes, parameterNames);
                                 ReturnSelection();
                             }
                             GUILayout.EndHorizontal();
@@ -657,8 +657,8 @@ namespace CyraVia.SoldeVik
                         if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             var parameterTypes = methods[i].GetParameters().Select(p => p.ParameterType).ToList();
-                            var paramterNames = methods[i].GetParameters().Select(p => p.Name).ToList();
-                            addChild(methods[i].Name, DataSource.DataSourceLinkType.Method, returnType, parameterTypes, paramterNames);
+                            var parameterNames = methods[i].GetParameters().Select(p => p.Name).ToList();
+                            addChild(methods[i].Name, DataSource.DataSourceLinkType.Method, returnType, parameterTypes, parameterNames);
                             ReturnSelection();
                         }
                     }
@@ -670,8 +670,8 @@ namespace CyraVia.SoldeVik
                         if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             var parameterTypes = methods[i].GetParameters().Select(p => p.ParameterType).ToList();
-                            var paramterNames = methods[i].GetParameters().Select(p => p.Name).ToList();
-                            addChild(methods[i].Name, DataSource.DataSourceLinkType.Method, returnType, parameterTypes, paramterNames);
+                            var parameterNames = methods[i].GetParameters().Select(p => p.Name).ToList();
+                            addChild(methods[i].Name, DataSource.DataSourceLinkType.Method, returnType, parameterTypes, parameterNames);
                             ReturnSelection();
                         }
                     }
@@ -698,11 +698,11 @@ namespace CyraVia.SoldeVik
                 if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                 {
                     var parameterTypes = constructors[i].GetParameters().Select(p => p.ParameterType).ToList();
-                    var paramterNames = constructors[i].GetParameters().Select(p => p.Name).ToList();
+                    var parameterNames = constructors[i].GetParameters().Select(p => p.Name).ToList();
                     // A constructor link is always named "constructor" and typed with the
                     // requested return type. That type matches the browsed type, because
                     // constructors are only gathered when the two are equal.
-                    addChild("constructor", DataSource.DataSourceLinkType.Constructor, _TargetReturnType, parameterTypes, paramterNames);
+                    addChild("constructor", DataSource.DataSourceLinkType.Constructor, _TargetReturnType, parameterTypes, parameterNames);
                     ReturnSelection();
                 }
                 GUILayout.EndHorizontal();

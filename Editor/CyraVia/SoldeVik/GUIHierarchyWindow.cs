@@ -621,7 +621,7 @@ namespace CyraVia.SoldeVik
                 menu.AddItem(new GUIContent("Copy"), false, () => clipboardElement = currentElement.ToXML());
 
             if (currentElement.AllowChildren )
-                menu.AddItem(new GUIContent("Paste"), false, () => mnuPastClipboardElement(currentElement));
+                menu.AddItem(new GUIContent("Paste"), false, () => mnuPasteClipboardElement(currentElement));
                 
             menu.AddItem(new GUIContent("Duplicate"), false, () =>  XGUIEditor.ActiveProject.DuplicateElement(currentElement));
 
@@ -648,7 +648,7 @@ namespace CyraVia.SoldeVik
             layout.Functions = (from f in layout.Functions orderby f.Name ascending select f).ToList();
         }
 
-        protected void mnuPastClipboardElement(XGUIElement target)
+        protected void mnuPasteClipboardElement(XGUIElement target)
         {
             InputWindow.ShowWindow("New Element Name",
                                 "Give the new element a name, obviously.",

@@ -43,10 +43,10 @@ namespace CyraVia.SoldeVik
 		public static void ShowWindow(IProject layout, Type type)
 		{
 			var window = GetWindow<GUIInspectorDesignerWindow>();
-			window.Initalize(layout, type);
+			window.Initialize(layout, type);
 		}
 
-		public void Initalize(IProject layout, Type type)
+		public void Initialize(IProject layout, Type type)
 		{
 			TargetLayout = layout;
 
@@ -62,7 +62,7 @@ namespace CyraVia.SoldeVik
 			instanceProperties = type.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.GetSetMethod() != null && !Attribute.IsDefined(p, typeof(UnityEngine.HideInInspector))).ToArray();
 
 		
-			// Flags and controller indices are rebuilt here, so calling Initalize again for
+			// Flags and controller indices are rebuilt here, so calling Initialize again for
 			// another type drops all earlier selections.
 			selectedStaticFields = new bool[staticFields.Length];
 			selectedInstanceFields = new bool[InstanceFields.Length];
@@ -83,7 +83,7 @@ namespace CyraVia.SoldeVik
 
 		public void OnGUI()
 		{
-			// Before Initalize has run, the window draws nothing.
+			// Before Initialize has run, the window draws nothing.
 			if (TargetLayout == null)
 				return;
 
@@ -188,7 +188,7 @@ namespace CyraVia.SoldeVik
 						GUILayout.Label(fields[i].FieldType.Name, GUILayout.Width(100));
 						GUILayout.Label(fields[i].Name, GUILayout.Width(150));
 						// Popup returns the index into ElementNames; it stays valid only while
-						// that list keeps the order it had at Initalize.
+						// that list keeps the order it had at Initialize.
 						controller[i] = UE.EditorGUILayout.Popup(controller[i], ElementNames);
 
 					GUILayout.EndHorizontal ();

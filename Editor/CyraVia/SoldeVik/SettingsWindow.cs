@@ -22,7 +22,7 @@ namespace CyraVia.SoldeVik
         private Vector2 SettingScrollPos;
         private bool _ShouldClose = false;
 
-        private string newDeaultTypeStr;
+        private string newDefaultTypeStr;
         private List<ProjectTypes.ProjectTypeData> _projectTypes;
 
         private ElementInformation[] _AllElements;
@@ -102,39 +102,39 @@ namespace CyraVia.SoldeVik
             GUILayout.BeginHorizontal();
 
             GUILayout.BeginVertical(GUILayout.Width(150));
-            if (GUILayout.Button("General", viewCategrory == SettingCategories.General ? "PanelButtonActive" : "PanelButton", GUILayout.Width(120))) viewCategrory = SettingCategories.General;
+            if (GUILayout.Button("General", viewCategory == SettingCategories.General ? "PanelButtonActive" : "PanelButton", GUILayout.Width(120))) viewCategory = SettingCategories.General;
 
-            if (GUILayout.Button("Elements", viewCategrory == SettingCategories.Elements ? "PanelButtonActive" : "PanelButton"))
+            if (GUILayout.Button("Elements", viewCategory == SettingCategories.Elements ? "PanelButtonActive" : "PanelButton"))
             {
                 // Elements and project types are fetched again when their tab is clicked, so each
                 // tab shows current data and not only what was loaded on focus.
                 _AllElements = ElementTable.GetAllElementInformation().OrderBy(e => e.Group).ToArray();
-                viewCategrory = SettingCategories.Elements;
+                viewCategory = SettingCategories.Elements;
             }
 
-            if (GUILayout.Button("Element Toolbar", viewCategrory == SettingCategories.ElementToolbar ? "PanelButtonActive" : "PanelButton"))
+            if (GUILayout.Button("Element Toolbar", viewCategory == SettingCategories.ElementToolbar ? "PanelButtonActive" : "PanelButton"))
             {
                 // Starts again from the stored flags, which drops any toggles not yet written
                 // back.
                 ToolbarGroups = XGUIEditor.Settings.ToolbarGroups;
-                viewCategrory = SettingCategories.ElementToolbar;
+                viewCategory = SettingCategories.ElementToolbar;
             }
 
-            if (GUILayout.Button("WYSIWYG", viewCategrory == SettingCategories.Wysiwyg ? "PanelButtonActive" : "PanelButton")) viewCategrory = SettingCategories.Wysiwyg;
-            if (GUILayout.Button("Registered Types", viewCategrory == SettingCategories.RegisteredTypes ? "PanelButtonActive" : "PanelButton")) viewCategrory = SettingCategories.RegisteredTypes;
+            if (GUILayout.Button("WYSIWYG", viewCategory == SettingCategories.Wysiwyg ? "PanelButtonActive" : "PanelButton")) viewCategory = SettingCategories.Wysiwyg;
+            if (GUILayout.Button("Registered Types", viewCategory == SettingCategories.RegisteredTypes ? "PanelButtonActive" : "PanelButton")) viewCategory = SettingCategories.RegisteredTypes;
 
-            if (GUILayout.Button("Project Settings", viewCategrory == SettingCategories.ProjectSettings ? "PanelButtonActive" : "PanelButton"))
+            if (GUILayout.Button("Project Settings", viewCategory == SettingCategories.ProjectSettings ? "PanelButtonActive" : "PanelButton"))
             {
                 _projectTypes = ProjectTypes.GetTypeList();
-                viewCategrory = SettingCategories.ProjectSettings;
+                viewCategory = SettingCategories.ProjectSettings;
             }
 
-            if (GUILayout.Button("Debug Information", viewCategrory == SettingCategories.DebugInfo ? "PanelButtonActive" : "PanelButton")) viewCategrory = SettingCategories.DebugInfo;
+            if (GUILayout.Button("Debug Information", viewCategory == SettingCategories.DebugInfo ? "PanelButtonActive" : "PanelButton")) viewCategory = SettingCategories.DebugInfo;
             GUILayout.EndVertical();
 
             GUILayout.BeginVertical("SectionPanel", GUILayout.ExpandWidth(true));
             SettingScrollPos = GUILayout.BeginScrollView(SettingScrollPos);
-            switch (viewCategrory)
+            switch (viewCategory)
             {
                 case SettingCategories.General:
                     GeneralSettingsPanel();
@@ -199,7 +199,7 @@ namespace CyraVia.SoldeVik
         }
         #endregion
 
-        SettingCategories viewCategrory = SettingCategories.General;
+        SettingCategories viewCategory = SettingCategories.General;
 
         void GeneralSettingsPanel()
         {
@@ -303,12 +303,12 @@ namespace CyraVia.SoldeVik
             GUILayout.BeginHorizontal();
             GUILayout.Label(new GUIContent("Type Name"), "SectionLabel", GUILayout.Width(140));
             GUI.SetNextControlName("txtNewDefaultType");
-            newDeaultTypeStr = GUILayout.TextField(newDeaultTypeStr);
+            newDefaultTypeStr = GUILayout.TextField(newDefaultTypeStr);
             GUILayout.EndHorizontal();
             if (GUILayout.Button(new GUIContent("Add"), "XGUIButton"))
             {
                 // The text is passed as typed, and the field is not cleared afterwards.
-                XGUIEditor.Settings.AddDefaultType(newDeaultTypeStr);
+                XGUIEditor.Settings.AddDefaultType(newDefaultTypeStr);
             }
         }
 

@@ -76,7 +76,7 @@ namespace CyraVia.SoldeVik
         // 3 = update check
         // 4 = type create details
         private int viewState = 0;
-        protected string newDeaultTypeStr = "";
+        protected string newDefaultTypeStr = "";
         protected string NewLayoutName = "";
         protected XGUI.GUISkinType NewSkinType = XGUI.GUISkinType.UseExisting;
         protected string NewWindowMenuLink = "";
@@ -528,7 +528,7 @@ namespace CyraVia.SoldeVik
         }
         protected void btnAddDefaultType_Click()
         {
-            XGUIEditor.Settings.AddDefaultType(this.newDeaultTypeStr);
+            XGUIEditor.Settings.AddDefaultType(this.newDefaultTypeStr);
         }
         protected void btnCompanyWebsite_Click()
         {
@@ -768,7 +768,7 @@ namespace CyraVia.SoldeVik
             GUILayout.EndArea();
         }
 
-        protected void setupNewLayoputCreation()
+        protected void setupNewLayoutCreation()
         {
             // Starts each new layout with a fixed placeholder name and the folder saved in the
             // settings.
