@@ -38,7 +38,7 @@ namespace CyraVia.SoldeVik
         private PropertyInfo[] instanceProperties;
         private MethodInfo[] staticMethods;
         private MethodInfo[] instanceMethods;
-        private ConstructorInfo[] constuctorMethods;
+        private ConstructorInfo[] constructorMethods;
         private Vector2 selectorScrollPos;
         private Vector2 typeScrollPos;
 
@@ -113,9 +113,9 @@ namespace CyraVia.SoldeVik
                 // Constructors are offered only when the browsed type is exactly the requested
                 // return type, so building an instance yields a value of the expected type.
                 if (_CurrentType == _TargetReturnType)
-                    constuctorMethods = (from t in _CurrentType.GetConstructors(BindingFlags.Public | BindingFlags.Instance) orderby t.Name select t).ToArray();
+                    constructorMethods = (from t in _CurrentType.GetConstructors(BindingFlags.Public | BindingFlags.Instance) orderby t.Name select t).ToArray();
                 else
-                    constuctorMethods = new ConstructorInfo[0];
+                    constructorMethods = new ConstructorInfo[0];
             }
             else
             {
@@ -123,7 +123,7 @@ namespace CyraVia.SoldeVik
                 instanceProperties = (from t in _CurrentType.GetProperties(BindingFlags.Public | BindingFlags.Instance) orderby t.Name select t).ToArray();
                 staticMethods = new MethodInfo[0];
                 instanceMethods = new MethodInfo[0];
-                constuctorMethods = new ConstructorInfo[0];
+                constructorMethods = new ConstructorInfo[0];
             }
         }
 
@@ -244,8 +244,8 @@ namespace CyraVia.SoldeVik
                         // The new variable is added to the layout itself, with the requested
                         // return type's name (System.Object when none was given). It is then
                         // selected at once as the origin of the path.
-                        var newVar = new ControlVariable((IElement)_Layout, XGUI.FieldAccessorType.Private, XGUI.FieldInstanceType.Instance, _TargetReturnType != null ? _TargetReturnType.Name : "System.Object", newFieldName);
-                        ((IElement)_Layout).AddVariable(newVar);
+                        var newVar = new ControlVariable(_Layout, XGUI.FieldAccessorType.Private, XGUI.FieldInstanceType.Instance, _TargetReturnType != null ? _TargetReturnType.Name : "System.Object", newFieldName);
+                        _Layout.AddVariable(newVar);
                         addChild(newVar.Name, DataSource.DataSourceLinkType.Field, newVar.Type);
                         ReturnSelection();
                     }
@@ -334,7 +334,7 @@ namespace CyraVia.SoldeVik
             selectorScrollPos = GUILayout.BeginScrollView(selectorScrollPos, GUILayout.ExpandWidth(true));
             if (_DataSource != null && _DataSource.ChildCount > 0)
             {
-                DisplayConstructor("Constructors", constuctorMethods, ref _showConstructors);
+                DisplayConstructor("Constructors", constructorMethods, ref _showConstructors);
                 displayFieldEntries("Static Fields", staticFields, ref _showStaticFields);
                 displayPropertyEntry("Static Properties", staticProperties, ref _showStaticProperties);
                 DisplayMethodEntry("Statc Methods", staticMethods, ref _showStaticMethods);
@@ -344,7 +344,7 @@ namespace CyraVia.SoldeVik
             }
             else
             {
-                DisplayConstructor("Constructors", constuctorMethods, ref _showConstructors);
+                DisplayConstructor("Constructors", constructorMethods, ref _showConstructors);
                 displayFieldEntries("Static Fields", staticFields, ref _showStaticFields);
                 displayPropertyEntry("Static Properties", staticProperties, ref _showStaticProperties);
                 DisplayMethodEntry("Statc Methods", staticMethods, ref _showStaticMethods);
@@ -442,8 +442,8 @@ namespace CyraVia.SoldeVik
                             if (GUILayout.Button("Select"))
                             {
                                 var parameterTypes = fBlock.Parameters.Select(p => p.Type).ToList();
-                                var paramterNames = fBlock.Parameters.Select(p => p.Name).ToList();
-                                addChild(fBlock.Name, DataSource.DataSourceLinkType.Method, typeof(void), parameterTypes, paramterNames);
+                                var parameterNames = fBlock.Parameters.Select(p => p.Name).ToList();
+                                addChild(fBlock.Name, DataSource.DataSourceLinkType.Method, typeof(void), parameterTypes, parameterNames);
                                 ReturnSelection();
                             }
                             GUILayout.EndHorizontal();
@@ -461,11 +461,11 @@ namespace CyraVia.SoldeVik
         /// <summary>
         /// Returns true when no target type is set, when the target accepts the candidate type, or
         /// when the target is object. The last test reads the window's target type, not the
-        /// returnType argument.
+        /// targetType argument.
         /// </summary>
-        private bool IsTypeSelectable(Type returnType, Type targetType)
+        private bool IsTypeSelectable(Type targetType, Type candidateType)
         {
-            if (returnType == null || targetType == returnType || returnType.IsAssignableFrom(targetType) || returnType == typeof(object) || _TargetReturnType == typeof(UnityEngine.Object))
+            if (targetType == null || candidateType == targetType || targetType.IsAssignableFrom(candidateType) || targetType == typeof(object) || _TargetReturnType == typeof(UnityEngine.Object))
                 return true;
             return false; 
         }
@@ -493,12 +493,12 @@ namespace CyraVia.SoldeVik
                 GUILayout.Label(fields[i].Name, "HierarchyItem");
                 var fieldType = fields[i].FieldType;
                 // In Set mode a readonly or const field cannot be selected.
-                bool isGetAction = SelectionAction == SelectionActionType.Get || !(fields[i].IsInitOnly || fields[i].IsLiteral);
+                bool canSelect = SelectionAction == SelectionActionType.Get || !(fields[i].IsInitOnly || fields[i].IsLiteral);
                 if (!fields[i].FieldType.IsValueType && fieldType != typeof(string))
                 {
                     if (IsTypeSelectable(_TargetReturnType, fieldType))
                     {
-                        if (isGetAction && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
+                        if (canSelect && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             addChild(fields[i].Name, DataSource.DataSourceLinkType.Property, fields[i].FieldType);
                             ReturnSelection();
@@ -514,7 +514,7 @@ namespace CyraVia.SoldeVik
                 {
                     if (IsTypeSelectable(_TargetReturnType, fieldType))
                     {
-                        if (isGetAction && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
+                        if (canSelect && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             addChild(fields[i].Name, DataSource.DataSourceLinkType.Property, fields[i].FieldType);
                             ReturnSelection();
@@ -541,14 +541,14 @@ namespace CyraVia.SoldeVik
                 var propType = properties[i].PropertyType;
                 // In Set mode a property can be selected only if it has a public setter.
                 // Browsing into it with ">" stays available either way.
-                bool isGetAction = (SelectionAction == SelectionActionType.Get
+                bool canSelect = (SelectionAction == SelectionActionType.Get
                     || (SelectionAction == SelectionActionType.Set && properties[i].GetSetMethod() != null));
                 // This branch is chosen with IsPrimitive, unlike the field lists, which use
                 // IsValueType. Non-primitive structs such as Vector2 therefore get the browse
                 // button.
                 if (!properties[i].PropertyType.IsPrimitive && propType != typeof(string))
                 {
-                    if (isGetAction)
+                    if (canSelect)
                     {
                         if (IsTypeSelectable(_TargetReturnType, propType))
                         {
@@ -589,7 +589,7 @@ namespace CyraVia.SoldeVik
                 {
                     if (IsTypeSelectable(_TargetReturnType, propType))
                     {
-                        if (isGetAction && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
+                        if (canSelect && GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             var parameters = properties[i].GetIndexParameters();
                             if (parameters.Length > 0)
@@ -657,8 +657,8 @@ namespace CyraVia.SoldeVik
                         if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             var parameterTypes = methods[i].GetParameters().Select(p => p.ParameterType).ToList();
-                            var paramterNames = methods[i].GetParameters().Select(p => p.Name).ToList();
-                            addChild(methods[i].Name, DataSource.DataSourceLinkType.Method, returnType, parameterTypes, paramterNames);
+                            var parameterNames = methods[i].GetParameters().Select(p => p.Name).ToList();
+                            addChild(methods[i].Name, DataSource.DataSourceLinkType.Method, returnType, parameterTypes, parameterNames);
                             ReturnSelection();
                         }
                     }
@@ -670,8 +670,8 @@ namespace CyraVia.SoldeVik
                         if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                         {
                             var parameterTypes = methods[i].GetParameters().Select(p => p.ParameterType).ToList();
-                            var paramterNames = methods[i].GetParameters().Select(p => p.Name).ToList();
-                            addChild(methods[i].Name, DataSource.DataSourceLinkType.Method, returnType, parameterTypes, paramterNames);
+                            var parameterNames = methods[i].GetParameters().Select(p => p.Name).ToList();
+                            addChild(methods[i].Name, DataSource.DataSourceLinkType.Method, returnType, parameterTypes, parameterNames);
                             ReturnSelection();
                         }
                     }
@@ -698,11 +698,11 @@ namespace CyraVia.SoldeVik
                 if (GUILayout.Button("Select", "HierarchyItem", GUILayout.Width(70)))
                 {
                     var parameterTypes = constructors[i].GetParameters().Select(p => p.ParameterType).ToList();
-                    var paramterNames = constructors[i].GetParameters().Select(p => p.Name).ToList();
+                    var parameterNames = constructors[i].GetParameters().Select(p => p.Name).ToList();
                     // A constructor link is always named "constructor" and typed with the
                     // requested return type. That type matches the browsed type, because
                     // constructors are only gathered when the two are equal.
-                    addChild("constructor", DataSource.DataSourceLinkType.Constructor, _TargetReturnType, parameterTypes, paramterNames);
+                    addChild("constructor", DataSource.DataSourceLinkType.Constructor, _TargetReturnType, parameterTypes, parameterNames);
                     ReturnSelection();
                 }
                 GUILayout.EndHorizontal();

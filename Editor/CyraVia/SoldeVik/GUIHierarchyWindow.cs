@@ -86,7 +86,7 @@ namespace CyraVia.SoldeVik
 
             GUI.skin = ControlWindow.ActiveEditorSkin;
 
-            GUI.Box(new Rect(0, 0, base.position.size.x, base.position.size.y), "", (GUIStyle)"GreyBox");
+            GUI.Box(new Rect(0, 0, base.position.size.x, base.position.size.y), "", "GreyBox");
 
             // A missing project, a null child list and an empty project each stop drawing early
             // with an explanation, so the code below can rely on there being at least one element.
@@ -621,7 +621,7 @@ namespace CyraVia.SoldeVik
                 menu.AddItem(new GUIContent("Copy"), false, () => clipboardElement = currentElement.ToXML());
 
             if (currentElement.AllowChildren )
-                menu.AddItem(new GUIContent("Paste"), false, () => mnuPastClipboardElement(currentElement));
+                menu.AddItem(new GUIContent("Paste"), false, () => mnuPasteClipboardElement(currentElement));
                 
             menu.AddItem(new GUIContent("Duplicate"), false, () =>  XGUIEditor.ActiveProject.DuplicateElement(currentElement));
 
@@ -648,7 +648,7 @@ namespace CyraVia.SoldeVik
             layout.Functions = (from f in layout.Functions orderby f.Name ascending select f).ToList();
         }
 
-        protected void mnuPastClipboardElement(XGUIElement target)
+        protected void mnuPasteClipboardElement(XGUIElement target)
         {
             InputWindow.ShowWindow("New Element Name",
                                 "Give the new element a name, obviously.",
@@ -822,7 +822,7 @@ namespace CyraVia.SoldeVik
             Repaint();
         }
 
-        private void DropTargetBelow(XGUIElement draggingItem, XGUIElement dropTarget)
+        private void DropBelowTarget(XGUIElement draggingItem, XGUIElement dropTarget)
         {
             //move it first
             if (draggingItem.Parent == null)
@@ -862,7 +862,7 @@ namespace CyraVia.SoldeVik
             {
                 if ((dropTargetIdx + 1) >= dropTarget.Parent.Children.Count)
                 {
-                    dropTarget.Parent.Children.Add((XGUIElement)draggingItem);
+                    dropTarget.Parent.Children.Add(draggingItem);
                 }
                 else
                 {
@@ -908,7 +908,7 @@ namespace CyraVia.SoldeVik
             }
 
             if (dropTarget.GetType() != typeof(FunctionBlock))
-                popup.AddItem(new GUIContent("Below " + dropTarget.Name), false, () => DropTargetBelow(draggingItem, dropTarget));
+                popup.AddItem(new GUIContent("Below " + dropTarget.Name), false, () => DropBelowTarget(draggingItem, dropTarget));
 
             return popup;
         }

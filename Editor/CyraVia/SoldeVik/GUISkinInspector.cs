@@ -580,14 +580,14 @@ namespace CyraVia.SoldeVik
             menu.AddSeparator("");
             // Every public static GUIStyle property of EditorStyles becomes an import entry.
             // Properties of any other type are skipped.
-            PropertyInfo[] fields = typeof(EditorStyles).GetProperties(BindingFlags.Static | BindingFlags.Public);
-            for (int i = 0; i < fields.Length; i++)
+            PropertyInfo[] properties = typeof(EditorStyles).GetProperties(BindingFlags.Static | BindingFlags.Public);
+            for (int i = 0; i < properties.Length; i++)
             {
                 // The index is copied per iteration so each menu entry's lambda refers to its own
                 // property, not to the final value of i.
                 int propertyIndex = i;
-                if (fields[i].PropertyType == typeof(GUIStyle))
-                    menu.AddItem(new GUIContent("Import/Editor Styles/" + fields[i].Name), false, () => importSkinFromProperty(fields[propertyIndex]));
+                if (properties[i].PropertyType == typeof(GUIStyle))
+                    menu.AddItem(new GUIContent("Import/Editor Styles/" + properties[i].Name), false, () => importStyleFromProperty(properties[propertyIndex]));
             }
 
             if (AllSkinList != null)
@@ -628,7 +628,7 @@ namespace CyraVia.SoldeVik
         /// Appends a copy of an EditorStyles style to the skin's custom styles. Returns without
         /// change when given null.
         /// </summary>
-        void importSkinFromProperty(PropertyInfo propertyInfo)
+        void importStyleFromProperty(PropertyInfo propertyInfo)
         {
             if (propertyInfo == null) return;
             GUIStyle importStyle = (GUIStyle)propertyInfo.GetValue(null, null);
@@ -710,8 +710,8 @@ namespace CyraVia.SoldeVik
 
                 if (workingSkin.customStyles[i].active.background != null)
                 {
-                    Texture2D atex = workingSkin.customStyles[i].active.background;
-                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(atex));
+                    Texture2D texture = workingSkin.customStyles[i].active.background;
+                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(texture));
                     // A texture built into the editor reports this name as its file name, so it is
                     // left referenced as it is.
                     if (filename != "unity editor resources") // a builtin editor texture is not exported
@@ -741,8 +741,8 @@ namespace CyraVia.SoldeVik
                 }
                 if (workingSkin.customStyles[i].hover.background != null)
                 {
-                    Texture2D atex = workingSkin.customStyles[i].hover.background;
-                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(atex));
+                    Texture2D texture = workingSkin.customStyles[i].hover.background;
+                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(texture));
                     if (filename != "unity editor resources") // a builtin editor texture is not exported
                     {
                         assetPathName = texturepath + filename;
@@ -766,8 +766,8 @@ namespace CyraVia.SoldeVik
                 }
                 if (workingSkin.customStyles[i].normal.background != null)
                 {
-                    Texture2D atex = workingSkin.customStyles[i].normal.background;
-                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(atex));
+                    Texture2D texture = workingSkin.customStyles[i].normal.background;
+                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(texture));
                     if (filename != "unity editor resources") // a builtin editor texture is not exported
                     {
                         assetPathName = texturepath + filename;
@@ -788,8 +788,8 @@ namespace CyraVia.SoldeVik
                 if (workingSkin.customStyles[i].focused.background != null)
                 {
 
-                    Texture2D atex = workingSkin.customStyles[i].focused.background;
-                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(atex));
+                    Texture2D texture = workingSkin.customStyles[i].focused.background;
+                    string filename = Path.GetFileName(AssetDatabase.GetAssetPath(texture));
                     if (filename != "unity editor resources") // a builtin editor texture is not exported
                     {
                         assetPathName = texturepath + filename;

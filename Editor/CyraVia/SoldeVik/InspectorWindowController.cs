@@ -20,14 +20,12 @@ namespace CyraVia.SoldeVik
 		public override IProject CreateProject()
 		{
 			var settings = new XProjectSettings(typeof(InspectorWindowProject));
-			var project = new InspectorWindowProject(settings);
-			return project;
+			return new InspectorWindowProject(settings);
 		}
 
 		public override IProject CreateProject(XProjectSettings settings)
 		{
-			var project = new InspectorWindowProject(settings);
-			return project;
+			return new InspectorWindowProject(settings);
 		}
 
         GenericMenu mnuInspectorTypes = null;
@@ -70,8 +68,7 @@ namespace CyraVia.SoldeVik
 
 		public override IProjectPreview LoadProjectInEditor(IProject project)
 		{
-			var win = PreviewWindow.CreateWithLayout(project, typeof(InspectorPreview));
-			return win;
+			return PreviewWindow.CreateWithLayout(project, typeof(InspectorPreview));
 		}
 
 		/// <summary>
@@ -101,8 +98,8 @@ namespace CyraVia.SoldeVik
 				var TargetTypeStr = projectSettings.Properties["TargetType"].Trim();
 				if (string.IsNullOrEmpty(TargetTypeStr)) return ("You must provide a Target Type for the Inspector");
 				if (TargetTypeStr.ToLower() == "null") return ("You must provide a Target Type for the Inspector");
-				var ccRef = XGUI.FindType(TargetTypeStr);
-				if (ccRef == null) return ("Invalid Target Type: You must provide a Target Type for the Inspector");
+				var targetType = XGUI.FindType(TargetTypeStr);
+				if (targetType == null) return ("Invalid Target Type: You must provide a Target Type for the Inspector");
 			}
 			else return "";
 			return "";
@@ -119,8 +116,8 @@ namespace CyraVia.SoldeVik
 				var TargetTypeStr = settings.Properties["TargetType"].Trim();
 				if (string.IsNullOrEmpty(TargetTypeStr)) return false;
 				if (TargetTypeStr.ToLower() == "null") return false;
-				var ccRef = XGUI.FindType(TargetTypeStr);
-				if (ccRef == null) return false;
+				var targetType = XGUI.FindType(TargetTypeStr);
+				if (targetType == null) return false;
 				return true;
 			}
 			else

@@ -76,7 +76,7 @@ namespace CyraVia.SoldeVik
         // 3 = update check
         // 4 = type create details
         private int viewState = 0;
-        protected string newDeaultTypeStr = "";
+        protected string newDefaultTypeStr = "";
         protected string NewLayoutName = "";
         protected XGUI.GUISkinType NewSkinType = XGUI.GUISkinType.UseExisting;
         protected string NewWindowMenuLink = "";
@@ -245,7 +245,7 @@ namespace CyraVia.SoldeVik
             this.GUISetup();
             // The background is drawn first so the areas drawn after it appear on top. The 600 by
             // 600 rect matches the fixed window size.
-            GUI.DrawTexture(this.DrawBackground_Rect, (Texture)this.DrawBackground_Content_Image);
+            GUI.DrawTexture(this.DrawBackground_Rect, this.DrawBackground_Content_Image);
             GUILayout.BeginArea(this.mainContentPanel_Rect);
             GUI.SetNextControlName(("createLayoutScrollView_68"));
             CreateLayoutPos = GUILayout.BeginScrollView(CreateLayoutPos, false, false);
@@ -528,7 +528,7 @@ namespace CyraVia.SoldeVik
         }
         protected void btnAddDefaultType_Click()
         {
-            XGUIEditor.Settings.AddDefaultType(this.newDeaultTypeStr);
+            XGUIEditor.Settings.AddDefaultType(this.newDefaultTypeStr);
         }
         protected void btnCompanyWebsite_Click()
         {
@@ -768,7 +768,7 @@ namespace CyraVia.SoldeVik
             GUILayout.EndArea();
         }
 
-        protected void setupNewLayoputCreation()
+        protected void setupNewLayoutCreation()
         {
             // Starts each new layout with a fixed placeholder name and the folder saved in the
             // settings.

@@ -65,9 +65,8 @@ namespace CyraVia.SoldeVik
             set
             {
                 // Clamped to 0.25–5; for example, 10 is stored as 5.
-                var mouseSensativity = Mathf.Clamp(value, 0.25f, 5f);
                 _IsDirty = true;
-                _MouseSensativity = mouseSensativity;
+                _MouseSensativity = Mathf.Clamp(value, 0.25f, 5f);
             }
         }
 
@@ -173,7 +172,7 @@ namespace CyraVia.SoldeVik
             _GUISkinNames =
                 Directory.GetFiles(XGUIEditor.XGUI_FOLDER + "/Skins/", "*.guiskin", SearchOption.TopDirectoryOnly).Select
                     (
-                        p => p = Path.GetFileNameWithoutExtension(p)).ToArray
+                        p => Path.GetFileNameWithoutExtension(p)).ToArray
                         ();
         }
 
