@@ -363,10 +363,10 @@ namespace CyraVia.SoldeVik {
         /// </summary>
         public string GetFieldVariableCode(ControlVariable variable) {
             var varcode = new StringBuilder();
-            var ststatic = "";
+            var staticModifier = "";
             if(variable.FieldClassType == XGUI.FieldInstanceType.Static)
             {
-                ststatic = "static ";
+                staticModifier = "static ";
             }
 
             var ending = "";
@@ -409,7 +409,7 @@ namespace CyraVia.SoldeVik {
                 
             // Access enum names are lowercased to become C# keywords. For example, Public becomes
             // "public"; Local has no keyword and becomes "private".
-            varcode.AppendFormat("\t{0} {1}{2} {3}{4};\r\n", variable.FieldAccessType == XGUI.FieldAccessorType.Local ? "private" : variable.FieldAccessType.ToString().ToLower(), ststatic, fieldType, variable.Name, ending);
+            varcode.AppendFormat("\t{0} {1}{2} {3}{4};\r\n", variable.FieldAccessType == XGUI.FieldAccessorType.Local ? "private" : variable.FieldAccessType.ToString().ToLower(), staticModifier, fieldType, variable.Name, ending);
             
 
             if (variable.CreateProperty)

@@ -17,7 +17,7 @@ namespace CyraVia.SoldeVik
     /// <summary>
     /// Editor-side static state for XGUI: open preview windows, which one is being edited, undo
     /// snapshots, settings and the code exporter. Rebuilt on every assembly reload through
-    /// EditorInitialize_XGUI.
+    /// EditorInitializeXGUI.
     /// </summary>
     public static class XGUIEditor
     {
@@ -112,7 +112,7 @@ namespace CyraVia.SoldeVik
         /// lists skins from that folder.
         /// </summary>
         [InitializeOnLoadMethod]
-        public static void EditorInitialize_XGUI()
+        public static void EditorInitializeXGUI()
         {
             XGUI.InitializeXGUI();
             _XGUI_FOLDER = PathUtilities.GetXGUIPath();
